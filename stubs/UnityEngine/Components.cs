@@ -639,6 +639,7 @@ namespace UnityEngine
         internal static void Contacts()
         {
             List<Collider> all = Colliders().ToList();
+            Bounds[] box = all.Select(c => c.bounds).ToArray();
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
@@ -646,7 +647,7 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
-                    if (a.bounds.Intersects(b.bounds)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
+                    if (box[i].Intersects(box[j])) now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
             foreach (KeyValuePair<Collider, Collider> p in now)
                 if (!touching.Contains(p))
