@@ -17,7 +17,7 @@ public class PlayerPrefsLoader : MonoBehaviour {
 	public int levelNum;
 
     /// <summary>
-    /// Only levelStatus is saved; levelStatus2, levelStatus3 and levelNum are not written here.
+    /// Saved per difficulty: easy, medium and hard; levelNum is not written here.
     /// </summary>
     public int[] levelStatus;
 	public int[] levelStatus2;
@@ -148,16 +148,28 @@ public class PlayerPrefsLoader : MonoBehaviour {
 		// The arrays come from the Inspector; their length on first run sets the length that is
 		// saved.
 		if(!PlayerPrefs.HasKey("ppLevelStatus")) PlayerPrefsX.SetIntArray ("ppLevelStatus" , levelStatus);
+		if(!PlayerPrefs.HasKey("ppLevelStatus2")) PlayerPrefsX.SetIntArray ("ppLevelStatus2" , levelStatus2);
+		if(!PlayerPrefs.HasKey("ppLevelStatus3")) PlayerPrefsX.SetIntArray ("ppLevelStatus3" , levelStatus3);
 		if(!PlayerPrefs.HasKey("ppStarZonesUnlocked")) PlayerPrefsX.SetIntArray ("ppStarZonesUnlocked" , starZonesUnlocked);
 		
-		// All four trial star keys start from the same Inspector value.
+		// Every trial star key starts from the same Inspector value.
 		if(!PlayerPrefs.HasKey("ppTrial0StarsEasy")) PlayerPrefs.SetInt ("ppTrial0StarsEasy" , trialStarsEmpty);
 		if(!PlayerPrefs.HasKey("ppTrial1StarsEasy")) PlayerPrefs.SetInt ("ppTrial1StarsEasy" , trialStarsEmpty);
 		if(!PlayerPrefs.HasKey("ppTrial2StarsEasy")) PlayerPrefs.SetInt ("ppTrial2StarsEasy" , trialStarsEmpty);
 		if(!PlayerPrefs.HasKey("ppTrial3StarsEasy")) PlayerPrefs.SetInt ("ppTrial3StarsEasy" , trialStarsEmpty);
+		if(!PlayerPrefs.HasKey("ppTrial1StarsMed")) PlayerPrefs.SetInt ("ppTrial1StarsMed" , trialStarsEmpty);
+		if(!PlayerPrefs.HasKey("ppTrial2StarsMed")) PlayerPrefs.SetInt ("ppTrial2StarsMed" , trialStarsEmpty);
+		if(!PlayerPrefs.HasKey("ppTrial3StarsMed")) PlayerPrefs.SetInt ("ppTrial3StarsMed" , trialStarsEmpty);
+		if(!PlayerPrefs.HasKey("ppTrial1StarsHard")) PlayerPrefs.SetInt ("ppTrial1StarsHard" , trialStarsEmpty);
+		if(!PlayerPrefs.HasKey("ppTrial2StarsHard")) PlayerPrefs.SetInt ("ppTrial2StarsHard" , trialStarsEmpty);
+		if(!PlayerPrefs.HasKey("ppTrial3StarsHard")) PlayerPrefs.SetInt ("ppTrial3StarsHard" , trialStarsEmpty);
 		
 		if(!PlayerPrefs.HasKey("ppTrialScores")) PlayerPrefsX.SetIntArray ("ppTrialScores" , trialScores);
 		if(!PlayerPrefs.HasKey("ppHighScores")) PlayerPrefsX.SetIntArray ("ppHighScores" , highScores);
+		if(!PlayerPrefs.HasKey("ppTrialScoresMed")) PlayerPrefsX.SetIntArray ("ppTrialScoresMed" , trialScores);
+		if(!PlayerPrefs.HasKey("ppHighScoresMed")) PlayerPrefsX.SetIntArray ("ppHighScoresMed" , highScores);
+		if(!PlayerPrefs.HasKey("ppTrialScoresHard")) PlayerPrefsX.SetIntArray ("ppTrialScoresHard" , trialScores);
+		if(!PlayerPrefs.HasKey("ppHighScoresHard")) PlayerPrefsX.SetIntArray ("ppHighScoresHard" , highScores);
 		
 		if(!PlayerPrefs.HasKey("ppTimeAttackHighScore")) PlayerPrefs.SetInt ("ppTimeAttackHighScore" , zero);
 		if(!PlayerPrefs.HasKey("ppSurvivalHighScore")) PlayerPrefs.SetInt ("ppSurvivalHighScore" , zero);
