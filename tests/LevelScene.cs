@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// A story level as the game's scenes hold it (no scene is shipped). Build order: 0 "Splash",
+/// 1 "Menu", then "Level1".."Level19" (SceneManager.allScenes) at 2..20, each with a builder, so
+/// Application.LoadLevel by name or index works. The first level load also builds what the boot
+/// and menu scenes leave behind (they survive loads): the BootScene objects, the menu object
+/// (tag "Menu", MainMenu2 with the menu-round tuning values GridSetup copies over the table row),
+/// and the HUD (tag "GUICamera": TouchControlHandler, with ButtonControl, PauseScreenControl,
+/// StarManager and ControlsManager (tag "ControlsMgr") as children). A level scene is a root
+/// holding LevelJoin, the Grid (tag "Grid"), the Player (tag
+/// "Player", one hero standing for all three), the joystick (tag "Joystick") and the camera (tag
+/// "MainCamera"). Prefabs for Resources.Load("Objects/...") are registered: Cube1-5 (tag "Cube"),
+/// CubeEvil/Exploder/Imp/Hole (tag "CubeBad", colours 6-9), Warning0-7, Bomb, GemLabel.
+/// Fill gives a component fresh objects for its null public object fields (arrays sized by name),
+/// each with a renderer and an animation holding the clips the HUD plays; links a nested game
+/// script to the singletons above. Use: Load(level, difficulty, tiki, setup), then Play() to tap the
+/// objective screen away and start the round.
+/// </summary>
+public static class LevelScene
+{
+	public static MainMenu2 Menu;
+	public static TouchControlHandler Touch;
+	public static PauseScreenControl Pause;
+	public static ButtonControl Buttons;
+	public static StarManager Stars;
+	public static GridManager Grid;
+	public static MainCharacterScript Player;
+	/// <summary>Run when a level is built, after the menu and before the level wakes (inspector values).</summary>
+	static Action setup;
+	public static readonly string[] CubeNames = { "Cube1", "Cube2", "Cube3", "Cube4", "Cube5", "CubeEvil", "CubeExploder", "CubeImp", "CubeHole" };
+
+	static readonly string[] Clips = {
+		"ObjectivesScreenOut", "TimerCountDown", "EndLevelScreenOut", "Char_Blast", "ScaleUp", "Overscore",
+		"ButtonParentMoveOut", "ButtonParentMoveIn", "SunButtonMoveOut", "SunButtonMoveIn", "ActionButtonOut",
+		"ActionButtonIn", "ActionButtonPulse", "Pause", "UnPause", "StoryBonus", "StoryBonusMove", "StoryScore_left",
+		"StoryScore_down", "BonusIn", "BonusDrop", "ShowChallengeButtons", "ScoreDown", "MoveLeft" };
+	static readonly Dictionary<string, UVAnimation> Sprites = new Dictionary<string, UVAnimation> {
+		{ "sunSprite", new UVAnimation { name = "SunChargeAnim", frameCount = 9 } },
+		{ "sunBombStay", new UVAnimation { name = "SunBombStay" } },
+		{ "sunBombRayStay", new UVAnimation { name = "RayStay" } },
+		{ "chargeSpriteAnims", new UVAnimation { name = "PowerUpCharge", frameCount = 20 } } };
+	static int difficulty, tiki;
+	static bool prefab;
+
+	/// <summary>Loads level n (1-19) of the story on a difficulty (1-3) with a character (1-3) and
+	/// runs the frame that loads it and the level's first frame.</summary>
+	public static void Load(int level, int storyDiffNum = 1, int character = 1, Action inspector = null)
+	{
+		if (Engine.SceneNames.Count == 0) Register();
+		difficulty = storyDiffNum; tiki = character; setup = inspector;
+		Application.LoadLevel("Level" + level);
+		Engine.Step();
+		Engine.Step();
+	}
+
+	/// <summary>Waits for the objective screen, taps it away and runs until the round is on.</summary>
+	public static void Play()
+	{
+		Engine.Run(4f);
+		Input.PressButton("Fire1");
+		Engine.Step();
+		Input.ReleaseButton("Fire1");
+		Engine.RunUntil(() => !Grid.starter, 5f);
+	}
+
+	static void Register()
+	{
+		Engine.SceneNames.AddRange(new[] { "Splash", "Menu" }.Concat(Enumerable.Range(1, 19).Select(i => "Level" + i)));
+		for (int i = 1; i <= 19; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
+		prefab = true;
+		for (int i = 0; i < CubeNames.Length; i++)
+		{
+			int color = i + 1;
+			Engine.Prefab("Objects/" + CubeNames[i], go =>
+			{
+				go.tag = color <= 5 ? "Cube" : "CubeBad";
+				CubeObject cube = Fill(go.AddComponent<CubeObject>());
+				cube.color = color;
+				cube.explosionParticleExtra = null;
+			});
+		}
+		for (int i = 0; i < 8; i++) Engine.Prefab("Objects/Warning" + i, null);
+		Engine.Prefab("Objects/Bomb", go => { go.tag = "Bomb"; Fill(go.AddComponent<BombObject>()); });
+		Engine.Prefab("Objects/GemLabel", go => Fill(go.AddComponent<GemScore>()));
+		prefab = false;
+	}
+
+	static void BuildLevel(int level)
+	{
+		if (Touch == null) BuildMenu();
+		GameObject root = Inactive("Level" + level, null);
+		root.AddComponent<LevelJoin>();
+		GameObject g = Inactive("Grid", root);
+		g.tag = "Grid";
+		Grid = g.AddComponent<GridManager>();
+		Grid.sceneID = level;
+		Grid.cubeS = Grid.cubeLow = CubeNames;
+		Grid.warningS = Grid.warningLow = Enumerable.Range(0, 8).Select(i => "Warning" + i).ToArray();
+		Grid.bombS = "Bomb";
+		Grid.gemLabelPrefabS = "GemLabel";
+		GameObject p = Inactive("Player", root);
+		p.tag = "Player";
+		p.transform.position = new Vector3(2, 0, 2);
+		p.AddComponent<CharacterController>();
+		Player = Fill(p.AddComponent<MainCharacterScript>(), "emitterLine", 4, "emitterAOE", 4, "emitterSpeed", 4, "emitterColor", 4);
+		Player.ku = Player.kane = Player.lono = p;
+		if (setup != null) setup();
+		GameObject j = Inactive("Joystick", root);
+		j.tag = "Joystick";
+		j.AddComponent<TouchControl>();
+		GameObject c = Inactive("Camera", root);
+		c.tag = "MainCamera";
+		c.AddComponent<Camera>();
+		c.transform.position = new Vector3(2, 8, -3);
+		c.transform.rotation = Quaternion.Euler(60, 0, 0);
+		foreach (GameObject o in new[] { g, p, j, c }) o.SetActive(true);
+		root.SetActive(true);
+	}
+
+	static void BuildMenu()
+	{
+		BootScene.Managers();
+		BootScene.PrefsLoader();
+		BootScene.Audio();
+		GameObject m = Inactive("Menu", null);
+		m.tag = "Menu";
+		Menu = m.AddComponent<MainMenu2>();
+		Menu.tiki = tiki;
+		Menu.rows = Menu.cols = 5;
+		Menu.timer = 120;
+		Menu.timerActive = Menu.countDownAllowed = Menu.rechargeActive = Menu.randomStart = Menu.killBlock = true;
+		Menu.gemScoreSmall = 300; Menu.gemScoreMedium = 1200; Menu.gemScoreLarge = 3000;
+		Menu.maxBombs = 3; Menu.bombRecharge = 0.2f; Menu.bombAddTime = 60;
+		Menu.pointsToNextLevel = 1000;
+		Menu.charSpeed = 2;
+		Menu.redActive = Menu.blueActive = true;
+		Menu.delayCounter = 3;
+		Menu.up_side = Menu.trigSpawn = true;
+		Menu.trigNum = 2; Menu.trigTime = 8;
+		Menu.countDownTime = 10;
+		Menu.gemTimeSmall = 0.5f; Menu.gemTimeMedium = 1; Menu.gemTimeLarge = 2;
+		Menu.gemBombSmall = 0.5f; Menu.gemBombMedium = 1; Menu.gemBombLarge = 2;
+		Menu.gemVanish = 10;
+		Menu.currentStage = 1;
+		Menu.easy = true;
+
+		GameObject hud = Inactive("GUICamera", null);
+		hud.tag = "GUICamera";
+		hud.AddComponent<Camera>();
+		Touch = hud.AddComponent<TouchControlHandler>();
+		Touch.storyDiffNum = difficulty;
+		Touch.tiki = tiki;
+		GameObject controls = Inactive("Controls", hud);
+		controls.tag = "ControlsMgr";
+		Menu.controlsManager = controls.AddComponent<ControlsManager>();
+		Menu.controlsManager.menu = Menu;
+		Menu.touchControl = Touch;
+		Touch.mainMenu = Menu;
+		Pause = Inactive("PauseScreen", hud).AddComponent<PauseScreenControl>();
+		Buttons = Inactive("Buttons", hud).AddComponent<ButtonControl>();
+		Stars = Inactive("StarManager", hud).AddComponent<StarManager>();
+		Stars.GUICam = hud;
+		Stars.starZonesUnlocked = Enumerable.Repeat(-1, 19).ToArray();
+		Stars.starZoneTrigger = Enumerable.Range(0, 19).Select(i => Inactive("Zone" + i, Stars.gameObject).AddComponent<StarZoneTrigger>()).ToArray();
+		UIStateToggleBtn sound = Inactive("Sound", hud).AddComponent<UIStateToggleBtn>();
+		Pause.soundButton = sound.gameObject;
+		Buttons.soundButton = sound;
+		Fill(Touch, "objectiveScreens", 28, "objectiveScreensPC", 28, "playerMessage", 21, "playerMessagePC", 21,
+			"tutorialFinish", 19, "tutorialFinishPC", 19, "showMessage", 21, "sunBombRayStay", 9, "sunFire", 9, "charged", 9,
+			"manaButtonLabel", 3, "highScores", 73, "trialScore", 4);
+		Touch.ccTransform = Touch.cinematicCamera.transform;
+		for (int i = 0; i < 9; i++)
+		{
+			Animation rays = Touch.sunBombRayStay[i].animation;
+			rays.clip = rays.AddClip(new AnimationClip("RayGrow" + (i + 1), 3));
+		}
+		Fill(Pause);
+		Fill(Pause.storyComplete);
+		Fill(Pause.storyCompletePC);
+		Fill(Pause.challengeComplete);
+		Fill(Buttons, "buttonObjects", 6, "actionButtons", 1, "actionButtonsPC", 1, "buttonTexturesUp", 10,
+			"buttonTexturesDown", 10, "chargeSpriteAnims", 3);
+		Buttons.GUICam = hud.camera;
+		Buttons.challengeDiff.gameObject.SetActive(false);
+		Pause.challengeComplete.gameObject.SetActive(false);
+		Stars.gameObject.SetActive(false);
+		Object.DontDestroyOnLoad(m);
+		Object.DontDestroyOnLoad(hud);
+		foreach (GameObject o in new[] { controls, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
+		m.SetActive(true);
+		hud.SetActive(true);
+	}
+
+	static GameObject Inactive(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	/// <summary>Gives the component's null public object fields fresh objects (arrays sized by
+	/// name: "field", size, ...), children of its object, as its scene or prefab would hold them.</summary>
+	public static T Fill<T>(T c, params object[] sizes) where T : Component
+	{
+		Dictionary<string, int> size = new Dictionary<string, int>();
+		for (int i = 0; i + 1 < sizes.Length; i += 2) size[(string)sizes[i]] = (int)sizes[i + 1];
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.GetValue(c) != null || f.IsInitOnly) continue;
+			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+			if (f.FieldType.IsArray)
+			{
+				int n;
+				if (!size.TryGetValue(f.Name, out n)) continue;
+				Array a = Array.CreateInstance(t, n);
+				if (typeof(Object).IsAssignableFrom(t))
+					for (int i = 0; i < n; i++) a.SetValue(Make(c, t, f.Name, f.Name + i), i);
+				f.SetValue(c, a);
+			}
+			else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Make(c, t, f.Name, f.Name));
+		}
+		return c;
+	}
+
+	static Object Make(Component owner, Type t, string field, string name)
+	{
+		Component known = Singleton(t);
+		if (known != null || t == typeof(GridManager) || t == typeof(MainCharacterScript)) return known;
+		if (t == typeof(AnimationClip))
+		{
+			AnimationClip clip = new AnimationClip(name, 1);
+			Animation anim = owner.animation ?? owner.gameObject.AddComponent<Animation>();
+			anim.playAutomatically = false;
+			anim.AddClip(clip);
+			return clip;
+		}
+		if (t == typeof(Texture2D)) return new Texture2D(1, 1);
+		if (t == typeof(Material)) return new Material((Shader)null);
+		if (t == typeof(Mesh)) return new Mesh();
+		if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return null;
+		GameObject go = new GameObject(name);
+		go.transform.parent = owner.transform;
+		go.AddComponent<MeshRenderer>();
+		Animation clips = go.AddComponent<Animation>();
+		clips.playAutomatically = false;
+		if (!prefab) foreach (string clip in Clips) clips.AddClip(new AnimationClip(clip, 0.5f));
+		if (t == typeof(GameObject)) return go;
+		Component made = go.GetComponent(t) ?? go.AddComponent(t);
+		UVAnimation sprite;
+		if (made is PackedSprite && Sprites.TryGetValue(field, out sprite))
+			((PackedSprite)made).animations = new[] { new UVAnimation { name = sprite.name, frameCount = sprite.frameCount } };
+		if (t.Assembly == typeof(GridManager).Assembly)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
+				if (f.GetValue(made) == null && !f.IsInitOnly)
+					f.SetValue(made, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : (object)Singleton(f.FieldType));
+		return made;
+	}
+
+	static Component Singleton(Type t)
+	{
+		foreach (Component c in new Component[] { Touch, Pause, Buttons, Stars, Menu, Menu == null ? null : Menu.controlsManager })
+			if (c != null && t.IsInstanceOfType(c)) return c;
+		if (t == typeof(AudioManager)) { GameObject a = GameObject.FindWithTag("Audio"); return a == null ? null : a.GetComponent<AudioManager>(); }
+		return null;
+	}
+}
+
+/// <summary>
+/// What the menu controller does when a level scene loads (MainMenu2 joins the two, issue 4):
+/// the player gets the chosen character, then TouchControlHandler.NewLevel starts the round. It
+/// sits on the level's root and does only what MainMenu2 has not already done.
+/// </summary>
+public class LevelJoin : MonoBehaviour
+{
+	void OnLevelWasLoaded(int level)
+	{
+		MainMenu2 menu = GameObject.FindWithTag("Menu").GetComponent<MainMenu2>();
+		MainCharacterScript player = GameObject.FindWithTag("Player").GetComponent<MainCharacterScript>();
+		if (player.PlayerPrint() != menu.tiki) player.SendMessage("Tiki", menu.tiki);
+		if (menu.touchControl.grid != GameObject.FindWithTag("Grid").GetComponent<GridManager>())
+			menu.touchControl.StartCoroutine(menu.touchControl.NewLevel());
+	}
+}
