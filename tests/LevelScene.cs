@@ -45,6 +45,8 @@ public static class LevelScene
 		{ "sunBombStay", new UVAnimation { name = "SunBombStay" } },
 		{ "sunBombRayStay", new UVAnimation { name = "RayStay" } },
 		{ "chargeSpriteAnims", new UVAnimation { name = "PowerUpCharge", frameCount = 20 } } };
+	/// <summary>HUD objects that two scripts name alike and the scene holds once.</summary>
+	static readonly Dictionary<string, Object> Shared = new Dictionary<string, Object> { { "timeUp", null }, { "gameButtonParent", null }, { "playPauseButton", null } };
 	static int difficulty, tiki;
 	static bool prefab;
 
@@ -108,8 +110,11 @@ public static class LevelScene
 		p.tag = "Player";
 		p.transform.position = new Vector3(2, 0, 2);
 		p.AddComponent<CharacterController>();
-		Player = Fill(p.AddComponent<MainCharacterScript>(), "emitterLine", 4, "emitterAOE", 4, "emitterSpeed", 4, "emitterColor", 4);
+		Player = Fill(p.AddComponent<MainCharacterScript>(), "emitterLine", 6, "emitterAOE", 6, "emitterSpeed", 6, "emitterColor", 6);
 		Player.ku = Player.kane = Player.lono = p;
+		foreach (GameObject e in Player.emitterLine.Concat(Player.emitterAOE).Concat(Player.emitterSpeed).Concat(Player.emitterColor)
+			.Concat(new[] { Player.emitterBlockBomb, Player.emitterReadyBomb, Player.emitterBomb }))
+			Link(e.AddComponent<FXController>());
 		if (setup != null) setup();
 		GameObject j = Inactive("Joystick", root);
 		j.tag = "Joystick";
@@ -166,7 +171,7 @@ public static class LevelScene
 		Buttons = Inactive("Buttons", hud).AddComponent<ButtonControl>();
 		Stars = Inactive("StarManager", hud).AddComponent<StarManager>();
 		Stars.GUICam = hud;
-		Stars.starZonesUnlocked = Enumerable.Repeat(-1, 19).ToArray();
+		Stars.starZonesUnlocked = Enumerable.Range(0, 19).Select(i => i == 0 ? 0 : -1).ToArray();
 		Stars.starZoneTrigger = Enumerable.Range(0, 19).Select(i => Inactive("Zone" + i, Stars.gameObject).AddComponent<StarZoneTrigger>()).ToArray();
 		UIStateToggleBtn sound = Inactive("Sound", hud).AddComponent<UIStateToggleBtn>();
 		Pause.soundButton = sound.gameObject;
@@ -178,9 +183,15 @@ public static class LevelScene
 		for (int i = 0; i < 9; i++)
 		{
 			Animation rays = Touch.sunBombRayStay[i].animation;
+			foreach (string clip in Clips) rays.RemoveClip(clip);
 			rays.clip = rays.AddClip(new AnimationClip("RayGrow" + (i + 1), 3));
 		}
+		foreach (GameObject message in Touch.playerMessage) message.AddComponent<MessageToggler>();
+		foreach (UIButton end in new[] { Touch.lvlEndButton, Touch.lvlEndButtonPC }) Link(end.gameObject.AddComponent<UISelectObject>());
 		Fill(Pause);
+		Tap(Pause.playPauseButton, Pause, "PauseDown");
+		Tap(Pause.resetButton, Pause, "RestartLevel");
+		Tap(Pause.lvlSelectButton, Pause, "LevelSelectMenu");
 		Fill(Pause.storyComplete);
 		Fill(Pause.storyCompletePC);
 		Fill(Pause.challengeComplete);
@@ -195,6 +206,12 @@ public static class LevelScene
 		foreach (GameObject o in new[] { controls, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
 		m.SetActive(true);
 		hud.SetActive(true);
+	}
+
+	static void Tap(UIButton button, MonoBehaviour script, string method)
+	{
+		button.scriptWithMethodToInvoke = script;
+		button.methodToInvoke = method;
 	}
 
 	static GameObject Inactive(string name, GameObject parent)
@@ -233,6 +250,8 @@ public static class LevelScene
 	{
 		Component known = Singleton(t);
 		if (known != null || t == typeof(GridManager) || t == typeof(MainCharacterScript)) return known;
+		Object same;
+		if (Shared.TryGetValue(name, out same) && same != null && t.IsInstanceOfType(same)) return same;
 		if (t == typeof(AnimationClip))
 		{
 			AnimationClip clip = new AnimationClip(name, 1);
@@ -251,16 +270,23 @@ public static class LevelScene
 		Animation clips = go.AddComponent<Animation>();
 		clips.playAutomatically = false;
 		if (!prefab) foreach (string clip in Clips) clips.AddClip(new AnimationClip(clip, 0.5f));
-		if (t == typeof(GameObject)) return go;
+		if (t == typeof(GameObject)) return Shared.ContainsKey(name) ? Shared[name] = go : go;
 		Component made = go.GetComponent(t) ?? go.AddComponent(t);
+		if (Shared.ContainsKey(name)) Shared[name] = made;
 		UVAnimation sprite;
 		if (made is PackedSprite && Sprites.TryGetValue(field, out sprite))
 			((PackedSprite)made).animations = new[] { new UVAnimation { name = sprite.name, frameCount = sprite.frameCount } };
-		if (t.Assembly == typeof(GridManager).Assembly)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(made) == null && !f.IsInitOnly)
-					f.SetValue(made, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : (object)Singleton(f.FieldType));
-		return made;
+		return t.Assembly == typeof(GridManager).Assembly ? Link(made) : made;
+	}
+
+	/// <summary>Points a game script's null fields at the HUD, menu and audio singletons and gives
+	/// its null arrays no elements.</summary>
+	public static T Link<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			if (f.GetValue(c) == null && !f.IsInitOnly)
+				f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : (object)Singleton(f.FieldType));
+		return c;
 	}
 
 	static Component Singleton(Type t)

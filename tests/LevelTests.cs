@@ -10,12 +10,6 @@ public class LevelTests : GameTest
 
 	static GameObject[] Cubes() { return GameObject.FindGameObjectsWithTag("Cube"); }
 
-	static void Win()
-	{
-		Grid.score = Grid.pointsToNextLevel;
-		Assert.True(Engine.RunUntil(() => Touch.endLevelScreen.activeSelf, 5f));
-	}
-
 	[Fact]
 	public void GridBuildsTheLevelFromItsRowAndTheMenuAndLoadsTheUpgrades()
 	{
@@ -118,5 +112,232 @@ public class LevelTests : GameTest
 		Assert.Null(GameObject.Find("Warning1(Clone)"));
 		Assert.All(drops.Where(d => d != LevelScene.Player.transform.position), d => Assert.Equal(1, Grid.grid[(int)d.x + 1, (int)d.z + 1].GetComponent<CubeObject>().color));
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ReachingTheTargetScoreWinsTheStoryLevel()
+	{
+		LevelScene.Load(4);
+		LevelScene.Play();
+		Grid.score = 1000;
+		Engine.Step();
+		Assert.True(Touch.levelCompleteTxt.activeSelf);
+		Engine.Run(2f);
+		Assert.False(Grid.levelFinished);
+		Assert.True(Engine.RunUntil(() => Touch.endLevelScreen.activeSelf, 1f));
+		Assert.True(Grid.levelFinished && Touch.tutorialFinish[4].activeSelf);
+		Assert.Empty(Cubes());
+		Assert.False(LevelScene.Player.enabled);
+		Assert.True(LevelScene.Player.animation.IsPlaying("animWin1"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TimeOutShowsTimeUpTheGameOverButtonReloadsAndAClearedBoardBelowTheTargetShowsTryAgain()
+	{
+		LevelScene.Load(3, 1, 1, () => { LevelScene.Menu.timer = 8; LevelScene.Menu.up_side = LevelScene.Menu.trigSpawn = false; });
+		LevelScene.Play();
+		Assert.True(Engine.RunUntil(() => Grid.gameOver, 9f));
+		Assert.True(LevelScene.Player.animation.IsPlaying("animLoss1"));
+		Assert.True(Engine.RunUntil(() => Touch.gameOver, 5f));
+		Assert.Equal("timeUp!", LevelScene.Pause.timeUpText.Text);
+		Assert.True(LevelScene.Pause.gameOverPanel.activeSelf);
+
+		GridManager first = Grid;
+		Touch.EndLevelButton();
+		Assert.True(Engine.RunUntil(() => Grid != first, 1f));
+		Assert.Equal("Level3", Application.loadedLevelName);
+		Assert.False(Touch.timeUp.activeSelf);
+		LevelScene.Play();
+		foreach (GameObject c in Cubes()) Object.Destroy(c);
+		Engine.Step();
+		Assert.True(Grid.gameOver);
+		Assert.True(Engine.RunUntil(() => Touch.timeUp.activeSelf, 1f));
+		Assert.Equal("try again!", LevelScene.Pause.timeUpText.Text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void EasyLevelEndSavesScoresAndStarsUnlocksTheNextLevelAndLoadsIt()
+	{
+		LevelScene.Load(1);
+		LevelScene.Play();
+		Grid.score = 1200;
+		Assert.True(Engine.RunUntil(() => Touch.endLevelScreen.activeSelf, 4f));
+		Assert.Equal(1200, PlayerPrefsX.GetIntArray("ppHighScores")[1]);
+		Assert.Equal(1200, PlayerPrefsX.GetIntArray("ppTrialScores")[0]);
+		Assert.Equal(0, PlayerPrefsX.GetIntArray("ppHighScoresMed")[1]);
+
+		Touch.EndLevelStars();
+		int[] status = PlayerPrefsX.GetIntArray("ppLevelStatus");
+		Assert.Equal(new[] { 1, 0 }, new[] { status[55], status[56] });
+		Assert.Equal(1, PlayerPrefs.GetInt("ppTrial0StarsEasy"));
+		Touch.EndLevelButton();
+		Assert.True(LevelScene.Stars.levelComplete);
+		Touch.ShowLevelUpScreen();
+		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Level2", 1f));
+		Engine.Step();
+		Assert.Equal(2, Grid.sceneID);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LastMediumLevelSavesItsBestUnlocksZonesAndHardAndOpensTheFinalStory()
+	{
+		LevelScene.Load(19, 2, 1, () => { LevelScene.Menu.trialNum = 1; LevelScene.Menu.timer = 12; });
+		LevelScene.Play();
+		Grid.score = 1000;
+		Assert.True(Engine.RunUntil(() => Touch.endLevelScreen.activeSelf, 12f));
+		Assert.True(Engine.RunUntil(() => PlayerPrefsX.GetIntArray("ppHighScoresMed")[19] > 1000, 5f));
+		int best = PlayerPrefsX.GetIntArray("ppHighScoresMed")[19];
+		Assert.Equal(best, PlayerPrefsX.GetIntArray("ppTrialScoresMed")[1]);
+		Assert.Equal(0, PlayerPrefsX.GetIntArray("ppHighScores")[19]);
+
+		Touch.EndLevelStars();
+		int[] status = PlayerPrefsX.GetIntArray("ppLevelStatus2");
+		Assert.Equal(new[] { 1, 0 }, new[] { status[1], status[2] });
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { PlayerPrefs.GetInt("ppTrial1StarsMed"), PlayerPrefs.GetInt("ppStarPool1"), PlayerPrefs.GetInt("ppStarPool3"), PlayerPrefs.GetInt("ppDifficultyUnlockHard") });
+		Assert.Equal(new[] { 0, 0, 0, -1 }, PlayerPrefsX.GetIntArray("ppStarZonesUnlocked").Take(4));
+		Touch.StartCoroutine(Touch.LoadNextLevel());
+		Engine.Run(1f);
+		Assert.Equal("Level19", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PauseFreezesGridPlayerSoundSunAndClockAndPlayResumesThem()
+	{
+		LevelScene.Load(8);
+		LevelScene.Play();
+		Engine.Run(1.5f);
+		AudioSource music = GameObject.FindWithTag("Audio").GetComponent<AudioSource>();
+		AnimationState ray = Touch.sunBombRayStay[0].animation["RayGrow1"];
+		LevelScene.Buttons.soundButton.SetToggleState(1);
+		Assert.True(music.isPlaying);
+
+		Input.PressButton("Pause");
+		Engine.Step();
+		Input.ReleaseButton("Pause");
+		Assert.True(LevelScene.Pause.paused);
+		Assert.False(Grid.enabled || LevelScene.Player.enabled || Grid.IsInvoking() || music.isPlaying);
+		Assert.Equal(0, ray.speed);
+		Assert.Equal(0, LevelScene.Buttons.soundButton.StateNum);
+		int rest = Grid.roundedRestSeconds;
+		Engine.Run(3f);
+		Assert.Equal(rest, Grid.roundedRestSeconds);
+
+		LevelScene.Pause.playPauseButton.Tap();
+		Engine.Step();
+		Assert.False(LevelScene.Pause.paused);
+		Assert.True(Grid.enabled && LevelScene.Player.enabled && Grid.IsInvoking("AddRowT") && Grid.IsInvoking("TriggerBlocks") && music.isPlaying);
+		Assert.Equal(0.2f, ray.speed);
+		Engine.Run(2f);
+		Assert.InRange(Grid.roundedRestSeconds, rest - 3, rest - 1);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RestartReloadsTheLevelAndQuittingLeavesItForTheMenu()
+	{
+		LevelScene.Load(8);
+		LevelScene.Play();
+		GridManager first = Grid;
+		LevelScene.Pause.PauseUp();
+		LevelScene.Pause.resetButton.Tap();
+		Assert.True(Engine.RunUntil(() => Grid != first, 1f));
+		Assert.Equal("Level8", Application.loadedLevelName);
+		Assert.False(LevelScene.Pause.paused);
+
+		LevelScene.Play();
+		LevelScene.Pause.PauseUp();
+		LevelScene.Pause.lvlSelectButton.Tap();
+		Engine.Step();
+		Engine.Step();
+		Assert.True(Grid == null);
+		Assert.False(LevelScene.Pause.paused || Touch.gamePlaying || LevelScene.Player.enabled);
+		Assert.True(Touch.mainMenuLight.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void HudShowsScoreTargetTimeAndSunAndTheCharactersButtonsForTheScene()
+	{
+		LevelScene.Load(3, 1, 2);
+		LevelScene.Play();
+		Grid.score = 700;
+		Touch.SunJump(3);
+		Engine.Step();
+		Engine.Step();
+		Assert.Equal(new[] { "700", "1000", Grid.roundedRestSeconds.ToString() }, new[] { Touch.scoreLabel.Text, Touch.scoreNeed.Text, Touch.timeLabel.Text });
+		Assert.Equal(5, Touch.sunSprite.animations[0].GetCurPosition());
+		Grid.timer = Time.time + 9.5f;
+		Engine.Step();
+		Engine.Step();
+		Assert.True(Touch.timerLabelEnding.gameObject.activeSelf && Touch.timeWarningFX.activeSelf && !Touch.timeLabel.gameObject.activeSelf);
+		Assert.Equal("9", Touch.timerLabelEnding.Text);
+
+		ButtonControl b = LevelScene.Buttons;
+		Assert.Same(b.buttonTexturesUp[1], b.tikiButt.renderer.material.mainTexture);
+		Assert.Same(b.buttonTexturesUp[5], b.buttonObjects[5].renderer.material.mainTexture);
+		Assert.False(b.buttonObjects[1].activeSelf || b.buttonObjects[3].activeSelf || b.buttonObjects[4].activeSelf || b.buttonObjects[5].activeSelf);
+		Assert.True(b.buttonObjects[2].activeSelf);
+
+		GameObject panel = new GameObject("StoryScore");
+		panel.SetActive(false);
+		StoryScore story = LevelScene.Fill(panel.AddComponent<StoryScore>());
+		panel.SetActive(true);
+		Assert.Equal(new[] { "1000", "700" }, new[] { story.targetScore.Text, story.yourScore.Text });
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PowerButtonsShowTheChargeLeftAfterAPowerIsUsed()
+	{
+		PlayerPrefs.SetInt("ppBombBlockMana1", 1);
+		LevelScene.Load(19, 2);
+		LevelScene.Play();
+		ButtonControl b = LevelScene.Buttons;
+		UVAnimation charge = b.chargeSpriteAnims[0].animations[0];
+		Grid.mana3 = 100;
+		Touch.GemGrabbed();
+		Assert.True(b.mana3Charged && b.buttonObjects[3].activeSelf);
+		Assert.Equal(19, charge.GetCurPosition());
+		Object.Destroy(Grid.grid[3, 2]);
+		Grid.grid[3, 2] = null;
+		Engine.Step();
+
+		Input.PressButton("Button1");
+		Engine.Step();
+		Input.ReleaseButton("Button1");
+		Assert.True(Grid.grid[3, 2].CompareTag("Bomb"));
+		Assert.Equal(15, Grid.mana3);
+		Assert.False(b.mana3Charged);
+		Assert.Equal(3, charge.GetCurPosition());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void MessageTriggerShowsItsTutorialMessageAndTheTogglerHidesIt()
+	{
+		LevelScene.Load(2);
+		LevelScene.Play();
+		GameObject message = Touch.playerMessage[3];
+		Trigger(3);
+		Engine.Step();
+		Assert.True(message.activeSelf && Touch.showMessage[3]);
+		Trigger(0);
+		Engine.Step();
+		Assert.True(message.activeSelf);
+		Assert.False(Touch.showMessage[3]);
+		Assert.True(Engine.RunUntil(() => !message.activeSelf, 4.5f));
+		Assert.Empty(Engine.Errors);
+	}
+
+	static void Trigger(int message)
+	{
+		GameObject go = new GameObject("MessageTrigger" + message);
+		go.layer = 9;
+		go.transform.position = LevelScene.Player.transform.position;
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		go.AddComponent<MessageTrigger>().messageCount = message;
 	}
 }

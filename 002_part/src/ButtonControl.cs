@@ -485,7 +485,7 @@ public class ButtonControl : MonoBehaviour
 					{
 						chargeSpriteAnims[0].Hide(false);
 						chargeSpriteAnims[0].animations[0].framerate = 0;
-						chargeSpriteAnims[0].PlayAnim("PowerUpCharge", (int)manaBar3);
+						chargeSpriteAnims[0].PlayAnim("PowerUpCharge", (int)touchControlHandler.manaBar3);
 					}
 				}
 				else
@@ -535,7 +535,7 @@ public class ButtonControl : MonoBehaviour
 					{
 						chargeSpriteAnims[1].Hide(false);
 						chargeSpriteAnims[1].animations[0].framerate = 0;
-						chargeSpriteAnims[1].PlayAnim("PowerUpCharge", (int)manaBar1);
+						chargeSpriteAnims[1].PlayAnim("PowerUpCharge", (int)touchControlHandler.manaBar1);
 					}
 				}
 				else
@@ -584,7 +584,7 @@ public class ButtonControl : MonoBehaviour
 					{
 						chargeSpriteAnims[2].Hide(false);
 						chargeSpriteAnims[2].animations[0].framerate = 0;
-						chargeSpriteAnims[2].PlayAnim("PowerUpCharge", (int)manaBar2);
+						chargeSpriteAnims[2].PlayAnim("PowerUpCharge", (int)touchControlHandler.manaBar2);
 					}
 				}
 				else

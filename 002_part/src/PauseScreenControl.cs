@@ -105,7 +105,7 @@ public class PauseScreenControl : MonoBehaviour {
 		
 		//Set the state of the sound button based on if the game was already muted
 		if(mainMenu.muted) soundButton.SendMessage("SetState", 1); //if the game is muted then set the sound button state to mute
-		else soundButton.SendMessage("SetState", 0); //else set it to turned on
+		else soundButton.SendMessage("SetState", (object)0); //else set it to turned on
 	}
 	
 	public void PlayerPause(){ //Played player can still move around for tutorial reasons
