@@ -20,9 +20,9 @@ public class StarManager:MonoBehaviour
 		{
 			PlayerPrefsX.SetIntArray("ppDefaultSurvivalHighScore", defaultSurvivalHighScores);
 		}
-		if (PlayerPrefs.HasKey("ppDefaultCrunchTimeHighScore"))
+		if (PlayerPrefs.HasKey("ppDefaultCrunchHighScore"))
 		{
-			PlayerPrefsX.SetIntArray("ppDefaultCrunchTimeHighScore", defaultCrunchHighScores);
+			PlayerPrefsX.SetIntArray("ppDefaultCrunchHighScore", defaultCrunchHighScores);
 		}
 	}
 
