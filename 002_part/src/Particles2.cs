@@ -10,6 +10,7 @@ public class Particles2 : MonoBehaviour {
 	public Color brown;
 	// Use this for initialization
 	void Awake () {
+		particles = gameObject.GetComponent<ParticleEmitter>();
 		// Starts inactive; it is meant to be switched on when needed and switches itself off
 		// again.
 		gameObject.active = false;

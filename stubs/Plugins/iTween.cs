@@ -1,7 +1,8 @@
 // Stand-in for the iTween tweening plugin: each call adds an iTween component to the target that
 // runs on the frame loop over "time" (default 1 s) after "delay", eased linearly, looping by
 // "loopType", sending "onupdate" with the current value (an int when from/to are ints) and
-// "oncomplete" by message.
+// "oncomplete" by message. A tween that starts replaces a running tween of the same kind on its
+// object; value tweens run side by side.
 using System.Collections;
 using UnityEngine;
 
@@ -67,6 +68,8 @@ public class iTween : MonoBehaviour
 	void Begin()
 	{
 		begun = true;
+		if (kind != "value")
+			foreach (iTween o in GetComponents<iTween>()) if (o != this && o.begun && o.kind == kind) { o.enabled = false; Destroy(o); }
 		switch (kind)
 		{
 			case "color":
