@@ -107,8 +107,9 @@ public class ChallengeDiffMess : MonoBehaviour
     /// </summary>
     public void  OnEnable()
     {
-        // Values 1 to 3 hide the two characters that were not chosen. Any other value leaves all
-        // three active.
+        // All three are shown again, then values 1 to 3 hide the two characters that were not
+        // chosen. Any other value leaves all three active.
+        charPrefab.gameObject.SetActiveRecursively(true);
         switch (mainMenu.tiki)
         {
             case 1:
