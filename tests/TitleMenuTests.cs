@@ -295,19 +295,18 @@ public class TitleMenuTests : GameTest
 
 	// ---- B9 menu intro -----------------------------------------------------------------------
 
-	[Fact]
-	public void IntroRunsKuInKicksFliesThePlayButtonInAndSelectsTheFirstMenuButton()
+	static StartingCharacters Intro(out UISelectObject[] buttons, out AudioManager audio)
 	{
-		AudioManager audio = Audio();
-		ControlsManager controls = Controls();
-		UISelectObject[] buttons = new UISelectObject[30];
+		Controls();
+		UISelectObject[] select = buttons = new UISelectObject[30];
 		buttons[0] = Make<UISelectObject>("Play");
 		buttons[29] = Make<UISelectObject>("Intro");
-		MainMenu2 menu = Menu(m => { m.audioMgr = audio; m.selectButtons = buttons; });
+		AudioManager sounds = audio = Audio();
+		MainMenu2 menu = Menu(m => { m.audioMgr = sounds; m.selectButtons = select; });
 		Animation playButton = Clips(new GameObject("PlayButton"), "StartButton");
 		Animation kuRun = Clips(new GameObject("Ku"), "Anim_push01", "Anim_Kick02", "Anim_walk01");
 		// The intro clips' events, as the animation assets hold them.
-		StartingCharacters intro = Make<StartingCharacters>("Characters", s =>
+		return Make<StartingCharacters>("Characters", s =>
 		{
 			Animation a = Clips(s.gameObject, "KuReset", "KuStart");
 			Event(a, "KuReset", 1, "RunIn");
@@ -315,6 +314,15 @@ public class TitleMenuTests : GameTest
 			Event(a, "KuStart", 1, "PlayFlyIn");
 			s.mainMenu = menu; s.ku = kuRun.gameObject; s.kuRun = kuRun; s.playButton = playButton;
 		});
+	}
+
+	[Fact]
+	public void IntroRunsKuInKicksFliesThePlayButtonInAndSelectsTheFirstMenuButton()
+	{
+		UISelectObject[] buttons;
+		AudioManager audio;
+		StartingCharacters intro = Intro(out buttons, out audio);
+		Animation playButton = intro.playButton, kuRun = intro.kuRun;
 		Engine.Step();
 		buttons[29].StartCoroutine(buttons[29].Select());
 		Assert.True(intro.animation.IsPlaying("KuReset"));
@@ -329,9 +337,29 @@ public class TitleMenuTests : GameTest
 		Assert.True(Playing(audio, audio.gameplaySoundsS[15]));
 		Assert.True(Engine.RunUntil(() => buttons[0].isSelected, 0.6f));
 		Assert.True(playButton.IsPlaying("StartButton") && playButton["StartButton"].speed == 1);
-		Assert.Same(buttons[0], controls.currentSelected);
+		Assert.Same(buttons[0], buttons[0].controlsManager.currentSelected);
 		Assert.True(kuRun.IsPlaying("Anim_walk01"));
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void IntroLeavesTheFocusAloneUnlessOnTheIntroAndASkipEndsIt()
+	{
+		UISelectObject[] buttons;
+		AudioManager audio;
+		StartingCharacters intro = Intro(out buttons, out audio);
+		Engine.Run(2.1f);
+		Assert.True(intro.playButton.IsPlaying("StartButton"));
+		Assert.False(buttons[0].isSelected);
+
+		intro.gameObject.SetActive(false);
+		intro.gameObject.SetActive(true);
+		Engine.Run(1.1f);
+		Assert.Equal(0, intro.playButton["StartButton"].speed);
+		Button("Skip", intro, "StartNow").Tap();
+		Engine.Step();
+		Assert.False(intro.gameObject.activeSelf);
+		Assert.Equal(1, intro.playButton["StartButton"].speed);
 	}
 
 	// ---- B10 legacy menus --------------------------------------------------------------------
