@@ -335,7 +335,8 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+        // Kept normalised, so repeated rotations don't drift.
+        public Quaternion localRotation { get { return localRot; } set { localRot = Quaternion.Normalize(value); } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
@@ -347,7 +348,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentT == null ? localRot : parentT.rotation * localRot; }
-            set { localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
@@ -413,9 +414,9 @@ namespace UnityEngine
         public void Rotate(Vector3 euler, Space space)
         {
             Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRot = localRot * q; else rotation = q * rotation;
+            if (space == Space.Self) localRotation = localRot * q; else rotation = q * rotation;
         }
-        public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }
+        public void Rotate(Vector3 axis, float angle) { localRotation = localRot * Quaternion.AngleAxis(angle, axis); }
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
     }
