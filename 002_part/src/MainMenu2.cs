@@ -43,10 +43,53 @@ public class MainMenu2 : MonoBehaviour
 	public int badImpMoveAmountMin, badImpMoveAmountMax, badImpLifetime, currentStage;
 	public bool easy, medium, hard;
 
-	public void FadeInEasy() { }
-	public void FinalFadeIn() { }
-	public void RestartGame() { }
-	public void IncreaseTrialNum() { }
-	public void LevelSelectMenu() { }
-	public void ChallengeMenuReturn() { }
+	/// <summary>
+	/// A level scene (past the splash and the menu) gets the chosen character first, so the
+	/// other heroes are gone before NewLevel looks the player up by tag, then the round starts.
+	/// </summary>
+	void OnLevelWasLoaded(int level)
+	{
+		if (level > 1)
+		{
+			foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
+				player.SendMessage("Tiki", tiki);
+			touchControl.StartCoroutine(touchControl.NewLevel());
+		}
+	}
+
+	// The story panel's StoryPanelFader runs the sequence of the same name as a coroutine.
+	public void FadeInEasy()
+	{
+		storyPanel.SetActiveRecursively(true);
+		storyPanel.SendMessage("FadeInEasy");
+	}
+
+	public void FinalFadeIn()
+	{
+		storyPanel.SetActiveRecursively(true);
+		storyPanel.SendMessage("FinalFadeIn");
+	}
+
+	public void RestartGame()
+	{
+		Application.LoadLevel(0);
+	}
+
+	// Trials are blocks of 18 levels; finishing the last level of one moves the story on.
+	public void IncreaseTrialNum()
+	{
+		trialNum++;
+	}
+
+	// A quit story level leaves the menu as it is; the level select that the level load hid comes back.
+	public void LevelSelectMenu()
+	{
+		touchControl.trialLevelSelect.SetActiveRecursively(true);
+	}
+
+	// A quit challenge goes back to its briefing, which resets itself when shown.
+	public void ChallengeMenuReturn()
+	{
+		touchControl.buttonController.challengeDiff.gameObject.SetActiveRecursively(true);
+	}
 }

@@ -25,7 +25,7 @@ public abstract class EZControl : MonoBehaviour, IUIObject
 	/// <summary>A tap on the control, as EZ GUI reports a touch released over it.</summary>
 	public virtual void Tap()
 	{
-		if (!controlIsEnabled || !gameObject.activeInHierarchy) return;
+		if (!controlIsEnabled || !enabled || !gameObject.activeInHierarchy) return;
 		Tapped();
 		if (scriptWithMethodToInvoke != null && methodToInvoke != "") scriptWithMethodToInvoke.Invoke(methodToInvoke, delay);
 	}
@@ -171,13 +171,19 @@ public class UIScrollList : MonoBehaviour
 	public int flickIndex;
 	float position, from, elapsed, duration;
 	int target = -1;
+	bool gathered;
 
-	public int Count { get { return items.Count; } }
+	public int Count { get { Gather(); return items.Count; } }
 	/// <summary>0 at the first item, 1 at the last.</summary>
 	public float ScrollPosition { get { return position; } set { position = Mathf.Clamp01(value); } }
 
-	void Start()
+	void Start() { Gather(); }
+
+	// The items under the list count from the first time it is asked, even before its Start.
+	void Gather()
 	{
+		if (gathered) return;
+		gathered = true;
 		foreach (UIListItemContainer c in GetComponentsInChildren<UIListItemContainer>(true))
 			if (!items.Contains(c)) AddItem(c);
 	}
@@ -189,7 +195,7 @@ public class UIScrollList : MonoBehaviour
 
 	public void ScrollToItem(int index, float scrollTime)
 	{
-		target = Mathf.Clamp(index, 0, Mathf.Max(0, items.Count - 1));
+		target = Mathf.Clamp(index, 0, Mathf.Max(0, Count - 1));
 		from = position; elapsed = 0; duration = scrollTime;
 		if (scrollTime <= 0) Arrive();
 	}
@@ -200,7 +206,12 @@ public class UIScrollList : MonoBehaviour
 		if (target == Mathf.Clamp(index, 0, Mathf.Max(0, items.Count - 1))) { duration = scrollTime; return; }
 		ScrollToItem(index, scrollTime);
 	}
-	public void TrialButtonControlScrollToItem(int index, float scrollTime) { ScrollToItem(index, scrollTime); }
+	/// <summary>The game's page turn: the list rests on the new page (flickIndex) at once and glides there.</summary>
+	public void TrialButtonControlScrollToItem(int index, float scrollTime)
+	{
+		ScrollToItem(index, scrollTime);
+		flickIndex = Mathf.Clamp(index, 0, Mathf.Max(0, Count - 1));
+	}
 
 	void Arrive()
 	{
