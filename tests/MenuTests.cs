@@ -121,9 +121,11 @@ public class MenuTests : GameTest
 		MenuScene m = MenuScene.Build(2);
 		m.hud.sceneID = 31;
 		m.Show();
-		Engine.Run(0.6f);
+		Engine.Step();
 
 		Assert.Equal(2, m.trials.scrollList[0].flickIndex);
+		Assert.Same(m.trials.dotsUIMaterials[1], m.trials.dotsUI[2].renderer.sharedMaterial);
+		Assert.True(m.trials.leftButton.activeSelf);
 		SetBambooX list = m.bamboo[1];
 		Assert.Same(m.trials.starOn, list.lvlStar[11].sharedMaterial);
 		Assert.Same(m.trials.starOff, list.lvlStar[12].sharedMaterial);
@@ -140,6 +142,20 @@ public class MenuTests : GameTest
 		Assert.Equal("Level31", Application.loadedLevelName);
 		Assert.Equal("Level31", m.hud.levelText);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void HardLevelSelectReadsItsStarsAndLevelsLockedOpensEveryLevel()
+	{
+		PlayerPrefs.SetInt("ppTrial2StarsHard", 4);
+		PlayerPrefsX.SetIntArray("ppLevelStatus3", Status(20));
+		MenuScene m = MenuScene.Build(3);
+		m.hud.levelsLocked = true;
+		m.Show();
+		Assert.Equal(4, m.trials.stars2);
+		Assert.Equal(1, m.trials.lvlStatus[1]);
+		Assert.DoesNotContain(m.trials.lvlStatus.Skip(2), s => s != 0);
+		Assert.True(m.levelButtons[72].controlIsEnabled);
 	}
 
 	[Fact]
@@ -350,6 +366,8 @@ public class MenuTests : GameTest
 		m.menu.storyPanel.SetActiveRecursively(true);
 		m.menu.storyPanel.SendMessage("FadeInMedium");
 		Assert.False(m.fader.loadButton1.enabled || m.fader.loadButtonReset.gameObject.activeSelf);
+		MenuScene.Tap(m.fader.loadButton1.gameObject);
+		Assert.Equal("", Application.loadedLevelName);
 		Engine.Run(16);
 		Assert.Equal(new[] { 1f, 0, 0, 1, 1, 1, 1 }, m.fader.fadePanel.Select(Alpha));
 		Assert.True(m.fader.storyStars.activeSelf && m.fader.checkBox.enabled && m.fader.loadButton2.enabled);

@@ -162,7 +162,8 @@ public class UIListItemContainer : MonoBehaviour
 }
 
 /// <summary>Items are its UIListItemContainers (the children it finds at Start, or AddItem). The
-/// list scrolls to an item over the given seconds; flickIndex is the item it rests on.</summary>
+/// list scrolls to an item over the given seconds; flickIndex is the item it rests on, or heads to
+/// once a scroll is asked for.</summary>
 public class UIScrollList : MonoBehaviour
 {
 	public readonly List<UIListItemContainer> items = new List<UIListItemContainer>();
@@ -195,7 +196,7 @@ public class UIScrollList : MonoBehaviour
 
 	public void ScrollToItem(int index, float scrollTime)
 	{
-		target = Mathf.Clamp(index, 0, Mathf.Max(0, Count - 1));
+		target = flickIndex = Mathf.Clamp(index, 0, Mathf.Max(0, Count - 1));
 		from = position; elapsed = 0; duration = scrollTime;
 		if (scrollTime <= 0) Arrive();
 	}
@@ -206,12 +207,7 @@ public class UIScrollList : MonoBehaviour
 		if (target == Mathf.Clamp(index, 0, Mathf.Max(0, items.Count - 1))) { duration = scrollTime; return; }
 		ScrollToItem(index, scrollTime);
 	}
-	/// <summary>The game's page turn: the list rests on the new page (flickIndex) at once and glides there.</summary>
-	public void TrialButtonControlScrollToItem(int index, float scrollTime)
-	{
-		ScrollToItem(index, scrollTime);
-		flickIndex = Mathf.Clamp(index, 0, Mathf.Max(0, Count - 1));
-	}
+	public void TrialButtonControlScrollToItem(int index, float scrollTime) { ScrollToItem(index, scrollTime); }
 
 	void Arrive()
 	{
