@@ -25,7 +25,7 @@ public abstract class EZControl : MonoBehaviour, IUIObject
 	/// <summary>A tap on the control, as EZ GUI reports a touch released over it.</summary>
 	public virtual void Tap()
 	{
-		if (!controlIsEnabled || !gameObject.activeInHierarchy) return;
+		if (!controlIsEnabled || !enabled || !gameObject.activeInHierarchy) return;
 		Tapped();
 		if (scriptWithMethodToInvoke != null && methodToInvoke != "") scriptWithMethodToInvoke.Invoke(methodToInvoke, delay);
 	}
@@ -162,7 +162,8 @@ public class UIListItemContainer : MonoBehaviour
 }
 
 /// <summary>Items are its UIListItemContainers (the children it finds at Start, or AddItem). The
-/// list scrolls to an item over the given seconds; flickIndex is the item it rests on.</summary>
+/// list scrolls to an item over the given seconds; flickIndex is the item it rests on, or heads to
+/// once a scroll is asked for.</summary>
 public class UIScrollList : MonoBehaviour
 {
 	public readonly List<UIListItemContainer> items = new List<UIListItemContainer>();
@@ -171,13 +172,19 @@ public class UIScrollList : MonoBehaviour
 	public int flickIndex;
 	float position, from, elapsed, duration;
 	int target = -1;
+	bool gathered;
 
-	public int Count { get { return items.Count; } }
+	public int Count { get { Gather(); return items.Count; } }
 	/// <summary>0 at the first item, 1 at the last.</summary>
 	public float ScrollPosition { get { return position; } set { position = Mathf.Clamp01(value); } }
 
-	void Start()
+	void Start() { Gather(); }
+
+	// The items under the list count from the first time it is asked, even before its Start.
+	void Gather()
 	{
+		if (gathered) return;
+		gathered = true;
 		foreach (UIListItemContainer c in GetComponentsInChildren<UIListItemContainer>(true))
 			if (!items.Contains(c)) AddItem(c);
 	}
@@ -189,7 +196,7 @@ public class UIScrollList : MonoBehaviour
 
 	public void ScrollToItem(int index, float scrollTime)
 	{
-		target = Mathf.Clamp(index, 0, Mathf.Max(0, items.Count - 1));
+		target = flickIndex = Mathf.Clamp(index, 0, Mathf.Max(0, Count - 1));
 		from = position; elapsed = 0; duration = scrollTime;
 		if (scrollTime <= 0) Arrive();
 	}
