@@ -16,41 +16,21 @@ public class HighScoreManager : MonoBehaviour
 
 	private GameObject activeTxt;
 
-	public void Text1()
-	{
-		if (activeTxt) activeTxt.SetActiveRecursively(false);
-		activeTxt = panelTxt[0];
-		activeTxt.SetActiveRecursively(true);
-	}
+	public void Text1() { ShowPanel(0, null); }
+	public void Text2() { ShowPanel(1, "TimeAttack"); }
+	public void Text3() { ShowPanel(2, "Survival"); }
+	public void Text4() { ShowPanel(3, "CrunchTime"); }
 
-	public void Text2()
+	// Panel 0 is the start page; the others show their challenge's best, latest and ten best scores.
+	void ShowPanel(int panel, string challenge)
 	{
 		if (activeTxt) activeTxt.SetActiveRecursively(false);
-		activeTxt = panelTxt[1];
+		activeTxt = panelTxt[panel];
 		activeTxt.SetActiveRecursively(true);
-		highScoreTxt[1].Text = PlayerPrefs.GetInt("ppTimeAttackHighScore").ToString();
-		latestScoreTxt[1].Text = PlayerPrefs.GetInt("ppTimeAttackScoreLatest").ToString();
-		listTxt[1].Text = string.Join("\n", System.Array.ConvertAll(PlayerPrefsX.GetIntArray("ppListTimeAttackHighScores"), s => s.ToString()));
-	}
-
-	public void Text3()
-	{
-		if (activeTxt) activeTxt.SetActiveRecursively(false);
-		activeTxt = panelTxt[2];
-		activeTxt.SetActiveRecursively(true);
-		highScoreTxt[2].Text = PlayerPrefs.GetInt("ppSurvivalHighScore").ToString();
-		latestScoreTxt[2].Text = PlayerPrefs.GetInt("ppSurvivalScoreLatest").ToString();
-		listTxt[2].Text = string.Join("\n", System.Array.ConvertAll(PlayerPrefsX.GetIntArray("ppListSurvivalHighScores"), s => s.ToString()));
-	}
-
-	public void Text4()
-	{
-		if (activeTxt) activeTxt.SetActiveRecursively(false);
-		activeTxt = panelTxt[3];
-		activeTxt.SetActiveRecursively(true);
-		highScoreTxt[3].Text = PlayerPrefs.GetInt("ppCrunchTimeHighScore").ToString();
-		latestScoreTxt[3].Text = PlayerPrefs.GetInt("ppCrunchTimeScoreLatest").ToString();
-		listTxt[3].Text = string.Join("\n", System.Array.ConvertAll(PlayerPrefsX.GetIntArray("ppListCrunchTimeHighScores"), s => s.ToString()));
+		if (challenge == null) return;
+		highScoreTxt[panel].Text = PlayerPrefs.GetInt("pp" + challenge + "HighScore").ToString();
+		latestScoreTxt[panel].Text = PlayerPrefs.GetInt("pp" + challenge + "ScoreLatest").ToString();
+		listTxt[panel].Text = string.Join("\n", System.Array.ConvertAll(PlayerPrefsX.GetIntArray("ppList" + challenge + "HighScores"), s => s.ToString()));
 	}
 
 	/// <summary>
