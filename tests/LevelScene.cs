@@ -85,6 +85,8 @@ public static class LevelScene
 				CubeObject cube = Fill(go.AddComponent<CubeObject>());
 				cube.color = color;
 				cube.explosionParticleExtra = null;
+				Link(cube.addonNegativeHard.AddComponent<CountDown_addOnHard>());
+				Link(cube.addonNegativeExploder.AddComponent<CountDown_addOnExploder>());
 			});
 		}
 		for (int i = 0; i < 8; i++) Engine.Prefab("Objects/Warning" + i, null);
@@ -132,10 +134,11 @@ public static class LevelScene
 	{
 		BootScene.Managers();
 		BootScene.PrefsLoader();
-		BootScene.Audio();
+		AudioManager audio = BootScene.Audio();
 		GameObject m = Inactive("Menu", null);
 		m.tag = "Menu";
 		Menu = m.AddComponent<MainMenu2>();
+		Menu.audioMgr = audio;
 		Menu.tiki = tiki;
 		Menu.rows = Menu.cols = 5;
 		Menu.timer = 120;
@@ -154,6 +157,8 @@ public static class LevelScene
 		Menu.gemVanish = 10;
 		Menu.currentStage = 1;
 		Menu.easy = true;
+		Menu.storyPanel = Inactive("StoryPanel", m);
+		Fill(Menu.storyPanel.AddComponent<StoryPanelFader>(), "fadePanel", 7, "fadeInSpeed", 7, "waitTime", 7);
 
 		GameObject hud = Inactive("GUICamera", null);
 		hud.tag = "GUICamera";

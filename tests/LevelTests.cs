@@ -201,6 +201,8 @@ public class LevelTests : GameTest
 		Touch.StartCoroutine(Touch.LoadNextLevel());
 		Engine.Run(1f);
 		Assert.Equal("Level19", Application.loadedLevelName);
+		Assert.True(LevelScene.Menu.storyPanel.activeSelf);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ using UnityEngine;
 /// game buttons hidden), LevelMenu, and the story level select: Trial_button_Control over three
 /// scroll lists of three pages of six level buttons (levels 19-72), each list with its SetBambooX,
 /// page arrows, dots and the gamepad split. Levels N load the scenes "LevelN" (build index N+1),
-/// which LevelScene builds.
+/// which HandOverScene builds.
 /// </summary>
 public class MenuScene
 {
@@ -36,7 +36,7 @@ public class MenuScene
 	{
 		Engine.SceneNames.Clear();
 		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Levels));
-		for (int i = 2; i < Engine.SceneNames.Count; i++) Engine.SceneBuilders[i] = LevelScene.Build;
+		for (int i = 2; i < Engine.SceneNames.Count; i++) Engine.SceneBuilders[i] = HandOverScene.Build;
 
 		MenuScene m = new MenuScene();
 		m.root = new GameObject("MenuRoot");
@@ -295,7 +295,7 @@ public class MenuScene
 /// joystick and the three heroes (ku, kane, lono), found by their tags as the game finds them. The
 /// grid takes its size from the menu (3 by 3, empty); the round itself is not built here.
 /// </summary>
-public static class LevelScene
+public static class HandOverScene
 {
 	public static void Build()
 	{
