@@ -6,21 +6,25 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// A story level as the game's scenes hold it (no scene is shipped). Build order: 0 "Splash",
-/// 1 "Menu", then "Level1".."Level19" (SceneManager.allScenes) at 2..20, each with a builder, so
-/// Application.LoadLevel by name or index works. The first level load also builds what the boot
-/// and menu scenes leave behind (they survive loads): the BootScene objects, the menu object
-/// (tag "Menu", MainMenu2 with the menu-round tuning values GridSetup copies over the table row),
-/// and the HUD (tag "GUICamera": TouchControlHandler, with ButtonControl, PauseScreenControl,
-/// StarManager and ControlsManager (tag "ControlsMgr") as children). A level scene is a root
-/// holding LevelJoin, the Grid (tag "Grid"), the Player (tag
-/// "Player", one hero standing for all three), the joystick (tag "Joystick") and the camera (tag
-/// "MainCamera"). Prefabs for Resources.Load("Objects/...") are registered: Cube1-5 (tag "Cube"),
-/// CubeEvil/Exploder/Imp/Hole (tag "CubeBad", colours 6-9), Warning0-7, Bomb, GemLabel.
-/// Fill gives a component fresh objects for its null public object fields (arrays sized by name),
-/// each with a renderer and an animation holding the clips the HUD plays; links a nested game
-/// script to the singletons above. Use: Load(level, difficulty, tiki, setup), then Play() to tap the
-/// objective screen away and start the round.
+/// A story level as the game's scenes hold it (no scene is shipped), for the level jobs' tests.
+/// Build order: 0 "Splash", 1 "MainMenu", then "Level1".."Level19" (SceneManager.allScenes) at
+/// 2..20, each with a builder, so Application.LoadLevel by name or index works. The first level
+/// load also builds what the boot and menu scenes leave behind, kept across loads: the BootScene
+/// objects; the menu (tag "Menu": MainMenu2 with the menu-round tuning values that GridSetup copies
+/// over the level's table row, its audio manager and story panel; its OnLevelWasLoaded gives the
+/// player its character and starts TouchControlHandler.NewLevel); the HUD (tag "GUICamera":
+/// TouchControlHandler, with ControlsManager (tag "ControlsMgr"), PauseScreenControl (its play,
+/// reset and level-select buttons call PauseDown, RestartLevel, LevelSelectMenu), ButtonControl,
+/// an inactive StarManager with 19 zones, and the sound toggle as children). A level is a root
+/// holding the Grid (tag "Grid"), the Player (tag "Player", at cell 3,3, one hero standing for all
+/// three), the joystick (tag "Joystick") and the camera (tag "MainCamera"). Registered prefabs
+/// for Resources.Load("Objects/" + name): CubeNames (Cube1-5 tagged "Cube", CubeEvil, CubeExploder,
+/// CubeImp, CubeHole tagged "CubeBad", colours 6-9), Warning0-7, Bomb, GemLabel.
+/// Fill gives a component fresh child objects for its null public object fields (arrays sized
+/// by name), each with a renderer and an animation holding the clips the HUD plays; Link points
+/// a game script's fields at the singletons above. Use: Load(level, difficulty, character,
+/// setup) where setup sets inspector values (Menu, Grid) before the level wakes; Play() taps the
+/// objective screen away and runs until the round is on.
 /// </summary>
 public static class LevelScene
 {
@@ -73,7 +77,7 @@ public static class LevelScene
 
 	static void Register()
 	{
-		Engine.SceneNames.AddRange(new[] { "Splash", "Menu" }.Concat(Enumerable.Range(1, 19).Select(i => "Level" + i)));
+		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 19).Select(i => "Level" + i)));
 		for (int i = 1; i <= 19; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
 		prefab = true;
 		for (int i = 0; i < CubeNames.Length; i++)
@@ -99,7 +103,6 @@ public static class LevelScene
 	{
 		if (Touch == null) BuildMenu();
 		GameObject root = Inactive("Level" + level, null);
-		root.AddComponent<LevelJoin>();
 		GameObject g = Inactive("Grid", root);
 		g.tag = "Grid";
 		Grid = g.AddComponent<GridManager>();
@@ -300,22 +303,5 @@ public static class LevelScene
 			if (c != null && t.IsInstanceOfType(c)) return c;
 		if (t == typeof(AudioManager)) { GameObject a = GameObject.FindWithTag("Audio"); return a == null ? null : a.GetComponent<AudioManager>(); }
 		return null;
-	}
-}
-
-/// <summary>
-/// What the menu controller does when a level scene loads (MainMenu2 joins the two, issue 4):
-/// the player gets the chosen character, then TouchControlHandler.NewLevel starts the round. It
-/// sits on the level's root and does only what MainMenu2 has not already done.
-/// </summary>
-public class LevelJoin : MonoBehaviour
-{
-	void OnLevelWasLoaded(int level)
-	{
-		MainMenu2 menu = GameObject.FindWithTag("Menu").GetComponent<MainMenu2>();
-		MainCharacterScript player = GameObject.FindWithTag("Player").GetComponent<MainCharacterScript>();
-		if (player.PlayerPrint() != menu.tiki) player.SendMessage("Tiki", menu.tiki);
-		if (menu.touchControl.grid != GameObject.FindWithTag("Grid").GetComponent<GridManager>())
-			menu.touchControl.StartCoroutine(menu.touchControl.NewLevel());
 	}
 }

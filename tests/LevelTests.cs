@@ -115,6 +115,29 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void EachActiveSideFillsItsLaneInTurnAndPushesItIn()
+	{
+		LevelScene.Load(2, 1, 1, () =>
+		{
+			MainMenu2 m = LevelScene.Menu;
+			m.left_side = m.down_side = m.right_side = true;
+			m.trigSpawn = false;
+		});
+		LevelScene.Play();
+		foreach (GameObject c in Cubes()) Object.Destroy(c);
+		System.Func<int, int, bool> full = (x, y) => Grid.grid[x, y] != null;
+		System.Func<bool>[] lanes = { () => full(3, 6), () => full(0, 3), () => full(3, 0), () => full(6, 3) };
+		for (int side = 0; side < 4; side++)
+		{
+			Assert.True(Engine.RunUntil(lanes[side], 5f));
+			Assert.All(lanes.Skip(side + 1), lane => Assert.False(lane()));
+		}
+		Assert.True(Engine.RunUntil(() => full(5, 3), 13f));
+		Assert.True(full(3, 5) && full(1, 3) && full(3, 1));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void ReachingTheTargetScoreWinsTheStoryLevel()
 	{
 		LevelScene.Load(4);
