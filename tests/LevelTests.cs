@@ -10,6 +10,12 @@ public class LevelTests : GameTest
 
 	static GameObject[] Cubes() { return GameObject.FindGameObjectsWithTag("Cube"); }
 
+	static bool AddOn(GameObject cube)
+	{
+		CubeObject c = cube.GetComponent<CubeObject>();
+		return c.isPositiveSpawn || c.isPositiveSpeed || c.isPositiveNuke || c.isPositiveGems || c.isPositiveTime || c.isPositiveScore;
+	}
+
 	[Fact]
 	public void GridBuildsTheLevelFromItsRowAndTheMenuAndLoadsTheUpgrades()
 	{
@@ -23,7 +29,6 @@ public class LevelTests : GameTest
 		Assert.Equal(new[] { 7, 7 }, new[] { Grid.grid.GetLength(0), Grid.grid.GetLength(1) });
 		Assert.Equal(1000, Grid.pointsToNextLevel);
 		GameObject[] cubes = Cubes();
-		Assert.NotEmpty(cubes);
 		Assert.All(cubes, c => Assert.Same(c, Grid.grid[(int)c.transform.position.x + 1, (int)c.transform.position.z + 1]));
 		Assert.Subset(new[] { "Cube1(Clone)", "Cube2(Clone)", "Cube3(Clone)", "Cube4(Clone)" }.ToHashSet(), cubes.Select(c => c.name).ToHashSet());
 		Assert.Contains(cubes, c => c.name == "Cube4(Clone)");
@@ -90,21 +95,21 @@ public class LevelTests : GameTest
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Warning6(Clone)") != null, 2f));
 		Assert.True(Engine.RunUntil(() => GameObject.FindWithTag("Bomb") != null, 2f));
 		Assert.Null(GameObject.Find("Warning6(Clone)"));
-		Assert.All(Cubes(), c => Assert.False(c.GetComponent<CubeObject>().isPositiveSpeed || c.GetComponent<CubeObject>().isPositiveSpawn));
+		Assert.DoesNotContain(Cubes(), AddOn);
 		LevelScene.Play();
-		foreach (GameObject c in Cubes()) { Object.Destroy(c); Grid.grid[(int)c.transform.position.x + 1, (int)c.transform.position.z + 1] = null; }
+		foreach (GameObject c in Cubes()) Object.Destroy(c);
 
 		Assert.True(Engine.RunUntil(() => Grid.grid[1, 6] != null, 5f));
 		GameObject[] lane = Enumerable.Range(1, 5).Select(x => Grid.grid[x, 6]).ToArray();
 		Assert.All(lane, b => Assert.NotNull(b));
-		Assert.True(Engine.RunUntil(() => !lane[0].GetComponent<CubeObject>().cubeInner.renderer.enabled, 3f));
+		Assert.False(lane[0].GetComponent<CubeObject>().cubeInner.renderer.enabled);
+		Assert.True(Engine.RunUntil(() => lane[0].GetComponent<CubeObject>().cubeInner.renderer.enabled, 3f));
 		Assert.True(Engine.RunUntil(() => Grid.grid[1, 5] == lane[0], 4f));
-		Assert.Equal(lane.Skip(2), Enumerable.Range(3, 3).Select(x => Grid.grid[x, 5]));
+		Assert.Equal(lane, Enumerable.Range(1, 5).Select(x => Grid.grid[x, 5]));
 		Assert.NotSame(lane[0], Grid.grid[1, 6]);
 		Engine.Run(1f);
 		Assert.Equal(new Vector3(0, 0, 4), lane[0].transform.position);
-		Assert.Contains(Cubes(), c => c.GetComponent<CubeObject>().isPositiveSpawn || c.GetComponent<CubeObject>().isPositiveSpeed
-			|| c.GetComponent<CubeObject>().isPositiveNuke || c.GetComponent<CubeObject>().isPositiveTime || c.GetComponent<CubeObject>().isPositiveScore);
+		Assert.Contains(Cubes(), AddOn);
 
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Warning1(Clone)") != null, 8f));
 		Vector3[] drops = GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == "Warning1(Clone)").Select(t => t.position).ToArray();
@@ -210,6 +215,9 @@ public class LevelTests : GameTest
 		LevelScene.Load(19, 2, 1, () => { LevelScene.Menu.trialNum = 1; LevelScene.Menu.timer = 12; });
 		LevelScene.Play();
 		Grid.score = 1000;
+		Engine.Step();
+		Engine.Step();
+		Assert.Equal("high score", Touch.scoreNeed.Text);
 		Assert.True(Engine.RunUntil(() => Touch.endLevelScreen.activeSelf, 12f));
 		Assert.True(Engine.RunUntil(() => PlayerPrefsX.GetIntArray("ppHighScoresMed")[19] > 1000, 5f));
 		int best = PlayerPrefsX.GetIntArray("ppHighScoresMed")[19];
