@@ -300,6 +300,7 @@ public class EffectsTests : GameTest
 		Make<SharkScript>("SharkPath", s =>
 		{
 			s.shark = shark; s.sardine1 = sardine;
+			s.animation.playAutomatically = false;
 			s.animation.AddClip(Clip("SharkSardine", 6, "Sardine", 2, "SardineOff", 6));
 		}, typeof(Animation));
 		GameObject shake = new GameObject("ShakeParent"), pele = new GameObject("PeleParent", typeof(Animation));

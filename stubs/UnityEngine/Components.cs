@@ -300,6 +300,7 @@ namespace UnityEngine
         public readonly List<KeyValuePair<AudioClip, float>> oneShots = new List<KeyValuePair<AudioClip, float>>();
 
         public bool isPlaying { get { return playing && !paused; } }
+        internal override void BuiltinMessage(string name) { if (name == "OnEnable" && playOnAwake && clip != null) Play(); }
         public void Play()
         {
             if (paused && playing) { paused = false; return; }
@@ -398,10 +399,11 @@ namespace UnityEngine
         public AnimationClip AddClip(AnimationClip c) { AddClip(c, c.name); return c; }
         public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
 
-        void Awake()
+        // As in Unity, the default clip plays each time the object is switched on.
+        internal override void BuiltinMessage(string name)
         {
-            if (clip != null && this[clip.name] == null) AddClip(clip, clip.name);
-            if (playAutomatically && clip != null) Play(clip.name);
+            if (name == "Awake" && clip != null && this[clip.name] == null) AddClip(clip, clip.name);
+            if (name == "OnEnable" && playAutomatically && clip != null) Play(clip.name);
         }
 
         public bool isPlaying { get { return states.Any(s => s.enabled); } }

@@ -261,6 +261,8 @@ namespace UnityEngine
     {
         bool isEnabled = true;
         internal bool awoken, started;
+        // Built-in behaviours (animation, audio) take their lifecycle messages here.
+        internal virtual void BuiltinMessage(string name) { }
         public bool enabled
         {
             get { return isEnabled; }
