@@ -86,15 +86,16 @@ public static class LevelScene
 			Engine.Prefab("Objects/" + CubeNames[i], go =>
 			{
 				go.tag = color <= 5 ? "Cube" : "CubeBad";
-				CubeObject cube = Fill(go.AddComponent<CubeObject>());
+				CubeObject cube = Fill(ActionScene.Gems(go.AddComponent<CubeObject>(), color));
 				cube.color = color;
 				cube.explosionParticleExtra = null;
 				Link(cube.addonNegativeHard.AddComponent<CountDown_addOnHard>());
 				Link(cube.addonNegativeExploder.AddComponent<CountDown_addOnExploder>());
+				ActionScene.Cube(cube);
 			});
 		}
 		for (int i = 0; i < 8; i++) Engine.Prefab("Objects/Warning" + i, null);
-		Engine.Prefab("Objects/Bomb", go => { go.tag = "Bomb"; Fill(go.AddComponent<BombObject>()); });
+		Engine.Prefab("Objects/Bomb", go => { go.tag = "Bomb"; ActionScene.Bomb(Fill(go.AddComponent<BombObject>())); });
 		Engine.Prefab("Objects/GemLabel", go => Fill(go.AddComponent<GemScore>()));
 		prefab = false;
 	}
@@ -193,6 +194,7 @@ public static class LevelScene
 			Animation rays = Touch.sunBombRayStay[i].animation;
 			foreach (string clip in Clips) rays.RemoveClip(clip);
 			rays.clip = rays.AddClip(new AnimationClip("RayGrow" + (i + 1), 3));
+			ActionScene.Ray(Touch.sunBombRayStay[i]);
 		}
 		foreach (GameObject message in Touch.playerMessage) message.AddComponent<MessageToggler>();
 		foreach (UIButton end in new[] { Touch.lvlEndButton, Touch.lvlEndButtonPC }) Link(end.gameObject.AddComponent<UISelectObject>());

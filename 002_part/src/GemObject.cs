@@ -334,23 +334,23 @@ public class GemObject : MonoBehaviour
             wasGrabbed = true;
             if (character == 1)
             {
-                manaBoost1 = ManaBoost("ppLineBombMana");
-                manaBoost2 = ManaBoost("ppSpeedUpMana");
-                manaBoost3 = ManaBoost("ppBombBlockMana");
+                manaBoost1 = ManaBoost("ppLineBombMana1");
+                manaBoost2 = ManaBoost("ppSpeedUpMana1");
+                manaBoost3 = ManaBoost("ppBombBlockMana1");
                 scoreBoost = GemBoost("ppAttGem1");
             }
             else if (character == 2)
             {
-                manaBoost1 = ManaBoost("ppLineBombMana");
-                manaBoost2 = ManaBoost("ppColorSwitchMana");
-                manaBoost3 = ManaBoost("ppBombBlockMana");
+                manaBoost1 = ManaBoost("ppLineBombMana2");
+                manaBoost2 = ManaBoost("ppColorSwitchMana2");
+                manaBoost3 = ManaBoost("ppBombBlockMana2");
                 scoreBoost = GemBoost("ppAttGem2");
             }
             else if (character == 3)
             {
-                manaBoost1 = ManaBoost("ppRadiusBombMana");
-                manaBoost2 = ManaBoost("ppColorSwitchMana");
-                manaBoost3 = ManaBoost("ppBombBlockMana");
+                manaBoost1 = ManaBoost("ppRadiusBombMana3");
+                manaBoost2 = ManaBoost("ppColorSwitchMana3");
+                manaBoost3 = ManaBoost("ppBombBlockMana3");
                 scoreBoost = GemBoost("ppAttGem3");
             }
             // Time and mana use chainScore and chainMana but not scoreBoost. Score uses all three.
@@ -555,7 +555,7 @@ public class GemObject : MonoBehaviour
         chainMana = 1;
         chainScore = 1;
         int level = 1;
-        if (PlayerPrefs.HasKey("ppAddGem")) level = PlayerPrefs.GetInt("ppAddGem");
+        if (PlayerPrefs.HasKey("ppAddGem" + touchController.tiki)) level = PlayerPrefs.GetInt("ppAddGem" + touchController.tiki);
         if (level == 1) chainScore = 1.5f;
         else if (level == 2) chainScore = 1.5f;
         else if (level == 3)

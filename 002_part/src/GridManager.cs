@@ -1161,9 +1161,9 @@ public class GridManager : MonoBehaviour {
 						break;
 					}
 					
-					// An unmovable block anywhere in the run blocks the push, and so does any
-					// block tagged CubeBad. The whole row then stays put, but the lane is still
-					// refilled below.
+					// An unmovable block anywhere in the run blocks the push, and so does a
+					// CubeBad block other than an exploder (7) or an imp (8). The whole row then
+					// stays put, but the lane is still refilled below.
 					if(temp.CompareTag("CubeUnmovable"))
 					{
 						okayToMove = true;
@@ -1172,7 +1172,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1245,7 +1245,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1348,7 +1348,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1416,7 +1416,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1518,7 +1518,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1588,7 +1588,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1691,7 +1691,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -1759,7 +1759,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeBad"))
 					{
-						if(ColorCheck(temp) != 7 || ColorCheck(temp) != 8)
+						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
 							okayToMove = true;
 							break;
@@ -3879,7 +3879,7 @@ public class GridManager : MonoBehaviour {
 					//Blow up the last and quit.
 					if(nukeCounter == amount)
 					{
-						up.SendMessage("Nuked", 0);
+						up.SendMessage("Nuked", (object)0);
 					}
 					else
 					{

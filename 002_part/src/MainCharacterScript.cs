@@ -783,7 +783,7 @@ public class MainCharacterScript : MonoBehaviour {
                         {
                             // Gem: notified and collected, and the hero takes its cell. canPush
                             // stays false in this branch.
-                            othObj.SendMessage("PlaneHit", 0);
+                            othObj.SendMessage("PlaneHit", (object)0);
                             othObj.SendMessage("Grabbed", playerNum);
                             grid.grid[x, y] = null;
                             grid.grid[x, y + 1] = replace;
@@ -857,7 +857,7 @@ public class MainCharacterScript : MonoBehaviour {
                         }
                         else if (othObj.tag == "Gem")
                         {
-                            othObj.SendMessage("PlaneHit", 0);
+                            othObj.SendMessage("PlaneHit", (object)0);
                             othObj.SendMessage("Grabbed", playerNum);
                             grid.grid[x, y] = null;
                             grid.grid[x, y - 1] = replace;
@@ -925,7 +925,7 @@ public class MainCharacterScript : MonoBehaviour {
                         }
                         else if (othObj.tag == "Gem")
                         {
-                            othObj.SendMessage("PlaneHit", 0);
+                            othObj.SendMessage("PlaneHit", (object)0);
                             othObj.SendMessage("Grabbed", playerNum);
                             grid.grid[x, y] = null;
                             grid.grid[x + 1, y] = replace;
@@ -994,7 +994,7 @@ public class MainCharacterScript : MonoBehaviour {
                         }
                         else if (othObj.tag == "Gem")
                         {
-                            othObj.SendMessage("PlaneHit", 0);
+                            othObj.SendMessage("PlaneHit", (object)0);
                             othObj.SendMessage("Grabbed", playerNum);
                             grid.grid[x, y] = null;
                             grid.grid[x - 1, y] = replace;
@@ -1179,7 +1179,7 @@ public class MainCharacterScript : MonoBehaviour {
                         if (othObj != null && othObj.tag == "Gem")
                         {
                             canPush = true;
-                            othObj.SendMessage("PlaneHit", 0);
+                            othObj.SendMessage("PlaneHit", (object)0);
                             othObj.SendMessage("Grabbed", playerNum);
                             grid.grid[x, finY] = null;
                             othObj = gameObject;
@@ -1383,7 +1383,7 @@ public class MainCharacterScript : MonoBehaviour {
                                     if (replace.tag == "Gem")
                                     {
                                         canPush = true;
-                                        replace.SendMessage("PlaneHit", 0);
+                                        replace.SendMessage("PlaneHit", (object)0);
                                         replace.SendMessage("Grabbed", playerNum);
                                         replace = null;
                                         direction = 0;
@@ -1476,7 +1476,7 @@ public class MainCharacterScript : MonoBehaviour {
                         if (grid.grid[x, finY + 1] != null && grid.grid[x, finY + 1].tag == "Gem")
                         {
                             canPush = true;
-                            grid.grid[x, finY + 1].SendMessage("PlaneHit", 0);
+                            grid.grid[x, finY + 1].SendMessage("PlaneHit", (object)0);
                             grid.grid[x, finY + 1].SendMessage("Grabbed", playerNum);
                             Destroy(grid.grid[x, finY + 1]);
                             grid.grid[x, finY] = null;
@@ -1737,7 +1737,7 @@ public class MainCharacterScript : MonoBehaviour {
                                     if (replace.tag == "Gem")
                                     {
                                         canPush = true;
-                                        replace.SendMessage("PlaneHit", 0);
+                                        replace.SendMessage("PlaneHit", (object)0);
                                         replace.SendMessage("Grabbed", playerNum);
                                         replace = null;
                                         direction = 0;
@@ -1804,7 +1804,7 @@ public class MainCharacterScript : MonoBehaviour {
                             if (othObj.tag == "Gem")
                             {
                                 canPush = true;
-                                othObj.SendMessage("PlaneHit", 0);
+                                othObj.SendMessage("PlaneHit", (object)0);
                                 othObj.SendMessage("Grabbed", playerNum);
                                 grid.grid[x, finY] = null;
                                 othObj = gameObject;
@@ -2407,7 +2407,7 @@ public class MainCharacterScript : MonoBehaviour {
                             if (othObj.tag == "Gem")
                             {
                                 canPush = true;
-                                othObj.SendMessage("PlaneHit", 0);
+                                othObj.SendMessage("PlaneHit", (object)0);
                                 othObj.SendMessage("Grabbed", playerNum);
                                 grid.grid[finY, y] = null;
                                 othObj = gameObject;
@@ -2596,7 +2596,7 @@ public class MainCharacterScript : MonoBehaviour {
                                     if (replace.tag == "Gem")
                                     {
                                         canPush = true;
-                                        replace.SendMessage("PlaneHit", 0);
+                                        replace.SendMessage("PlaneHit", (object)0);
                                         replace.SendMessage("Grabbed", playerNum);
                                         replace = null;
                                         direction = 0;
@@ -2922,7 +2922,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         if (replace.tag == "Gem")
                                         {
                                             canPush = true;
-                                            replace.SendMessage("PlaneHit", 0);
+                                            replace.SendMessage("PlaneHit", (object)0);
                                             replace.SendMessage("Grabbed", playerNum);
                                             replace = null;
                                             direction = 0;
@@ -2991,7 +2991,7 @@ public class MainCharacterScript : MonoBehaviour {
                             if (othObj.tag == "Gem")
                             {
                                 canPush = true;
-                                othObj.SendMessage("PlaneHit", 0);
+                                othObj.SendMessage("PlaneHit", (object)0);
                                 othObj.SendMessage("Grabbed", playerNum);
                                 grid.grid[finY, y] = null;
                                 othObj = gameObject;

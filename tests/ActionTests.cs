@@ -1,0 +1,188 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+public class ActionTests : GameTest
+{
+	readonly ITestOutputHelper output;
+	public ActionTests(ITestOutputHelper o) { output = o; }
+	static GridManager Grid { get { return LevelScene.Grid; } }
+	static MainCharacterScript Player { get { return LevelScene.Player; } }
+
+	static void Board(int level, int difficulty = 1, int character = 1, System.Action setup = null)
+	{
+		LevelScene.Load(level, difficulty, character, () => { ActionScene.Quiet(); if (setup != null) setup(); });
+		LevelScene.Play();
+		ActionScene.Clear();
+	}
+
+	static void Stick(string axis, float value, float seconds)
+	{
+		Input.SetAxis(axis, value);
+		Engine.Run(seconds);
+		Input.SetAxis(axis, 0);
+	}
+
+	static bool Playing(string clip)
+	{
+		return GameObject.FindWithTag("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
+	}
+
+	void Dump() { output.WriteLine(string.Join("\n", Engine.Errors)); }
+
+	[Fact]
+	public void TheStickWalksTheHeroAndAMovableBlockAheadSwapsIntoItsCell()
+	{
+		Board(7);
+		CubeObject block = ActionScene.Put(1, 4, 3);
+		Input.SetAxis("Left Stick Horizontal", 1);
+		Assert.True(Engine.RunUntil(() => Grid.grid[3, 3] == block.gameObject, 0.5f));
+		Input.SetAxis("Left Stick Horizontal", 0);
+		Assert.Equal(new Vector3(2, 0, 2), block.transform.position);
+		Assert.True(block.childBlock.animation.IsPlaying("Switch 1"));
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(3, 0, 2), 1f));
+		Assert.Same(Player.gameObject, Grid.grid[4, 3]);
+		Stick("Left Stick Vertical", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(3, 0, 3), 1f));
+		Assert.Same(Player.gameObject, Grid.grid[4, 4]);
+		Assert.Null(Grid.grid[4, 3]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	static Touch Finger(TouchPhase phase, Vector2 at, Vector2 delta = default(Vector2))
+	{
+		return new Touch { phase = phase, position = at, deltaPosition = delta };
+	}
+
+	static void Tap(params Touch[] touches)
+	{
+		Input.SetTouches(touches);
+		Engine.Step();
+	}
+
+	[Fact]
+	public void ATapBesideTheHeroTurnsItAndASwipeWalksItUntilTheFingerLifts()
+	{
+		Board(7);
+		Vector3 at = Camera.main.WorldToScreenPoint(Player.transform.position);
+		Vector2 left = new Vector2(at.x - 100, at.y);
+		Tap(Finger(TouchPhase.Began, left));
+		Tap(Finger(TouchPhase.Ended, left));
+		Assert.Equal(4, Player.turnedTo);
+		Assert.Equal(Quaternion.Euler(0, 0, 0), Player.transform.rotation);
+		Assert.Equal(new Vector3(2, 0, 2), Player.transform.position);
+
+		Vector2 far = new Vector2(40, 40);
+		Tap(Finger(TouchPhase.Began, far));
+		Tap(Finger(TouchPhase.Moved, far, new Vector2(0, 30)));
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 4), 2f));
+		Tap(Finger(TouchPhase.Ended, far));
+		Engine.Run(1f);
+		Assert.Equal(new Vector3(2, 0, 4), Player.transform.position);
+		Assert.Same(Player.gameObject, Grid.grid[3, 5]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void WalkingOntoAGemCollectsItOntoABombPicksItUpAndABlockedStepPlaysTheDenial()
+	{
+		Board(7, 1, 1, () => LevelScene.Menu.rechargeActive = false);
+		GameObject gem = ActionScene.Put("Gem1_1", 4, 3);
+		ActionScene.Put("Bomb", 5, 3);
+		ActionScene.Put(6, 5, 4);
+		Input.SetAxis("Left Stick Horizontal", 1);
+		Assert.True(Engine.RunUntil(() => gem == null, 1f));
+		Assert.Equal(300, Grid.score);
+		GemScore label = Object.FindObjectOfType(typeof(GemScore)) as GemScore;
+		Assert.Equal("+ 300", label.label.Text);
+		Assert.True(Engine.RunUntil(() => Grid.bombCount == 1, 1f));
+		Assert.Null(GameObject.FindWithTag("Bomb"));
+		Input.SetAxis("Left Stick Horizontal", 0);
+		Input.SetAxis("Left Stick Vertical", 1);
+		Assert.True(Engine.RunUntil(() => Playing("ku15"), 2f));
+		Input.SetAxis("Left Stick Vertical", 0);
+		Assert.Equal(new Vector3(4, 0, 2), Player.transform.position);
+		Assert.True(LevelScene.Touch.sunBombRayStay[0].gameObject.activeSelf);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void HoldingFire2GrabsTheBlockAheadPullsItAlongAndPushesTheLineAhead()
+	{
+		Board(7);
+		CubeObject a = ActionScene.Put(1, 3, 2);
+		Input.PressButton("Fire2");
+		Engine.Step();
+		Assert.True(LevelScene.Buttons.grabbed);
+		Stick("Left Stick Vertical", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 3), 1f));
+		Engine.Run(0.1f);
+		Assert.Same(a.gameObject, Grid.grid[3, 3]);
+		Assert.Equal(new Vector3(2, 0, 2), a.transform.position);
+		CubeObject b = ActionScene.Put(2, 3, 2);
+		Stick("Left Stick Vertical", -1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 2), 1f));
+		Engine.Run(0.1f);
+		Assert.Equal(new[] { b.gameObject, a.gameObject, Player.gameObject }, new[] { Grid.grid[3, 1], Grid.grid[3, 2], Grid.grid[3, 3] });
+		Assert.Equal(new Vector3(2, 0, 0), b.transform.position);
+		Input.ReleaseButton("Fire2");
+		Engine.Step();
+		Assert.False(LevelScene.Buttons.grabbed || Player.grabActive);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>Makes the HUD's action button (buttonObjects[1]) tappable, as the HUD scene holds it:
+	/// named by its index, tagged "SceneNumButtons", with a collider in front of the HUD camera.</summary>
+	static void ClickGrabButton()
+	{
+		GameObject button = LevelScene.Buttons.buttonObjects[1];
+		if (button.name != "1")
+		{
+			button.name = "1";
+			button.tag = "SceneNumButtons";
+			button.transform.position = LevelScene.Buttons.GUICam.transform.position + Vector3.forward * 5;
+			button.AddComponent<BoxCollider>();
+		}
+		Input.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2), 0, true);
+		Input.PressButton("Fire1");
+		Engine.Step();
+		Input.ReleaseButton("Fire1");
+		Engine.Step();
+	}
+
+	[Fact]
+	public void TheLeftTriggerAndTheGrabButtonGrabTooAndTheFirstLevelsHaveNoGrab()
+	{
+		Board(7);
+		CubeObject a = ActionScene.Put(1, 3, 2);
+		Input.SetAxis("Left Trigger", 1);
+		Engine.Step();
+		Stick("Left Stick Vertical", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Grid.grid[3, 3] == a.gameObject, 1f));
+		Input.SetAxis("Left Trigger", 0);
+		Engine.Run(0.5f);
+		Assert.False(LevelScene.Buttons.grabbed);
+
+		ClickGrabButton();
+		Assert.True(Player.grabActive && LevelScene.Buttons.grabbed);
+		Stick("Left Stick Vertical", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Grid.grid[3, 4] == a.gameObject, 1f));
+		Engine.Run(0.6f);
+		ClickGrabButton();
+		Assert.False(Player.grabActive || LevelScene.Buttons.grabbed);
+
+		Board(6);
+		a = ActionScene.Put(1, 3, 2);
+		Input.PressButton("Fire2");
+		Stick("Left Stick Vertical", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 3), 1f));
+		Assert.Same(a.gameObject, Grid.grid[3, 2]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+}
