@@ -63,10 +63,12 @@ public static class ActionScene
 		Fx(bomb.explosionParticle);
 	}
 
-	/// <summary>A ray's grow clip ends in the Sun event, which its SoundPlayer relays up to the HUD.</summary>
+	/// <summary>A ray's grow clip plays when the ray is shown and ends in the Sun event, which its
+	/// SoundPlayer relays up to the HUD.</summary>
 	public static void Ray(PackedSprite ray)
 	{
 		ray.gameObject.AddComponent<SoundPlayer>();
+		ray.animation.playAutomatically = true;
 		AnimationClip grow = ray.animation.clip;
 		grow.AddEvent(new AnimationEvent { functionName = "SoundOn", stringParameter = "Sun", time = grow.length });
 	}

@@ -29,6 +29,7 @@ public class ActionTests : GameTest
 		return GameObject.FindWithTag("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
 	}
 
+	static string Row(int y) { return string.Join(",", Enumerable.Range(0, 7).Select(x => Grid.grid[x, y] == null ? "-" : Grid.grid[x, y].name)); }
 	void Dump() { output.WriteLine(string.Join("\n", Engine.Errors)); }
 
 	[Fact]
@@ -182,6 +183,111 @@ public class ActionTests : GameTest
 		Stick("Left Stick Vertical", 1, 0.3f);
 		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 3), 1f));
 		Assert.Same(a.gameObject, Grid.grid[3, 2]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Fire3KicksTheBlockAheadAndItSlidesUntilBlocked()
+	{
+		Board(7);
+		Stick("Left Stick Horizontal", -1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(1, 0, 2), 1f));
+		Stick("Left Stick Horizontal", -1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(0, 0, 2), 1f));
+		Engine.Step();
+		Stick("Left Stick Horizontal", 1, 0.05f);
+		Assert.Equal(3, Player.turnedTo);
+		CubeObject a = ActionScene.Put(1, 2, 3);
+		ActionScene.Put(2, 5, 3);
+		Input.PressButton("Fire3");
+		Engine.Step();
+		Input.ReleaseButton("Fire3");
+		Assert.True(Player.animation.IsPlaying("animKick") && Playing("ku03"));
+		Assert.True(Engine.RunUntil(() => a.transform.position == new Vector3(3, 0, 2), 1f));
+		Engine.Run(0.3f);
+		Assert.Equal(new Vector3(3, 0, 2), a.transform.position);
+		Assert.Same(a.gameObject, Grid.grid[4, 3]);
+		Assert.Null(Grid.grid[2, 3]);
+		Assert.Equal(0, a.kicking);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ADoubleTapOrADoubleClickOnTheGrabButtonKicksAndHazardsStayPut()
+	{
+		Board(7);
+		CubeObject a = ActionScene.Put(1, 3, 2);
+		Vector2 far = new Vector2(40, 40);
+		Tap(Finger(TouchPhase.Began, far));
+		Tap(Finger(TouchPhase.Ended, far));
+		Assert.Same(a.gameObject, Grid.grid[3, 2]);
+		Tap(Finger(TouchPhase.Began, far));
+		Tap(Finger(TouchPhase.Ended, far));
+		Assert.True(Engine.RunUntil(() => a.transform.position == new Vector3(2, 0, 0), 1f));
+		Assert.Same(a.gameObject, Grid.grid[3, 1]);
+
+		Engine.Run(0.6f);
+		CubeObject evil = ActionScene.Put(6, 3, 2);
+		ClickGrabButton();
+		ClickGrabButton();
+		Assert.True(Player.animation.IsPlaying("animKick"));
+		Assert.False(Player.grabActive || LevelScene.Buttons.grabbed);
+		Engine.Run(0.5f);
+		Assert.Same(evil.gameObject, Grid.grid[3, 2]);
+		Assert.Equal(new Vector3(2, 0, 1), evil.transform.position);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheSunButtonBombsTheBlockAheadAndSpendsACountedBomb()
+	{
+		Board(7, 1, 1, () => { LevelScene.Menu.rechargeActive = false; LevelScene.Menu.bombCount = 2; });
+		TouchControlHandler hud = LevelScene.Touch;
+		Assert.True(hud.sunBombRayStay[1].gameObject.activeSelf && !hud.sunBombRayStay[2].gameObject.activeSelf);
+		CubeObject a = ActionScene.Put(1, 3, 2);
+		Input.PressButton("Button0");
+		Engine.Step();
+		Input.ReleaseButton("Button0");
+		Assert.Equal(1, Grid.bombCount);
+		Assert.False(hud.sunBombRayStay[1].gameObject.activeSelf);
+		Assert.True(a.animation.IsPlaying("explosion") && Player.blastEffect.animation.IsPlaying("Char_Blast"));
+		Assert.True(Engine.RunUntil(() => a == null, 0.5f));
+		Assert.Null(Grid.grid[3, 2]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	static void SunButton()
+	{
+		Input.PressButton("Button0");
+		Engine.Step();
+		Input.ReleaseButton("Button0");
+	}
+
+	[Fact]
+	public void RechargingRaysChargeTheSunEachBombSpendsOneAndTheNextLevelRechargesToo()
+	{
+		Board(7);
+		TouchControlHandler hud = LevelScene.Touch;
+		Assert.True(hud.charged[0] && !hud.charged[1] && hud.sunBombRayStay[1].animation.IsPlaying("RayGrow2"));
+		CubeObject a = ActionScene.Put(1, 3, 2);
+		SunButton();
+		Assert.True(a.animation.IsPlaying("explosion"));
+		Assert.False(hud.charged[0] || hud.sunBombRayStay[1].gameObject.activeSelf);
+		Assert.True(Engine.RunUntil(() => a == null, 0.5f));
+		CubeObject b = ActionScene.Put(1, 3, 2);
+		SunButton();
+		Assert.False(b.animation.isPlaying);
+		Assert.True(Engine.RunUntil(() => hud.charged[0], 1.5f));
+		SunButton();
+		Assert.True(b.animation.IsPlaying("explosion"));
+
+		LevelScene.Load(8);
+		LevelScene.Play();
+		Assert.True(hud.charged[0]);
 		Dump();
 		Assert.Empty(Engine.Errors);
 	}

@@ -301,7 +301,9 @@ public class LevelTests : GameTest
 		Engine.Step();
 		Engine.Step();
 		Assert.Equal(new[] { "700", "1000", Grid.roundedRestSeconds.ToString() }, new[] { Touch.scoreLabel.Text, Touch.scoreNeed.Text, Touch.timeLabel.Text });
-		Assert.Equal(5, Touch.sunSprite.animations[0].GetCurPosition());
+		AnimationState ray = Touch.sunBombRayStay[0].animation["RayGrow1"];
+		Assert.InRange(ray.time, 2f, 3f);
+		Assert.Equal(Mathf.FloorToInt(ray.time / ray.length * 8), Touch.sunSprite.animations[0].GetCurPosition());
 		Grid.timer = Time.time + 9.5f;
 		Engine.Step();
 		Engine.Step();

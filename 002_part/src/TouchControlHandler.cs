@@ -841,7 +841,7 @@ public class TouchControlHandler : MonoBehaviour
         smallSunCount = sunBombRayStay.Length - 1;
         SunStart();
 
-        if (player.bombTimerActive)
+        if (grid.rechargeActive)
             emptySuns = true;
         else
             SunClear();
