@@ -291,4 +291,132 @@ public class ActionTests : GameTest
 		Dump();
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// <summary>The player object plays the chosen hero; the other two heroes are other objects.</summary>
+	static void Hero(int tiki)
+	{
+		GameObject p = Player.gameObject, other = new GameObject("OtherHero");
+		Player.ku = tiki == 1 ? p : other;
+		Player.kane = tiki == 2 ? p : other;
+		Player.lono = tiki == 3 ? p : other;
+	}
+
+	static void Press(string button)
+	{
+		Input.PressButton(button);
+		Engine.Step();
+		Input.ReleaseButton(button);
+	}
+
+	[Fact]
+	public void AChargedPowerButtonFiresTheHerosAbilityAndPaysItsMana()
+	{
+		PlayerPrefs.SetInt("ppLineBombEffect1", 1);
+		PlayerPrefs.SetInt("ppAttMana1", 1);
+		Board(19, 2, 1, () => Hero(1));
+		CubeObject a = ActionScene.Put(1, 3, 2), b = ActionScene.Put(2, 3, 1);
+		Grid.mana1 = 100;
+		Assert.True(Engine.RunUntil(() => LevelScene.Buttons.mana1Charged, 1.1f));
+		Press("Button2");
+		Assert.True(a.animation.IsPlaying("explosion") && b.animation.IsPlaying("explosion"));
+		Assert.InRange(Grid.mana1, 0, 1);
+		Assert.False(LevelScene.Buttons.mana1Charged);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void GemsRefillTheirColoursBarWithTheHerosUpgradeAndKanesColorSwitchRecoloursAroundHim()
+	{
+		PlayerPrefs.SetInt("ppColorSwitchEffect2", 1);
+		PlayerPrefs.SetInt("ppColorSwitchMana2", 2);
+		PlayerPrefs.SetInt("ppAttMana2", 1);
+		Board(19, 2, 2, () => Hero(2));
+		Grid.mana2 = 60;
+		ActionScene.Put("Gem2_3", 3, 2);
+		ActionScene.Put(6, 3, 1);
+		Stick("Left Stick Vertical", -1, 0.3f);
+		Engine.Run(0.6f);
+		Assert.Equal(new Vector3(2, 0, 1), Player.transform.position);
+		int filled = (int)(60 + Grid.mana2RegenLarge * 1.2f);
+		Assert.InRange(Grid.mana2, filled, filled + 1);
+		Grid.mana2 = 95;
+		Assert.True(Engine.RunUntil(() => LevelScene.Buttons.mana2Charged, 1.1f));
+		Stick("Left Stick Horizontal", -1, 0.05f);
+		ActionScene.Put(3, 2, 2);
+		CubeObject side = ActionScene.Put(1, 4, 2);
+		output.WriteLine(Row(2) + " / " + Row(1) + " mana " + Grid.mana2 + " ch " + LevelScene.Buttons.mana2Charged + " rot " + Player.transform.rotation.eulerAngles + " pos " + Player.transform.position);
+		Press("Button3");
+		Engine.Step();
+		output.WriteLine(Row(2) + " / " + Row(1) + " mana " + Grid.mana2);
+		Assert.True(side == null);
+		Assert.Equal(3, Grid.grid[4, 2].GetComponent<CubeObject>().color);
+		Assert.InRange(Grid.mana2, 10, 11);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void KusSpeedBoostSpeedsHimUpAndAStrongBlockBombTurnsTheBlockAheadIntoABomb()
+	{
+		PlayerPrefs.SetInt("ppSpeedUpEffect1", 1);
+		PlayerPrefs.SetInt("ppBombBlockEffect1", 5);
+		Board(19, 2, 1, () => Hero(1));
+		Grid.mana2 = Grid.mana3 = 100;
+		LevelScene.Touch.GemGrabbed();
+		Press("Button3");
+		Assert.True(Player.boost1 && Player.emitterSpeed[0].activeSelf);
+		Assert.Equal(0, Grid.mana2);
+		Stick("Left Stick Vertical", 1, 0.2f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 3), 0.35f));
+
+		CubeObject a = ActionScene.Put(1, 3, 5);
+		Engine.Step();
+		Press("Button1");
+		Engine.Step();
+		Assert.True(a == null);
+		Assert.True(Grid.grid[3, 5].CompareTag("Bomb"));
+		Assert.True(Grid.grid[3, 5].GetComponent<BombObject>().kickExplode);
+		Assert.Equal(0, Grid.mana3);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LonosBigBombBlastsTheBlocksAroundHim()
+	{
+		PlayerPrefs.SetInt("ppRadiusBombEffect3", 1);
+		Board(19, 2, 3, () => Hero(3));
+		CubeObject[] around = { ActionScene.Put(1, 3, 4), ActionScene.Put(2, 3, 2), ActionScene.Put(1, 2, 3), ActionScene.Put(2, 4, 3) };
+		CubeObject corner = ActionScene.Put(1, 4, 4);
+		Grid.mana1 = 100;
+		LevelScene.Touch.GemGrabbed();
+		Press("Button2");
+		Assert.All(around, c => Assert.True(c.animation.IsPlaying("explosion")));
+		Assert.False(corner.animation.isPlaying);
+		Assert.Equal(0, Grid.mana1);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABombedBlockExplodesInItsClipAndTheChainReachesItsColourAndDropsAGem()
+	{
+		Board(7);
+		CubeObject[] red = { ActionScene.Put(1, 3, 2), ActionScene.Put(1, 2, 2), ActionScene.Put(1, 2, 1) };
+		CubeObject blue = ActionScene.Put(2, 4, 2);
+		SunButton();
+		Assert.True(red[0].animation.IsPlaying("explosion"));
+		Assert.Same(red[0].gameObject, Grid.grid[3, 2]);
+		Assert.True(Engine.RunUntil(() => red.All(c => c == null), 1f));
+		Assert.Same(blue.gameObject, Grid.grid[4, 2]);
+		Assert.Null(Grid.grid[3, 2]);
+		Assert.Null(Grid.grid[2, 2]);
+		GemObject gem = Grid.grid[2, 1].GetComponent<GemObject>();
+		Assert.Equal(new[] { 1, 1 }, new[] { gem.color, gem.size });
+		Assert.Equal(new[] { 3, 3 }, new[] { Grid.chainBonus, Grid.blockBonus });
+		Assert.True(Playing("gameplay04"));
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
 }

@@ -699,6 +699,7 @@ public class MainCharacterScript : MonoBehaviour {
                 if (push == false)
                 {
                     MoveSpace();
+                    direction = 0;
                     canPush = true;
                 }
                 else
