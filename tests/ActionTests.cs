@@ -419,4 +419,219 @@ public class ActionTests : GameTest
 		Dump();
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void AddOnsFireWhenTheirBlockExplodesAndTheUpgradesScoreEachBlockAndChainTheGems()
+	{
+		foreach (string[] k in new[] { new[] { "ppAddNuke1", "1" }, new[] { "ppAddClock1", "3" }, new[] { "ppAttGem1", "2" }, new[] { "ppAddGem1", "4" } })
+			PlayerPrefs.SetInt(k[0], int.Parse(k[1]));
+		Board(7, 2);
+		CubeObject nuke = ActionScene.Put(1, 3, 2);
+		nuke.PositiveNuke();
+		CubeObject[] far = { ActionScene.Put(1, 1, 5), ActionScene.Put(1, 5, 5) };
+		SunButton();
+		Assert.True(Engine.RunUntil(() => nuke == null, 0.5f));
+		Assert.All(far, c => Assert.True(c == null));
+		Assert.Equal(60, Grid.score);
+
+		CubeObject clock = ActionScene.Put(2, 4, 4);
+		clock.PositiveTime();
+		float timer = Grid.timer;
+		clock.Boom();
+		Assert.True(Engine.RunUntil(() => clock == null, 0.5f));
+		Assert.Equal(timer + 6, Grid.timer);
+
+		CubeObject gems = ActionScene.Put(3, 1, 1);
+		gems.PositiveGems();
+		ActionScene.Put(3, 1, 2);
+		ActionScene.Put(3, 1, 3);
+		gems.Boom();
+		Assert.True(Engine.RunUntil(() => Grid.grid[1, 3] != null && Grid.grid[1, 3].CompareTag("Gem"), 1f));
+		Assert.Equal(2f, Grid.grid[1, 3].GetComponent<GemObject>().chainScore);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABombBlockBlastsItsNeighboursButSparesHazardsAndThePlayer()
+	{
+		Board(7);
+		BombObject bomb = ActionScene.Put("Bomb", 3, 2).GetComponent<BombObject>();
+		CubeObject[] hit = { ActionScene.Put(1, 4, 2), ActionScene.Put(3, 3, 1) };
+		CubeObject evil = ActionScene.Put(6, 2, 2), corner = ActionScene.Put(1, 2, 1);
+		SunButton();
+		Assert.True(bomb.animation.IsPlaying("explosion"));
+		Engine.Run(0.12f);
+		Assert.Null(Grid.grid[3, 2]);
+		Assert.All(hit, c => Assert.True(c.animation.IsPlaying("explosion")));
+		Assert.False(evil.animation.isPlaying || corner.animation.isPlaying);
+		Assert.True(Engine.RunUntil(() => bomb == null && hit.All(c => c == null), 0.5f));
+		Assert.Same(Player.gameObject, Grid.grid[3, 3]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AKickedBlastBombExplodesWhereItStopsAndAnEarthBombHitsOnlyEarth()
+	{
+		Board(7);
+		BombObject blast = ActionScene.Put("Bomb", 3, 2).GetComponent<BombObject>();
+		blast.ChangeType(2);
+		CubeObject side = ActionScene.Put(1, 2, 1), corner = ActionScene.Put(2, 4, 2);
+		Press("Fire3");
+		Assert.True(Engine.RunUntil(() => blast.animation.IsPlaying("explosion"), 0.5f));
+		Assert.Equal(new Vector3(2, 0, 0), blast.transform.position);
+		Engine.Run(0.12f);
+		Assert.True(side.animation.IsPlaying("explosion") && corner.animation.IsPlaying("explosion"));
+
+		Engine.Run(0.5f);
+		BombObject earth = ActionScene.Put("Bomb", 3, 2).GetComponent<BombObject>();
+		earth.ChangeType(4);
+		CubeObject soil = ActionScene.Put(5, 2, 2), fire = ActionScene.Put(1, 4, 2);
+		earth.Boom();
+		Engine.Run(0.12f);
+		Assert.True(soil.animation.IsPlaying("explosion"));
+		Assert.False(fire.animation.isPlaying);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AGemFlickersThroughItsLastFourSecondsAndVanishes()
+	{
+		Board(7, 1, 1, () => LevelScene.Menu.gemVanish = 4.5f);
+		GemObject gem = ActionScene.Put("Gem1_2", 2, 2).GetComponent<GemObject>();
+		Engine.Run(0.4f);
+		Assert.True(gem.flicker.enabled);
+		Assert.True(Engine.RunUntil(() => !gem.flicker.enabled, 0.3f));
+		Assert.True(Engine.RunUntil(() => gem.flicker.enabled, 0.15f));
+		Assert.True(Engine.RunUntil(() => gem == null, 4.1f));
+		Assert.Null(Grid.grid[2, 2]);
+		Assert.True(GameObject.Find("despawnParticle(Clone)") != null);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	static void Plane(int size, Vector3 offset)
+	{
+		GameObject plane = new GameObject("Plane" + size);
+		plane.SetActive(false);
+		plane.layer = 9;
+		plane.transform.parent = Player.transform;
+		plane.transform.position = Player.transform.position + offset;
+		BoxCollider box = plane.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = Vector3.one * 0.5f;
+		plane.AddComponent<PlaneGrabber>().planeSize = size;
+		plane.SetActive(true);
+	}
+
+	[Fact]
+	public void TheHerosPlanesPickUpGemsWithinItsRadiusAndASurvivalGemAddsTimeWithItsLabel()
+	{
+		PlayerPrefs.SetInt("ppAttRadius1", 2);
+		Board(7, 2, 1, () => { LevelScene.Menu.survival = true; LevelScene.Menu.bombAddTime = 100; });
+		Plane(2, new Vector3(0, 0, 2));
+		Plane(4, new Vector3(2, 0, 0));
+		float timer = Grid.timer;
+		GameObject near = ActionScene.Put("Gem1_1", 3, 5), far = ActionScene.Put("Gem1_1", 5, 3);
+		Engine.Run(0.1f);
+		Assert.True(near == null);
+		Assert.True(far != null);
+		Assert.Equal(300, Grid.score);
+		Assert.Equal(timer + Grid.gemTimeSmall, Grid.timer);
+		GemScore label = Object.FindObjectOfType(typeof(GemScore)) as GemScore;
+		Assert.Equal(new[] { "+ 300", "+ " + Grid.gemTimeSmall }, new[] { label.label.Text, label.manaLabel.Text });
+		Assert.True(label.manaLabel.renderer.enabled);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	static string Text(GameObject labelled) { return labelled.GetComponentInChildren<SpriteText>().Text; }
+
+	[Fact]
+	public void AnExplodersFuseCountsDownOnItsLabelThenItBlastsUpToTwoCellsOut()
+	{
+		Board(7, 1, 1, () => LevelScene.Menu.badExplodeMin = LevelScene.Menu.badExplodeMax = 1.5f);
+		CubeObject exploder = ActionScene.Put(7, 1, 5);
+		CubeObject[] hit = { ActionScene.Put(1, 2, 5), ActionScene.Put(2, 3, 5), ActionScene.Put(3, 1, 3) };
+		CubeObject[] spared = { ActionScene.Put(1, 4, 5), ActionScene.Put(2, 1, 2) };
+		Engine.Run(0.2f);
+		Assert.Equal("2", exploder.GetComponentInChildren<CountDown_cube>().GetComponent<SpriteText>().Text);
+		Engine.Run(0.5f);
+		Assert.Equal("1", exploder.GetComponentInChildren<CountDown_cube>().GetComponent<SpriteText>().Text);
+		Assert.True(Engine.RunUntil(() => exploder == null, 1f));
+		Engine.Step();
+		Assert.All(hit, c => Assert.True(c == null));
+		Assert.All(spared, c => Assert.True(c != null));
+		Assert.Same(Player.gameObject, Grid.grid[3, 3]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHardBlockTakesThreeHitsOnItsLabelAndAnExploderAddOnBlowsWhenItsFuseEnds()
+	{
+		Board(7, 1, 1, () => LevelScene.Menu.badExplodeMin = LevelScene.Menu.badExplodeMax = 1.5f);
+		CubeObject hard = ActionScene.Put(1, 1, 1);
+		hard.NegativeHard();
+		CubeObject fused = ActionScene.Put(2, 5, 5), near = ActionScene.Put(3, 5, 4);
+		fused.NegativeExploder();
+		Engine.Step();
+		CountDown_addOnHard hits = hard.GetComponentInChildren<CountDown_addOnHard>();
+		CountDown_addOnExploder fuse = fused.childBlock.GetComponentInChildren<CountDown_addOnExploder>();
+		Assert.Equal(new[] { "3", "2" }, new[] { hits.spriteText.Text, fuse.spriteText.Text });
+		hard.Boom();
+		hard.Boom();
+		Engine.Step();
+		Assert.Equal("1", hits.spriteText.Text);
+		Assert.False(hard.animation.isPlaying);
+		hard.Boom();
+		Assert.True(hard.animation.IsPlaying("explosion"));
+		Assert.True(Engine.RunUntil(() => fused == null, 2f));
+		Engine.Step();
+		Assert.True(near == null);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LanesPushExplodersAlongButHolesAndNonMovingBlocksHoldTheirColumn()
+	{
+		Board(7, 1, 1, () => { LevelScene.Menu.badExplodeMin = LevelScene.Menu.badExplodeMax = 60; LevelScene.Menu.badHoleStepDelay = 60; });
+		CubeObject exploder = ActionScene.Put(7, 1, 5), hole = ActionScene.Put(9, 2, 5), still = ActionScene.Put(1, 4, 5), plain = ActionScene.Put(2, 5, 5);
+		still.NegativeNonmove();
+		Grid.SendMessage("AddRowT");
+		Grid.SendMessage("AddRowT");
+		Assert.Equal(new[] { exploder.gameObject, hole.gameObject, still.gameObject, plain.gameObject }, new[] { Grid.grid[1, 4], Grid.grid[2, 5], Grid.grid[4, 5], Grid.grid[5, 4] });
+		Assert.True(Grid.grid[1, 5] != null && Grid.grid[5, 5] != null);
+		Assert.Null(Grid.grid[2, 4]);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnImpEatsTheBlockInItsWayAndABlackHoleEatsItsNeighboursAndPullsTheRingIn()
+	{
+		Random.seed = 3;
+		Board(7, 1, 1, () =>
+		{
+			MainMenu2 m = LevelScene.Menu;
+			m.badImpMoveAmountMin = m.badImpLifetime = m.badHoleStepAmount = 1;
+			m.badImpMoveAmountMax = 2;
+			m.badHoleStepDelay = 0.5f;
+		});
+		CubeObject imp = ActionScene.Put(8, 1, 1);
+		CubeObject[] prey = { ActionScene.Put(1, 2, 1), ActionScene.Put(1, 1, 2) };
+		CubeObject hole = ActionScene.Put(9, 5, 1), eaten = ActionScene.Put(2, 4, 1), pulled = ActionScene.Put(3, 4, 2);
+		Assert.True(Engine.RunUntil(() => prey.Any(c => c == null), 1f));
+		Assert.True(imp.childBlock.animation.IsPlaying("animImpEat"));
+		Assert.Contains(imp.gameObject, new[] { Grid.grid[2, 1], Grid.grid[1, 2] });
+		Assert.True(eaten == null && hole == null);
+		Assert.Same(pulled.gameObject, Grid.grid[4, 1]);
+		Assert.True(Engine.RunUntil(() => imp == null, 2f));
+		Assert.Equal(new Vector3(3, 0, 0), pulled.transform.position);
+		Dump();
+		Assert.Empty(Engine.Errors);
+	}
 }
