@@ -1,15 +1,17 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Jobs C4-C13: the player's moves, grabs, kicks, sun bombs and powers, and how the board
+/// reacts (chains, bomb blocks, gems, hazards, the boss), on a story level that LevelScene builds
+/// and ActionScene clears for each test.</summary>
 public class ActionTests : GameTest
 {
-	readonly ITestOutputHelper output;
-	public ActionTests(ITestOutputHelper o) { output = o; }
 	static GridManager Grid { get { return LevelScene.Grid; } }
 	static MainCharacterScript Player { get { return LevelScene.Player; } }
 
+	/// <summary>Loads a level with a quiet board (ActionScene.Quiet, then setup), starts the round
+	/// and clears the board; the hero stands at cell 3,3 facing -z.</summary>
 	static void Board(int level, int difficulty = 1, int character = 1, System.Action setup = null)
 	{
 		LevelScene.Load(level, difficulty, character, () => { ActionScene.Quiet(); if (setup != null) setup(); });
@@ -24,13 +26,17 @@ public class ActionTests : GameTest
 		Input.SetAxis(axis, 0);
 	}
 
+	static void Press(string button)
+	{
+		Input.PressButton(button);
+		Engine.Step();
+		Input.ReleaseButton(button);
+	}
+
 	static bool Playing(string clip)
 	{
 		return GameObject.FindWithTag("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
 	}
-
-	static string Row(int y) { return string.Join(",", Enumerable.Range(0, 7).Select(x => Grid.grid[x, y] == null ? "-" : Grid.grid[x, y].name)); }
-	void Dump() { output.WriteLine(string.Join("\n", Engine.Errors)); }
 
 	[Fact]
 	public void TheStickWalksTheHeroAndAMovableBlockAheadSwapsIntoItsCell()
@@ -48,7 +54,6 @@ public class ActionTests : GameTest
 		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(3, 0, 3), 1f));
 		Assert.Same(Player.gameObject, Grid.grid[4, 4]);
 		Assert.Null(Grid.grid[4, 3]);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -57,57 +62,42 @@ public class ActionTests : GameTest
 		return new Touch { phase = phase, position = at, deltaPosition = delta };
 	}
 
-	static void Tap(params Touch[] touches)
+	static void Touches(params Touch[] touches)
 	{
 		Input.SetTouches(touches);
 		Engine.Step();
 	}
 
 	[Fact]
-	public void ATapBesideTheHeroTurnsItAndASwipeWalksItUntilTheFingerLifts()
+	public void ATapTurnsTheHeroASwipeWalksItOverAGemAndABombAndABlockedStepPlaysTheDenial()
 	{
-		Board(7);
+		Board(7, 1, 1, () => LevelScene.Menu.rechargeActive = false);
+		GameObject gem = ActionScene.Put("Gem1_1", 2, 3), bomb = ActionScene.Put("Bomb", 1, 3);
+		ActionScene.Put(6, 1, 4);
 		Vector3 at = Camera.main.WorldToScreenPoint(Player.transform.position);
-		Vector2 left = new Vector2(at.x - 100, at.y);
-		Tap(Finger(TouchPhase.Began, left));
-		Tap(Finger(TouchPhase.Ended, left));
+		Vector2 left = new Vector2(at.x - 100, at.y), far = new Vector2(40, 40);
+		Touches(Finger(TouchPhase.Began, left));
+		Touches(Finger(TouchPhase.Ended, left));
 		Assert.Equal(4, Player.turnedTo);
 		Assert.Equal(Quaternion.Euler(0, 0, 0), Player.transform.rotation);
 		Assert.Equal(new Vector3(2, 0, 2), Player.transform.position);
 
-		Vector2 far = new Vector2(40, 40);
-		Tap(Finger(TouchPhase.Began, far));
-		Tap(Finger(TouchPhase.Moved, far, new Vector2(0, 30)));
-		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 4), 2f));
-		Tap(Finger(TouchPhase.Ended, far));
-		Engine.Run(1f);
-		Assert.Equal(new Vector3(2, 0, 4), Player.transform.position);
-		Assert.Same(Player.gameObject, Grid.grid[3, 5]);
-		Dump();
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void WalkingOntoAGemCollectsItOntoABombPicksItUpAndABlockedStepPlaysTheDenial()
-	{
-		Board(7, 1, 1, () => LevelScene.Menu.rechargeActive = false);
-		GameObject gem = ActionScene.Put("Gem1_1", 4, 3);
-		ActionScene.Put("Bomb", 5, 3);
-		ActionScene.Put(6, 5, 4);
-		Input.SetAxis("Left Stick Horizontal", 1);
+		Touches(Finger(TouchPhase.Began, far));
+		Touches(Finger(TouchPhase.Moved, far, new Vector2(-30, 0)));
 		Assert.True(Engine.RunUntil(() => gem == null, 1f));
 		Assert.Equal(300, Grid.score);
-		GemScore label = Object.FindObjectOfType(typeof(GemScore)) as GemScore;
-		Assert.Equal("+ 300", label.label.Text);
-		Assert.True(Engine.RunUntil(() => Grid.bombCount == 1, 1f));
-		Assert.Null(GameObject.FindWithTag("Bomb"));
-		Input.SetAxis("Left Stick Horizontal", 0);
+		Assert.Equal("+ 300", ((GemScore)Object.FindObjectOfType(typeof(GemScore))).label.Text);
+		Assert.True(Engine.RunUntil(() => bomb == null, 1f));
+		Assert.Equal(1, Grid.bombCount);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(0, 0, 2), 1f));
+		Touches(Finger(TouchPhase.Ended, far));
+		Assert.True(LevelScene.Touch.sunBombRayStay[0].gameObject.activeSelf);
+
 		Input.SetAxis("Left Stick Vertical", 1);
 		Assert.True(Engine.RunUntil(() => Playing("ku15"), 2f));
 		Input.SetAxis("Left Stick Vertical", 0);
-		Assert.Equal(new Vector3(4, 0, 2), Player.transform.position);
-		Assert.True(LevelScene.Touch.sunBombRayStay[0].gameObject.activeSelf);
-		Dump();
+		Assert.Equal(new Vector3(0, 0, 2), Player.transform.position);
+		Assert.Same(Player.gameObject, Grid.grid[1, 3]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -133,7 +123,6 @@ public class ActionTests : GameTest
 		Input.ReleaseButton("Fire2");
 		Engine.Step();
 		Assert.False(LevelScene.Buttons.grabbed || Player.grabActive);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -183,7 +172,6 @@ public class ActionTests : GameTest
 		Stick("Left Stick Vertical", 1, 0.3f);
 		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 3), 1f));
 		Assert.Same(a.gameObject, Grid.grid[3, 2]);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -200,9 +188,7 @@ public class ActionTests : GameTest
 		Assert.Equal(3, Player.turnedTo);
 		CubeObject a = ActionScene.Put(1, 2, 3);
 		ActionScene.Put(2, 5, 3);
-		Input.PressButton("Fire3");
-		Engine.Step();
-		Input.ReleaseButton("Fire3");
+		Press("Fire3");
 		Assert.True(Player.animation.IsPlaying("animKick") && Playing("ku03"));
 		Assert.True(Engine.RunUntil(() => a.transform.position == new Vector3(3, 0, 2), 1f));
 		Engine.Run(0.3f);
@@ -210,7 +196,6 @@ public class ActionTests : GameTest
 		Assert.Same(a.gameObject, Grid.grid[4, 3]);
 		Assert.Null(Grid.grid[2, 3]);
 		Assert.Equal(0, a.kicking);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -220,11 +205,11 @@ public class ActionTests : GameTest
 		Board(7);
 		CubeObject a = ActionScene.Put(1, 3, 2);
 		Vector2 far = new Vector2(40, 40);
-		Tap(Finger(TouchPhase.Began, far));
-		Tap(Finger(TouchPhase.Ended, far));
+		Touches(Finger(TouchPhase.Began, far));
+		Touches(Finger(TouchPhase.Ended, far));
 		Assert.Same(a.gameObject, Grid.grid[3, 2]);
-		Tap(Finger(TouchPhase.Began, far));
-		Tap(Finger(TouchPhase.Ended, far));
+		Touches(Finger(TouchPhase.Began, far));
+		Touches(Finger(TouchPhase.Ended, far));
 		Assert.True(Engine.RunUntil(() => a.transform.position == new Vector3(2, 0, 0), 1f));
 		Assert.Same(a.gameObject, Grid.grid[3, 1]);
 
@@ -237,7 +222,6 @@ public class ActionTests : GameTest
 		Engine.Run(0.5f);
 		Assert.Same(evil.gameObject, Grid.grid[3, 2]);
 		Assert.Equal(new Vector3(2, 0, 1), evil.transform.position);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -248,23 +232,13 @@ public class ActionTests : GameTest
 		TouchControlHandler hud = LevelScene.Touch;
 		Assert.True(hud.sunBombRayStay[1].gameObject.activeSelf && !hud.sunBombRayStay[2].gameObject.activeSelf);
 		CubeObject a = ActionScene.Put(1, 3, 2);
-		Input.PressButton("Button0");
-		Engine.Step();
-		Input.ReleaseButton("Button0");
+		Press("Button0");
 		Assert.Equal(1, Grid.bombCount);
 		Assert.False(hud.sunBombRayStay[1].gameObject.activeSelf);
 		Assert.True(a.animation.IsPlaying("explosion") && Player.blastEffect.animation.IsPlaying("Char_Blast"));
 		Assert.True(Engine.RunUntil(() => a == null, 0.5f));
 		Assert.Null(Grid.grid[3, 2]);
-		Dump();
 		Assert.Empty(Engine.Errors);
-	}
-
-	static void SunButton()
-	{
-		Input.PressButton("Button0");
-		Engine.Step();
-		Input.ReleaseButton("Button0");
 	}
 
 	[Fact]
@@ -274,21 +248,20 @@ public class ActionTests : GameTest
 		TouchControlHandler hud = LevelScene.Touch;
 		Assert.True(hud.charged[0] && !hud.charged[1] && hud.sunBombRayStay[1].animation.IsPlaying("RayGrow2"));
 		CubeObject a = ActionScene.Put(1, 3, 2);
-		SunButton();
+		Press("Button0");
 		Assert.True(a.animation.IsPlaying("explosion"));
 		Assert.False(hud.charged[0] || hud.sunBombRayStay[1].gameObject.activeSelf);
 		Assert.True(Engine.RunUntil(() => a == null, 0.5f));
 		CubeObject b = ActionScene.Put(1, 3, 2);
-		SunButton();
+		Press("Button0");
 		Assert.False(b.animation.isPlaying);
 		Assert.True(Engine.RunUntil(() => hud.charged[0], 1.5f));
-		SunButton();
+		Press("Button0");
 		Assert.True(b.animation.IsPlaying("explosion"));
 
 		LevelScene.Load(8);
 		LevelScene.Play();
 		Assert.True(hud.charged[0]);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -299,13 +272,6 @@ public class ActionTests : GameTest
 		Player.ku = tiki == 1 ? p : other;
 		Player.kane = tiki == 2 ? p : other;
 		Player.lono = tiki == 3 ? p : other;
-	}
-
-	static void Press(string button)
-	{
-		Input.PressButton(button);
-		Engine.Step();
-		Input.ReleaseButton(button);
 	}
 
 	[Fact]
@@ -321,7 +287,6 @@ public class ActionTests : GameTest
 		Assert.True(a.animation.IsPlaying("explosion") && b.animation.IsPlaying("explosion"));
 		Assert.InRange(Grid.mana1, 0, 1);
 		Assert.False(LevelScene.Buttons.mana1Charged);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -345,14 +310,11 @@ public class ActionTests : GameTest
 		Stick("Left Stick Horizontal", -1, 0.05f);
 		ActionScene.Put(3, 2, 2);
 		CubeObject side = ActionScene.Put(1, 4, 2);
-		output.WriteLine(Row(2) + " / " + Row(1) + " mana " + Grid.mana2 + " ch " + LevelScene.Buttons.mana2Charged + " rot " + Player.transform.rotation.eulerAngles + " pos " + Player.transform.position);
 		Press("Button3");
 		Engine.Step();
-		output.WriteLine(Row(2) + " / " + Row(1) + " mana " + Grid.mana2);
 		Assert.True(side == null);
 		Assert.Equal(3, Grid.grid[4, 2].GetComponent<CubeObject>().color);
 		Assert.InRange(Grid.mana2, 10, 11);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -378,7 +340,6 @@ public class ActionTests : GameTest
 		Assert.True(Grid.grid[3, 5].CompareTag("Bomb"));
 		Assert.True(Grid.grid[3, 5].GetComponent<BombObject>().kickExplode);
 		Assert.Equal(0, Grid.mana3);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -395,7 +356,6 @@ public class ActionTests : GameTest
 		Assert.All(around, c => Assert.True(c.animation.IsPlaying("explosion")));
 		Assert.False(corner.animation.isPlaying);
 		Assert.Equal(0, Grid.mana1);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -405,7 +365,7 @@ public class ActionTests : GameTest
 		Board(7);
 		CubeObject[] red = { ActionScene.Put(1, 3, 2), ActionScene.Put(1, 2, 2), ActionScene.Put(1, 2, 1) };
 		CubeObject blue = ActionScene.Put(2, 4, 2);
-		SunButton();
+		Press("Button0");
 		Assert.True(red[0].animation.IsPlaying("explosion"));
 		Assert.Same(red[0].gameObject, Grid.grid[3, 2]);
 		Assert.True(Engine.RunUntil(() => red.All(c => c == null), 1f));
@@ -416,7 +376,6 @@ public class ActionTests : GameTest
 		Assert.Equal(new[] { 1, 1 }, new[] { gem.color, gem.size });
 		Assert.Equal(new[] { 3, 3 }, new[] { Grid.chainBonus, Grid.blockBonus });
 		Assert.True(Playing("gameplay04"));
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -426,10 +385,11 @@ public class ActionTests : GameTest
 		foreach (string[] k in new[] { new[] { "ppAddNuke1", "1" }, new[] { "ppAddClock1", "3" }, new[] { "ppAttGem1", "2" }, new[] { "ppAddGem1", "4" } })
 			PlayerPrefs.SetInt(k[0], int.Parse(k[1]));
 		Board(7, 2);
+		Grid.freqMin = Grid.freqMid = Grid.freqMax = 0;
 		CubeObject nuke = ActionScene.Put(1, 3, 2);
 		nuke.PositiveNuke();
 		CubeObject[] far = { ActionScene.Put(1, 1, 5), ActionScene.Put(1, 5, 5) };
-		SunButton();
+		Press("Button0");
 		Assert.True(Engine.RunUntil(() => nuke == null, 0.5f));
 		Assert.All(far, c => Assert.True(c == null));
 		Assert.Equal(60, Grid.score);
@@ -448,7 +408,6 @@ public class ActionTests : GameTest
 		gems.Boom();
 		Assert.True(Engine.RunUntil(() => Grid.grid[1, 3] != null && Grid.grid[1, 3].CompareTag("Gem"), 1f));
 		Assert.Equal(2f, Grid.grid[1, 3].GetComponent<GemObject>().chainScore);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -459,7 +418,7 @@ public class ActionTests : GameTest
 		BombObject bomb = ActionScene.Put("Bomb", 3, 2).GetComponent<BombObject>();
 		CubeObject[] hit = { ActionScene.Put(1, 4, 2), ActionScene.Put(3, 3, 1) };
 		CubeObject evil = ActionScene.Put(6, 2, 2), corner = ActionScene.Put(1, 2, 1);
-		SunButton();
+		Press("Button0");
 		Assert.True(bomb.animation.IsPlaying("explosion"));
 		Engine.Run(0.12f);
 		Assert.Null(Grid.grid[3, 2]);
@@ -467,7 +426,6 @@ public class ActionTests : GameTest
 		Assert.False(evil.animation.isPlaying || corner.animation.isPlaying);
 		Assert.True(Engine.RunUntil(() => bomb == null && hit.All(c => c == null), 0.5f));
 		Assert.Same(Player.gameObject, Grid.grid[3, 3]);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -492,7 +450,6 @@ public class ActionTests : GameTest
 		Engine.Run(0.12f);
 		Assert.True(soil.animation.IsPlaying("explosion"));
 		Assert.False(fire.animation.isPlaying);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -508,7 +465,6 @@ public class ActionTests : GameTest
 		Assert.True(Engine.RunUntil(() => gem == null, 4.1f));
 		Assert.Null(Grid.grid[2, 2]);
 		Assert.True(GameObject.Find("despawnParticle(Clone)") != null);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -543,11 +499,8 @@ public class ActionTests : GameTest
 		GemScore label = Object.FindObjectOfType(typeof(GemScore)) as GemScore;
 		Assert.Equal(new[] { "+ 300", "+ " + Grid.gemTimeSmall }, new[] { label.label.Text, label.manaLabel.Text });
 		Assert.True(label.manaLabel.renderer.enabled);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
-
-	static string Text(GameObject labelled) { return labelled.GetComponentInChildren<SpriteText>().Text; }
 
 	[Fact]
 	public void AnExplodersFuseCountsDownOnItsLabelThenItBlastsUpToTwoCellsOut()
@@ -557,15 +510,15 @@ public class ActionTests : GameTest
 		CubeObject[] hit = { ActionScene.Put(1, 2, 5), ActionScene.Put(2, 3, 5), ActionScene.Put(3, 1, 3) };
 		CubeObject[] spared = { ActionScene.Put(1, 4, 5), ActionScene.Put(2, 1, 2) };
 		Engine.Run(0.2f);
-		Assert.Equal("2", exploder.GetComponentInChildren<CountDown_cube>().GetComponent<SpriteText>().Text);
+		SpriteText fuse = exploder.GetComponentInChildren<CountDown_cube>().GetComponent<SpriteText>();
+		Assert.Equal("2", fuse.Text);
 		Engine.Run(0.5f);
-		Assert.Equal("1", exploder.GetComponentInChildren<CountDown_cube>().GetComponent<SpriteText>().Text);
+		Assert.Equal("1", fuse.Text);
 		Assert.True(Engine.RunUntil(() => exploder == null, 1f));
 		Engine.Step();
 		Assert.All(hit, c => Assert.True(c == null));
 		Assert.All(spared, c => Assert.True(c != null));
 		Assert.Same(Player.gameObject, Grid.grid[3, 3]);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -591,7 +544,6 @@ public class ActionTests : GameTest
 		Assert.True(Engine.RunUntil(() => fused == null, 2f));
 		Engine.Step();
 		Assert.True(near == null);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -606,7 +558,6 @@ public class ActionTests : GameTest
 		Assert.Equal(new[] { exploder.gameObject, hole.gameObject, still.gameObject, plain.gameObject }, new[] { Grid.grid[1, 4], Grid.grid[2, 5], Grid.grid[4, 5], Grid.grid[5, 4] });
 		Assert.True(Grid.grid[1, 5] != null && Grid.grid[5, 5] != null);
 		Assert.Null(Grid.grid[2, 4]);
-		Dump();
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -631,7 +582,45 @@ public class ActionTests : GameTest
 		Assert.Same(pulled.gameObject, Grid.grid[4, 1]);
 		Assert.True(Engine.RunUntil(() => imp == null, 2f));
 		Assert.Equal(new Vector3(3, 0, 0), pulled.transform.position);
-		Dump();
+		Assert.Empty(Engine.Errors);
+	}
+
+	static BossController Boss;
+
+	/// <summary>A level with its boss (tag "Boss"), hazards on every spawn and no drops.</summary>
+	static void BossLevel()
+	{
+		LevelScene.Load(3, 1, 1, () =>
+		{
+			ActionScene.Quiet();
+			LevelScene.Menu.trigSpawn = false;
+			LevelScene.Menu.badImpPct = 100;
+			GameObject b = new GameObject("Boss");
+			b.SetActive(false);
+			b.tag = "Boss";
+			Boss = LevelScene.Fill(b.AddComponent<BossController>(), "animIdle", 1, "animAttack", 1, "animWin", 1, "animLose", 1);
+			b.SetActive(true);
+		});
+		LevelScene.Play();
+	}
+
+	[Fact]
+	public void TheBossIdlesAttacksWhenAHazardSpawnsWinsATimeOutAndLosesToAWin()
+	{
+		BossLevel();
+		Assert.True(Boss.animation.IsPlaying("animIdle0"));
+		Grid.SendMessage("AddRowT");
+		Assert.True(Boss.animation.IsPlaying("animAttack0"));
+		Assert.Equal(2, Enumerable.Range(1, 5).Count(x => Grid.grid[x, 6].GetComponent<CubeObject>().color == 8));
+		Grid.timer = Time.time;
+		Engine.Step();
+		Assert.True(Grid.gameOver && Boss.animation.IsPlaying("animWin0"));
+		Assert.True(Engine.RunUntil(() => Boss.animation.IsPlaying("animIdle0"), 1.1f));
+
+		BossLevel();
+		Grid.score = 1000;
+		ActionScene.Clear();
+		Assert.True(Grid.levelFinished && Boss.animation.IsPlaying("animLose0"));
 		Assert.Empty(Engine.Errors);
 	}
 }
