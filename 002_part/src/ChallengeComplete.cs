@@ -83,6 +83,8 @@ public class ChallengeComplete : MonoBehaviour
 	{
 		challengeScore = score;
 		challengeTypeNum = challengeType;
+		// Each run tallies its own bonuses and best from zero.
+		currentHighScore = bonusScore = 0;
 		switch(challengeTypeNum)
 		{
 		case 1:
@@ -446,8 +448,8 @@ public class ChallengeComplete : MonoBehaviour
 	
 	public virtual void IncrementChallengeHighScore(int i)
 	{
-		// Adds to whatever currentHighScore already holds. That sum is what gets saved to the list
-		// and the high-score key.
+		// SetChallengeComplete zeroes currentHighScore, so this run's score is what gets saved to
+		// the list and the high-score key.
 		currentHighScore += i;
 		SaveChallengeModeScores(challengeTypeNum, currentHighScore);
 		switch(challengeTypeNum)
@@ -477,7 +479,7 @@ public class ChallengeComplete : MonoBehaviour
 	public virtual void IncrementChallengeBonus(int i)
 	{
 		// bonusScore accumulates across all bonus steps, so the label counts up to the total of
-		// every bonus shown.
+		// every bonus shown in this run.
 		bonusScore += i;
 		AnimateBonusScore();
 	}
