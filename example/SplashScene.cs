@@ -17,15 +17,7 @@ public static class SplashScene
 		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
 		cam.tag = "MainCamera";
 
-		// The inspector values come before Awake, so the object is built inactive, then shown.
-		GameObject audio = new GameObject("AudioManager");
-		audio.SetActive(false);
-		audio.tag = "Audio";
-		for (int i = 0; i < 8; i++) audio.AddComponent<AudioSource>();
-		AudioManager audioMgr = audio.AddComponent<AudioManager>();
-		audioMgr.rootName = "Audio/";
-		audioMgr.sounds = "audioSources";
-		audio.SetActive(true);
+		AudioManager audioMgr = Audio();
 
 		GameObject logoScreen = new GameObject("LogoScreen", typeof(MeshRenderer));
 		GameObject tikiLogo = new GameObject("TikiLogo", typeof(MeshRenderer));
@@ -40,5 +32,20 @@ public static class SplashScene
 		starter.tikiLogo = tikiLogo;
 		starterObject.SetActive(true);
 		return starter;
+	}
+
+	/// <summary>The object tagged "Audio": AudioManager with its eight sources and clip list. The
+	/// inspector values come before Awake, so the object is built inactive, then shown.</summary>
+	public static AudioManager Audio()
+	{
+		GameObject go = new GameObject("AudioManager");
+		go.SetActive(false);
+		go.tag = "Audio";
+		for (int i = 0; i < 8; i++) go.AddComponent<AudioSource>();
+		AudioManager audio = go.AddComponent<AudioManager>();
+		audio.rootName = "Audio/";
+		audio.sounds = "audioSources";
+		go.SetActive(true);
+		return audio;
 	}
 }

@@ -54,17 +54,6 @@ public static class BootScene
 		return Enumerable.Range(0, count).Select(i => i == open ? 0 : -1).ToArray();
 	}
 
-	/// <summary>The object tagged "Audio": AudioManager with its eight sources and clip list.</summary>
-	public static AudioManager Audio()
-	{
-		GameObject go = new GameObject("AudioManager");
-		go.SetActive(false);
-		go.tag = "Audio";
-		for (int i = 0; i < 8; i++) go.AddComponent<AudioSource>();
-		AudioManager audio = go.AddComponent<AudioManager>();
-		audio.rootName = "Audio/";
-		audio.sounds = "audioSources";
-		go.SetActive(true);
-		return audio;
-	}
+	/// <summary>The object tagged "Audio", as the splash scene holds it.</summary>
+	public static AudioManager Audio() { return SplashScene.Audio(); }
 }
