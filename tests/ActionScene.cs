@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -8,8 +7,8 @@ using Object = UnityEngine.Object;
 /// gems of its colour (tag "Gem", sizes 1-3); a block's explosion clip runs Explode, a bomb's
 /// Explode and at its end KillObject; block models carry the switch and imp clips; particles
 /// that get recoloured carry an FXController; the exploder shows its fuse (CountDown_cube) and
-/// the add-on countdowns their labels; each sun ray's grow clip ends in the Sun event, relayed
-/// up to the HUD by a SoundPlayer. Quiet, Clear and Put set up a test board.
+/// the add-on countdowns their labels; each sun ray plays its grow clip when shown, which ends in
+/// the Sun event, relayed up to the HUD by a SoundPlayer. Quiet, Clear and Put set up a test board.
 /// </summary>
 public static class ActionScene
 {

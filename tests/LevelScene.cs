@@ -19,7 +19,8 @@ using Object = UnityEngine.Object;
 /// holding the Grid (tag "Grid"), the Player (tag "Player", at cell 3,3, one hero standing for all
 /// three), the joystick (tag "Joystick") and the camera (tag "MainCamera"). Registered prefabs
 /// for Resources.Load("Objects/" + name): CubeNames (Cube1-5 tagged "Cube", CubeEvil, CubeExploder,
-/// CubeImp, CubeHole tagged "CubeBad", colours 6-9), Warning0-7, Bomb, GemLabel.
+/// CubeImp, CubeHole tagged "CubeBad", colours 6-9), Warning0-7, Bomb, GemLabel; ActionScene gives the
+/// cubes and the bomb their clips' events, gems and particles, and the HUD's sun rays their Sun event.
 /// Fill gives a component fresh child objects for its null public object fields (arrays sized
 /// by name), each with a renderer and an animation holding the clips the HUD plays; Link points
 /// a game script's fields at the singletons above. Use: Load(level, difficulty, character,
