@@ -161,6 +161,24 @@ public class UpgradeTests : GameTest
 		Assert.True(s.stars.extra.activeSelf);
 	}
 
+	[Fact]
+	public void KanesLoadedCountsPickTheButtonTextAndAPoolStarDraggedOutAndBackKeepsBothExtraStars()
+	{
+		s.stars.UnlockStarZone(1);
+		s.stars.UnlockStarZone(1);
+		PlayerPrefs.SetInt("ppStarPool2", 7);
+		PlayerPrefs.SetInt("ppBombBlockEffect2", 1);
+		s.ShowLevelUp(2);
+		UpgradeScreens.Tap(s.stars, "Button1");
+		Assert.Same(s.stars.txt_1[1], s.stars.activeTxt);
+
+		Drop(s.Star(0, 4), Zone(1));
+		Engine.Step();
+		Drop(s.Star(1, 1), Zone(0));
+		Assert.Equal(new[] { 2, 7 }, new[] { s.stars.extraStars, s.stars.starCount[0] });
+		Assert.True(s.stars.extra.activeSelf);
+	}
+
 	// ---- D3 ----
 
 	[Fact]

@@ -1308,8 +1308,6 @@ public class StarManager:MonoBehaviour
 		case 1:
 			if (PlayerPrefs.HasKey("ppStarPool1"))
 			{
-				// Only character 1 also copies its pool into starCount[0]. For characters 2 and 3,
-				// starCount[0] keeps its previous value while the trigger gets the saved pool.
 				starCount[0] = PlayerPrefs.GetInt("ppStarPool1");
 				this.starZoneTrigger[0].starCount = PlayerPrefs.GetInt("ppStarPool1");
 				this.starZoneTrigger[0].LoadStars();

@@ -80,6 +80,7 @@ public class StarZoneTrigger: MonoBehaviour
 
     public void LoadStars()
     {
+        starManager.starCount[starZone] = starCount;
         // Zone 0 is the shared pool: stars beyond the visible slots are kept in the manager's
         // extra count, e.g. 7 stars with 5 slots gives 2 extra.
         if(starZone == 0 && starCount > star.Length)
