@@ -74,6 +74,25 @@ public class EffectsTests : GameTest
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void PointCacheClampedPastItsEndHoldsTheLastSample()
+	{
+		GameObject go = MeshObject(V(0, 0, 0));
+		go.AddComponent<MegaModifiers>();
+		MegaPointCache cache = go.AddComponent<MegaPointCache>();
+		cache.Verts = new[] { Samples(0, V(0, 0, 0), V(0, 4, 0)) };
+		cache.LoopMode = MegaRepeatMode.Clamp;
+		cache.time = 2;
+		Mesh mesh = go.GetComponent<MeshFilter>().mesh;
+
+		Engine.Step();
+		Assert.Equal(V(0, 4, 0), mesh.vertices[0]);
+		cache.blendMode = MegaBlendAnimMode.Replace;
+		Engine.Step();
+		Assert.Equal(V(0, 4, 0), mesh.vertices[0]);
+		Assert.Empty(Engine.Errors);
+	}
+
 	// ---- E2 worker threads -------------------------------------------------------------------
 
 	[Fact]

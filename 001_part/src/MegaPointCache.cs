@@ -40,7 +40,7 @@ public class MegaPointCache : MegaModifier
 			// Each entry holds one sampled position per frame. Every mesh vertex in indices
 			// receives the same result.
 			Vector3 dv = Verts[i].points[sindex];
-			Vector3 dv1 = Verts[i].points[sindex + 1];
+			Vector3 dv1 = Verts[i].points[Mathf.Min(sindex + 1, Verts[i].points.Length - 1)];
 
 			dv.x = dv.x + ((dv1.x - dv.x) * dalpha);
 			dv.y = dv.y + ((dv1.y - dv.y) * dalpha);
@@ -92,7 +92,7 @@ public class MegaPointCache : MegaModifier
 			Vector3 mverts = mc.verts[index];
 
 			Vector3 dv = Verts[i].points[sindex];
-			Vector3 dv1 = Verts[i].points[sindex + 1];
+			Vector3 dv1 = Verts[i].points[Mathf.Min(sindex + 1, Verts[i].points.Length - 1)];
 
 			// This turns dv into an offset from the base position. It is then scaled by weight, so
 			// 0 leaves the base shape and 1 gives the full frame.
