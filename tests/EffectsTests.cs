@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 using static EffectsScene;
@@ -108,6 +109,22 @@ public class EffectsTests : GameTest
 		Assert.Equal(4, threads.Length);
 		go.SetActive(false);
 		Assert.All(threads, t => Assert.True(t._thread.Join(2000)));
+	}
+
+	[Fact]
+	public void MeshMoveSwitchedOffAndOnAgainDriftsOnNewThreads()
+	{
+		GameObject go = MeshObject(V(0, 0, 0));
+		go.AddComponent<MeshMove>();
+		Mesh mesh = go.GetComponent<MeshFilter>().mesh;
+
+		Engine.Step();
+		go.SetActive(false);
+		go.SetActive(true);
+		Thread frame = new Thread(() => Engine.Step()) { IsBackground = true };   // a hung frame must not hang the suite
+		frame.Start();
+		Assert.True(frame.Join(5000), "the frame hangs");
+		Assert.Equal(V(0.002f, 0.002f, 0.002f), mesh.vertices[0]);
 	}
 
 	// ---- E3 water ----------------------------------------------------------------------------

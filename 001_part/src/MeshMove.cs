@@ -136,7 +136,9 @@ public class MeshMove : MonoBehaviour {
                 // Releases workers blocked in WaitOne so they see isRunning false and leave their
                 // loop.
                 threads[i].pauseevent.Set(); // give it a kick to end even though it will never happen.
+                threads[i]._thread.Join();
             }
+            threads = null;
         }
     }
 }
