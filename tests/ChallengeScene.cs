@@ -1,27 +1,24 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// A challenge level for the challenge jobs' tests: LevelScene's level as a challenge scene holds
-/// it (GridManager.sceneID -1) after the menu chose a challenge (MainMenu2.challengeMode, its
-/// challengeType, 1 time attack, 2 survival, 3 crunch time, and the mode's flag); the results
-/// screen gets its initialHighScore floors, indexed by challenge type. Use: Load(type, setup)
-/// where setup sets further inspector values before the level wakes.
+/// A challenge level for the challenge jobs' tests: the menu's buttons choose a difficulty (1-3)
+/// and a challenge type (1 time attack, 2 survival, 3 crunch time) and Play Now loads LevelScene's
+/// challenge scene (GridManager.sceneID -1); the results screen gets its initialHighScore floors,
+/// indexed by challenge type. Use: Load(type, setup) where setup sets further inspector values
+/// before the level wakes.
 /// </summary>
 public static class ChallengeScene
 {
-	public static void Load(int challengeType, Action inspector = null)
+	public static void Load(int challengeType, Action inspector = null, int difficulty = 1)
 	{
-		LevelScene.Load(2, 1, 1, () =>
+		LevelScene.Choose(difficulty, 1, () =>
 		{
-			MainMenu2 menu = LevelScene.Menu;
-			LevelScene.Grid.sceneID = -1;
-			menu.challengeMode = true;
-			menu.challengeType = challengeType;
-			menu.timeAttack = challengeType == 1;
-			menu.survival = challengeType == 2;
-			menu.timeCrunch = challengeType == 3;
 			LevelScene.Pause.challengeComplete.initialHighScore = new int[4];
 			if (inspector != null) inspector();
 		});
+		MenuScene.Press(LevelScene.Menu, new[] { "TimeAttack", "Survival", "CrunchTime" }[challengeType - 1]);
+		MenuScene.Press(LevelScene.Menu, "PlayNow");
+		Engine.Step();
 	}
 }

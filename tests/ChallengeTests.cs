@@ -28,9 +28,21 @@ public class ChallengeTests : GameTest
 	}
 
 	[Fact]
+	public void PlayNowStartsTheChosenChallengeAtTheStageItsDifficultyNames()
+	{
+		ChallengeScene.Load(3, null, 2);
+		Assert.Equal("Challenge", Application.loadedLevelName);
+		Assert.True(Grid.timeCrunch && !Grid.timeAttack && !Grid.survival);
+		Assert.Equal(new object[] { 8, 8, 90f, false, 2000, 10f, 2.5f, 2 }, new object[] { Grid.rows, Grid.cols, LevelScene.Menu.timer, Grid.countDownAllowed, Grid.pointsToNextLevel, Grid.timeGain, Grid.delayCounter, Grid.currentStage });
+		Grid.Progress();
+		Assert.Equal(4500, Grid.pointsToNextLevel);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void EachChallengeTypePlaysItsOwnStageTableAndAFreeRunEndsAtStageTen()
 	{
-		int[][] next = { new[] { 2500, 15 }, new[] { 2500, 0 }, new[] { 3000, 10 } };
+		int[][] next = { new[] { 2500, 15 }, new[] { 2500, 0 }, new[] { 3500, 10 } };
 		for (int type = 1; type <= 3; type++)
 		{
 			ChallengeScene.Load(type);

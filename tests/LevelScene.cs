@@ -52,18 +52,27 @@ public static class LevelScene
 		{ "chargeSpriteAnims", new UVAnimation { name = "PowerUpCharge", frameCount = 20 } } };
 	/// <summary>HUD objects that two scripts name alike and the scene holds once.</summary>
 	static readonly Dictionary<string, Object> Shared = new Dictionary<string, Object> { { "timeUp", null }, { "gameButtonParent", null }, { "playPauseButton", null } };
-	static int difficulty, tiki;
 	static bool prefab;
 
 	/// <summary>Loads level n (1-19) of the story on a difficulty (1-3) with a character (1-3) and
 	/// runs the frame that loads it and the level's first frame.</summary>
 	public static void Load(int level, int storyDiffNum = 1, int character = 1, Action inspector = null)
 	{
-		if (Engine.SceneNames.Count == 0) Register();
-		difficulty = storyDiffNum; tiki = character; setup = inspector;
+		Choose(storyDiffNum, character, inspector);
 		Application.LoadLevel("Level" + level);
 		Engine.Step();
 		Engine.Step();
+	}
+
+	/// <summary>Builds the menu once and taps its difficulty (1-3) and hero (1-3) buttons; the
+	/// setup runs when the next level is built.</summary>
+	public static void Choose(int storyDiffNum, int character, Action inspector)
+	{
+		if (Engine.SceneNames.Count == 0) Register();
+		if (Touch == null) BuildMenu();
+		setup = inspector;
+		MenuScene.Press(Menu, new[] { "Easy", "Medium", "Hard" }[storyDiffNum - 1]);
+		MenuScene.Press(Menu, new[] { "Ku", "Kane", "Lono" }[character - 1]);
 	}
 
 	/// <summary>Waits for the objective screen, taps it away and runs until the round is on.</summary>
@@ -80,6 +89,8 @@ public static class LevelScene
 	{
 		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 19).Select(i => "Level" + i)));
 		for (int i = 1; i <= 19; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
+		Engine.SceneNames.Add("Challenge");
+		Engine.SceneBuilders[Engine.SceneNames.Count - 1] = () => BuildLevel(-1);
 		prefab = true;
 		for (int i = 0; i < CubeNames.Length; i++)
 		{
@@ -103,7 +114,7 @@ public static class LevelScene
 
 	static void BuildLevel(int level)
 	{
-		if (Touch == null) BuildMenu();
+		Touch.gameObject.SetActive(true);
 		GameObject root = Inactive("Level" + level, null);
 		GameObject g = Inactive("Grid", root);
 		g.tag = "Grid";
@@ -144,7 +155,7 @@ public static class LevelScene
 		m.tag = "Menu";
 		Menu = m.AddComponent<MainMenu2>();
 		Menu.audioMgr = audio;
-		Menu.tiki = tiki;
+		Menu.challengeLevel = "Challenge";
 		Menu.rows = Menu.cols = 5;
 		Menu.timer = 120;
 		Menu.timerActive = Menu.countDownAllowed = Menu.rechargeActive = Menu.randomStart = Menu.killBlock = true;
@@ -160,8 +171,6 @@ public static class LevelScene
 		Menu.gemTimeSmall = 0.5f; Menu.gemTimeMedium = 1; Menu.gemTimeLarge = 2;
 		Menu.gemBombSmall = 0.5f; Menu.gemBombMedium = 1; Menu.gemBombLarge = 2;
 		Menu.gemVanish = 10;
-		Menu.currentStage = 1;
-		Menu.easy = true;
 		Menu.storyPanel = Inactive("StoryPanel", m);
 		Fill(Menu.storyPanel.AddComponent<StoryPanelFader>(), "fadePanel", 7, "fadeInSpeed", 7, "waitTime", 7);
 
@@ -169,8 +178,6 @@ public static class LevelScene
 		hud.tag = "GUICamera";
 		hud.AddComponent<Camera>();
 		Touch = hud.AddComponent<TouchControlHandler>();
-		Touch.storyDiffNum = difficulty;
-		Touch.tiki = tiki;
 		GameObject controls = Inactive("Controls", hud);
 		controls.tag = "ControlsMgr";
 		Menu.controlsManager = controls.AddComponent<ControlsManager>();
@@ -184,8 +191,21 @@ public static class LevelScene
 		Stars.starZonesUnlocked = Enumerable.Range(0, 19).Select(i => i == 0 ? 0 : -1).ToArray();
 		Stars.starZoneTrigger = Enumerable.Range(0, 19).Select(i => Inactive("Zone" + i, Stars.gameObject).AddComponent<StarZoneTrigger>()).ToArray();
 		UIStateToggleBtn sound = Inactive("Sound", hud).AddComponent<UIStateToggleBtn>();
+		Tap(sound, Menu, "Sound");
 		Pause.soundButton = sound.gameObject;
 		Buttons.soundButton = sound;
+		// The level select that a quit level brings back: one trial list with its arrows and dot.
+		Trial_button_Control trials = Inactive("TrialLevelSelect", hud).AddComponent<Trial_button_Control>();
+		trials.scrollList = new[] { Inactive("Trial1", trials.gameObject).AddComponent<UIScrollList>() };
+		trials.selectSplit = Inactive("Split", trials.gameObject).AddComponent<UISelectSplit>();
+		trials.trialSceneID = trials.nextDotToDisable = new int[1];
+		trials.dotsUIMaterials = new[] { new Material((Shader)null), new Material((Shader)null) };
+		trials.dotsUI = new[] { Inactive("Dot", trials.gameObject) };
+		trials.dotsUI[0].AddComponent<MeshRenderer>();
+		trials.loadingText = Inactive("Loading", trials.gameObject);
+		trials.rightButton = Inactive("Right", trials.gameObject);
+		trials.leftButton = Inactive("Left", trials.gameObject);
+		Touch.trialLevelSelect = trials.gameObject;
 		Fill(Touch, "objectiveScreens", 28, "objectiveScreensPC", 28, "playerMessage", 21, "playerMessagePC", 21,
 			"tutorialFinish", 19, "tutorialFinishPC", 19, "showMessage", 21, "sunBombRayStay", 9, "sunFire", 9, "charged", 9,
 			"manaButtonLabel", 3, "highScores", 73, "trialScore", 4);
@@ -216,10 +236,9 @@ public static class LevelScene
 		Object.DontDestroyOnLoad(hud);
 		foreach (GameObject o in new[] { controls, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
 		m.SetActive(true);
-		hud.SetActive(true);
 	}
 
-	static void Tap(UIButton button, MonoBehaviour script, string method)
+	static void Tap(EZControl button, MonoBehaviour script, string method)
 	{
 		button.scriptWithMethodToInvoke = script;
 		button.methodToInvoke = method;

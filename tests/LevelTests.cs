@@ -269,6 +269,23 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void ThePauseScreensSoundToggleMutesTheGameAndUnmutesIt()
+	{
+		LevelScene.Load(8);
+		LevelScene.Play();
+		LevelScene.Pause.PauseUp();
+		LevelScene.Buttons.soundButton.Tap();
+		Engine.Step();
+		Assert.True(LevelScene.Menu.muted);
+		Assert.Equal(0f, AudioListener.volume);
+		LevelScene.Buttons.soundButton.Tap();
+		Engine.Step();
+		Assert.False(LevelScene.Menu.muted);
+		Assert.Equal(1f, AudioListener.volume);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void RestartReloadsTheLevelAndQuittingLeavesItForTheMenu()
 	{
 		LevelScene.Load(8);
@@ -287,7 +304,7 @@ public class LevelTests : GameTest
 		Engine.Step();
 		Assert.True(Grid == null);
 		Assert.False(LevelScene.Pause.paused || Touch.gamePlaying || LevelScene.Player.enabled);
-		Assert.True(Touch.mainMenuLight.activeSelf);
+		Assert.True(Touch.mainMenuLight.activeSelf && Touch.trialLevelSelect.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -7,11 +7,12 @@ using UnityEngine;
 /// <summary>
 /// What the main menu scene holds for the story menus, built by hand since no scene is shipped: a
 /// root kept across loads (NoDestroy) with the orthographic GUI camera and EZ GUI's UIManager, the
-/// audio manager, the controls manager, the menu controller (MainMenu2) with its story panels and
-/// the challenge briefing, the HUD (TouchControlHandler, switched off until a round runs it, its
+/// audio manager, the controls manager, the menu controller (MainMenu2) with its story panels,
+/// the challenge briefing and its buttons (Press), the HUD (TouchControlHandler, switched off until a round runs it, its
 /// game buttons hidden), LevelMenu, and the story level select: Trial_button_Control over three
 /// scroll lists of three pages of six level buttons (levels 19-72), each list with its SetBambooX,
-/// page arrows, dots and the gamepad split. Levels N load the scenes "LevelN" (build index N+1),
+/// page arrows, dots and the gamepad split, shown once Show has tapped kane and the difficulty.
+/// Levels N load the scenes "LevelN" (build index N+1),
 /// which HandOverScene builds.
 /// </summary>
 public class MenuScene
@@ -30,6 +31,7 @@ public class MenuScene
 	public UISelectSplit split;
 	public readonly Dictionary<int, UIButton> levelButtons = new Dictionary<int, UIButton>();
 	public readonly Dictionary<int, SetBambooX> bamboo = new Dictionary<int, SetBambooX>();
+	int difficulty;
 
 	/// <summary>Builds the menu (hidden until Show) for a story difficulty (1 easy, 2 medium, 3 hard).</summary>
 	public static MenuScene Build(int difficulty)
@@ -39,6 +41,7 @@ public class MenuScene
 		for (int i = 2; i < Engine.SceneNames.Count; i++) Engine.SceneBuilders[i] = HandOverScene.Build;
 
 		MenuScene m = new MenuScene();
+		m.difficulty = difficulty;
 		m.root = new GameObject("MenuRoot");
 		m.root.SetActive(false);
 		m.root.AddComponent<NoDestroy>();
@@ -64,15 +67,12 @@ public class MenuScene
 		m.menu.audioMgr = m.audio;
 		m.menu.controlsManager = m.controls;
 		m.menu.selectButtons = Enumerable.Range(0, 10).Select(i => m.Select(m.menu.transform, "SelectButton" + i)).ToArray();
-		m.menu.tiki = 2;
 		m.menu.rows = m.menu.cols = 3;
 
 		m.hud = Child(r, "GUICamera", typeof(TouchControlHandler)).GetComponent<TouchControlHandler>();
 		m.hud.tag = "GUICamera";
 		m.hud.enabled = false;
 		m.hud.mainMenu = m.menu;
-		m.hud.storyDiffNum = difficulty;
-		m.hud.tiki = m.menu.tiki;
 		m.hud.sunSprite = Child(m.hud.transform, "sunSprite", typeof(PackedSprite)).GetComponent<PackedSprite>();
 		m.hud.sunSprite.animations = new[] { new UVAnimation { name = "SunChargeAnim", frameCount = 9 } };
 		GameObject gameButtons = Child(m.hud.transform, "GameButtons", typeof(ButtonControl));
@@ -91,8 +91,27 @@ public class MenuScene
 		return m;
 	}
 
-	/// <summary>Shows the menu: every object wakes, in the order of the hierarchy.</summary>
-	public void Show() { root.SetActive(true); }
+	/// <summary>Shows the menu: every object wakes, in the order of the hierarchy; kane and the
+	/// difficulty are tapped, then the level select shows.</summary>
+	public void Show()
+	{
+		root.SetActive(true);
+		Press(menu, "Kane");
+		Press(menu, new[] { "Easy", "Medium", "Hard" }[difficulty - 1]);
+		trials.gameObject.SetActive(true);
+	}
+
+	/// <summary>Taps the menu's button that calls the handler (its child of that name, as the menu
+	/// scene holds its mode, hero, difficulty, trial, sound and Play Now buttons); runs the frame.</summary>
+	public static void Press(MainMenu2 menu, string handler)
+	{
+		Transform t = menu.transform.Find(handler);
+		UIButton b = t != null ? t.GetComponent<UIButton>() : Child(menu.transform, handler, typeof(UIButton)).GetComponent<UIButton>();
+		b.scriptWithMethodToInvoke = menu;
+		b.methodToInvoke = handler;
+		b.Tap();
+		Engine.Step();
+	}
 
 	void BuildStoryPanel()
 	{
@@ -154,6 +173,7 @@ public class MenuScene
 	void BuildLevelSelect(Camera cam)
 	{
 		GameObject select = Child(root.transform, "TrialLevelSelect", typeof(Trial_button_Control));
+		select.SetActive(false);
 		select.tag = "TrialButtonControl";
 		hud.trialLevelSelect = select;
 		trials = select.GetComponent<Trial_button_Control>();

@@ -27,16 +27,17 @@ public class MenuTests : GameTest
 	public void LevelSceneGetsTheChosenHeroAndStartsTheRound()
 	{
 		MenuScene m = Menu(2);
+		MenuScene.Press(m.menu, "Lono");
 		m.levelMenu.LoadLevel20();
 		Engine.Step();
 
 		Assert.Equal("Level20", Application.loadedLevelName);
-		GameObject kane = GameObject.FindWithTag("Player");
-		Assert.Equal("kane", kane.name);
+		GameObject lono = GameObject.FindWithTag("Player");
+		Assert.Equal("lono", lono.name);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
-		Assert.Equal(2, kane.GetComponent<MainCharacterScript>().PlayerPrint());
-		Assert.False(kane.GetComponent<MainCharacterScript>().enabled);
-		Assert.Same(kane.GetComponent<MainCharacterScript>(), m.hud.player);
+		Assert.Equal(new[] { 3, 3 }, new[] { lono.GetComponent<MainCharacterScript>().PlayerPrint(), m.hud.tiki });
+		Assert.False(lono.GetComponent<MainCharacterScript>().enabled);
+		Assert.Same(lono.GetComponent<MainCharacterScript>(), m.hud.player);
 		Assert.True(m.hud.gamePlaying);
 		Assert.Equal(m.menu.rows, m.hud.grid.rows);
 		Assert.Empty(Engine.Errors);
@@ -46,16 +47,16 @@ public class MenuTests : GameTest
 	public void QuittingALevelBringsBackTheLevelSelectOrTheChallengeBriefing()
 	{
 		MenuScene m = Menu(2);
+		m.trials.AuxGUIConfigure(1);
 		m.levelMenu.LoadLevel20();
 		Engine.Step();
 		Assert.False(m.trials.gameObject.activeSelf);
 		m.hud.LevelSelectMenu();
 		Assert.True(m.trials.gameObject.activeInHierarchy);
-		Assert.True(m.trials.scrollList.All(l => l.gameObject.activeInHierarchy));
+		Assert.Equal(new[] { false, true, false }, m.trials.scrollList.Select(l => l.gameObject.activeInHierarchy));
 		Assert.False(m.hud.gamePlaying);
 
-		m.menu.challengeMode = true;
-		m.menu.challengeType = 2;
+		MenuScene.Press(m.menu, "Survival");
 		m.levelMenu.LoadLevel20();
 		Engine.Step();
 		m.hud.LevelSelectMenu();
@@ -226,6 +227,7 @@ public class MenuTests : GameTest
 			t.trialScores = new int[4];
 			t.starCount = new int[4];
 			t.button = MenuScene.Child(go.transform, "Button", typeof(UIButton)).GetComponent<UIButton>();
+			t.button.methodToInvoke = "Trial" + trial;
 			t.scoreTxt = MenuScene.Child(go.transform, "Score", typeof(SpriteText)).GetComponent<SpriteText>();
 			t.starsTxt = MenuScene.Child(go.transform, "Stars", typeof(SpriteText)).GetComponent<SpriteText>();
 			t.scoreGroup = new[] { MenuScene.Child(go.transform, "Group", typeof(MeshRenderer)).renderer };
@@ -240,6 +242,9 @@ public class MenuTests : GameTest
 		Assert.False(entries[1].scoreGroup[0].enabled);
 		Assert.True(entries[1].nameSingle.enabled);
 		Assert.Same(m.menu, entries[0].button.scriptWithMethodToInvoke);
+		entries[1].button.Tap();
+		Engine.Step();
+		Assert.Equal(2, m.menu.trialNum);
 
 		GameObject panels = new GameObject("TrialMenu");
 		panels.SetActive(false);
@@ -262,7 +267,7 @@ public class MenuTests : GameTest
 	public void GamepadSplitEntersTheCurrentTrialAndTheNextOneAfterIncreaseTrialNum()
 	{
 		MenuScene m = Menu(1, Status(40));
-		m.menu.trialNum = 1;
+		MenuScene.Press(m.menu, "Trial1");
 		m.split.SplitTrial();
 		Assert.Same(m.bamboo[1].firstButton, m.controls.currentSelected);
 
@@ -275,7 +280,7 @@ public class MenuTests : GameTest
 		m.split.SplitTrial();
 		Assert.Same(m.split.offset2[0], m.controls.currentSelected);
 
-		m.menu.challengeMode = true;
+		MenuScene.Press(m.menu, "TimeAttack");
 		m.split.SplitMode();
 		Assert.Same(m.split.splitArray[2], m.controls.currentSelected);
 		Assert.Empty(Engine.Errors);
@@ -344,9 +349,9 @@ public class MenuTests : GameTest
 	// ---- B6 Story panels -----------------------------------------------------------------------
 
 	[Fact]
-	public void FinalStoryFadesInAndItsResetButtonRestartsTheGame()
+	public void MediumsEndTellsTheFinalStoryAndItsResetButtonRestartsTheGame()
 	{
-		MenuScene m = Menu(3);
+		MenuScene m = Menu(2);
 		m.menu.FinalFadeIn();
 		Assert.Equal(new[] { "gameplay09", "gameplay09", "gameplay09", "gameplay08", "ku14", "gameplay09", "kane06", "lono06", "ku06" }, m.Listen(10));
 		Assert.Equal(new[] { 1f, 0, 0, 1, 1, 1, 1 }, m.fader.fadePanel.Select(Alpha));
@@ -360,11 +365,10 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void MediumStoryOffersTheSecondButtonWhichLoadsLevelOne()
+	public void EasysEndTellsTheMediumStoryWhichOffersTheSecondButtonToLevelOne()
 	{
-		MenuScene m = Menu(2);
-		m.menu.storyPanel.SetActiveRecursively(true);
-		m.menu.storyPanel.SendMessage("FadeInMedium");
+		MenuScene m = Menu(1);
+		m.menu.FinalFadeIn();
 		Assert.False(m.fader.loadButton1.enabled || m.fader.loadButtonReset.gameObject.activeSelf);
 		MenuScene.Tap(m.fader.loadButton1.gameObject);
 		Assert.Equal("", Application.loadedLevelName);
@@ -381,7 +385,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void HardAndFinalStoriesFadeTheirPanelsAndTheThirdButtonLoadsLevelOne()
+	public void HardsEndTellsTheFinalHardStoryTheHardStoryFadesItsPanelsAndTheThirdButtonLoadsLevelOne()
 	{
 		MenuScene m = Menu(3);
 		m.menu.storyPanel.SetActiveRecursively(true);
@@ -390,8 +394,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { 1f, 0, 1, 1, 1, 1, 1 }, m.fader.fadePanel.Select(Alpha));
 
 		m.menu.storyPanel.SetActiveRecursively(false);
-		m.menu.storyPanel.SetActiveRecursively(true);
-		m.menu.storyPanel.SendMessage("FadeInFinal");
+		m.menu.FinalFadeIn();
 		Engine.Run(5);
 		Assert.Equal(new[] { 1f, 0, 0, 0, 0, 1, 1 }, m.fader.fadePanel.Select(Alpha));
 

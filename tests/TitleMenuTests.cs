@@ -91,9 +91,11 @@ public class TitleMenuTests : GameTest
 	static ChallengeDiffMess Briefing(int tiki, int type, out ControlsManager controls)
 	{
 		TouchControlHandler hud = GuiCamera(Audio());
-		hud.tiki = tiki;
 		controls = Controls();
-		return TitleMenuScenes.Briefing(Menu(m => { m.touchControl = hud; m.tiki = tiki; m.challengeType = type; }), controls);
+		MainMenu2 menu = Menu(m => m.touchControl = hud);
+		MenuScene.Press(menu, new[] { "Ku", "Kane", "Lono" }[tiki - 1]);
+		MenuScene.Press(menu, new[] { "TimeAttack", "Survival", "CrunchTime" }[type - 1]);
+		return TitleMenuScenes.Briefing(menu, controls);
 	}
 
 	[Fact]
@@ -139,8 +141,8 @@ public class TitleMenuTests : GameTest
 		Assert.False(brief.highScoreParent.activeSelf);
 
 		brief.gameObject.SetActive(false);
-		brief.mainMenu.tiki = 3;
-		brief.mainMenu.challengeType = 3;
+		MenuScene.Press(brief.mainMenu, "Lono");
+		MenuScene.Press(brief.mainMenu, "CrunchTime");
 		brief.gameObject.SetActive(true);
 		Assert.True(chars.lono.activeSelf && !chars.ku.activeSelf && !chars.kane.activeSelf);
 		Assert.True(brief.messChallenge[3].activeSelf && !brief.messChallenge[2].activeSelf);

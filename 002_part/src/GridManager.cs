@@ -703,15 +703,6 @@ public class GridManager : MonoBehaviour {
 			}
 		}
 		
-		// A challenge level (sceneID -1) loads the stage table of the menu's challenge type, which
-		// Progress reads: 1 time attack, 2 survival, 3 crunch time (ChallengeManager.textPaths[type]).
-		else if(sceneID == -1)
-		{
-			if(touchController.mainMenu.challengeType == 1) challengeMgr.TimeAttack();
-			else if(touchController.mainMenu.challengeType == 2) challengeMgr.BombCollect();
-			else if(touchController.mainMenu.challengeType == 3) challengeMgr.BombCrunch();
-		}
-		
 		// Cube and warning indices are fixed by position in these lists. Slots 0..4 are colours, 5
 		// is the evil block, 6 the big exploder, 7 the imp and 8 the black hole. Reordering the
 		// lists changes what spawns.

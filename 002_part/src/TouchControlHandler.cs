@@ -1977,6 +1977,10 @@ public class TouchControlHandler : MonoBehaviour
                         break;
                 }
 
+                // Finishing the last scene on easy unlocks medium difficulty.
+                if (sceneID == sceneMgr.allScenes.Length)
+                    PlayerPrefs.SetInt("ppDifficultyUnlockEasy", 1);
+
                 break;
 
             case 2:
