@@ -102,6 +102,21 @@ public class ActionTests : GameTest
 	}
 
 	[Fact]
+	public void EveryTapTurnsTheHeroNotOnlyTheFirst()
+	{
+		Board(7);
+		Vector3 at = Camera.main.WorldToScreenPoint(Player.transform.position);
+		foreach (Vector2 tap in new[] { new Vector2(at.x - 100, at.y), new Vector2(at.x, at.y + 100) })
+		{
+			Touches(Finger(TouchPhase.Began, tap));
+			Touches(Finger(TouchPhase.Ended, tap));
+			Engine.Run(0.6f);
+		}
+		Assert.Equal(1, Player.turnedTo);
+		Assert.Equal(Quaternion.Euler(0, 90, 0), Player.transform.rotation);
+	}
+
+	[Fact]
 	public void HoldingFire2GrabsTheBlockAheadPullsItAlongAndPushesTheLineAhead()
 	{
 		Board(7);

@@ -51,8 +51,9 @@ public class TouchControl : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		// Cleared every frame, so turn is true only in the frame a quick tap ends.
+		// Cleared every frame, so turn and turnKill are true only in the frame a quick tap ends.
 		turn = false;
+		turnKill = false;
 		foreach (Touch touch in Input.touches) {
 			if (touch.phase == TouchPhase.Began){
 				// Shared by all touches, so the most recent Began sets the start time for every
