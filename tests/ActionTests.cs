@@ -141,6 +141,26 @@ public class ActionTests : GameTest
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void APushThatLandsAHairShortOfItsCellLeavesTheCellBehindEmpty()
+	{
+		Board(7);
+		Stick("Left Stick Horizontal", 1, 0.04f);
+		ActionScene.Put(1, 4, 3);
+		Input.PressButton("Fire2");
+		// A +x push lands a hair short for a frame and SpotCheck runs every fifth frame; a push and
+		// pull take 66 frames, so one of five pushes meets it.
+		for (int i = 0; i < 5; i++)
+		{
+			Stick("Left Stick Horizontal", 1, 0.04f);
+			Engine.Run(0.6f);
+			Assert.Same(Player.gameObject, Grid.grid[4, 3]);
+			Assert.Null(Grid.grid[3, 3]);
+			Stick("Left Stick Horizontal", -1, 0.04f);
+			Engine.Run(0.64f);
+		}
+	}
+
 	/// <summary>Makes the HUD's action button (buttonObjects[1]) tappable, as the HUD scene holds it:
 	/// named by its index, tagged "SceneNumButtons", with a collider in front of the HUD camera.</summary>
 	static void ClickGrabButton()

@@ -4791,8 +4791,8 @@ public class MainCharacterScript : MonoBehaviour {
     /// </summary>
     public virtual void SpotCheck()
     {
-        int x = (int)(this.gameObject.transform.position.x + 1);
-        int y = (int)(this.gameObject.transform.position.z + 1);
+        int x = Mathf.RoundToInt(this.gameObject.transform.position.x + 1);
+        int y = Mathf.RoundToInt(this.gameObject.transform.position.z + 1);
 
         if (transform.position == endPoint)
             if (grid.grid[x, y] != this.gameObject)
