@@ -479,7 +479,11 @@ public class TitleMenuTests : GameTest
 			}
 			l.gameObject.AddComponent<ScrollListAutoScroller>();
 		});
-		stop = Make<TriggerStopAutoScroller>("StopTrigger", t => t.gameObject.AddComponent<BoxCollider>().isTrigger = true);
+		stop = Make<TriggerStopAutoScroller>("StopTrigger", t =>
+		{
+			t.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+			t.transform.position = new Vector3(0, -150, 0);
+		});
 		return list;
 	}
 
@@ -492,17 +496,15 @@ public class TitleMenuTests : GameTest
 		Assert.InRange(list.ScrollPosition, 0.19f, 0.21f);
 		Input.SetAxis("Left Stick Vertical", -1);
 		Engine.Run(5);
-		Assert.InRange(list.ScrollPosition, 0.74f, 0.76f);
+		Assert.InRange(list.ScrollPosition, 0.39f, 0.41f);
 		Input.SetAxis("Left Stick Vertical", 1);
 		Engine.Run(5);
-		Assert.InRange(list.ScrollPosition, 0.55f, 0.57f);
+		Assert.InRange(list.ScrollPosition, 0.29f, 0.31f);
 		Input.SetAxis("Left Stick Vertical", 0);
-		Engine.Run(20);
-		float atLock = list.ScrollPosition;
-
-		list.items[1].transform.position = stop.transform.position;
-		Engine.Run(10);
-		Assert.InRange(list.ScrollPosition, atLock + (1 - atLock) * 0.2f - 0.01f, atLock + (1 - atLock) * 0.2f + 0.01f);
+		Engine.Run(30);
+		// The scroll carries the last item onto the stop trigger at 0.49; the lock restarts the
+		// scroll from there (unlocked, it would be at 0.72).
+		Assert.InRange(list.ScrollPosition, 0.65f, 0.67f);
 		Assert.Empty(Engine.Errors);
 	}
 

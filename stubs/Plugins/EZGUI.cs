@@ -1,9 +1,9 @@
 // Stand-in for the EZ GUI plugin's controls, as the game calls them: SpriteText keeps its text;
 // PackedSprite plays named frame animations; UIButton and UIStateToggleBtn, when tapped while
 // enabled, invoke methodToInvoke on scriptWithMethodToInvoke after their delay; UIScrollList
-// scrolls to an item over time; UISlider keeps its value; a drop sends OnEZDragDrop to the object
-// it lands on. UIManager, put in a scene by the host, turns taps into control taps by raycasting
-// from the main camera, as EZ GUI's own manager does.
+// scrolls its items to an item over time; UISlider keeps its value; a drop sends OnEZDragDrop to
+// the object it lands on. UIManager, put in a scene by the host, turns taps into control taps by
+// raycasting from the main camera, as EZ GUI's own manager does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -163,10 +163,13 @@ public class UIListItemContainer : MonoBehaviour
 
 /// <summary>Items are its UIListItemContainers (the children it finds at Start, or AddItem). The
 /// list scrolls to an item over the given seconds; flickIndex is the item it rests on, or heads to
-/// once a scroll is asked for.</summary>
+/// once a scroll is asked for. Where the items are when added is where they rest at position 0; at
+/// position p they have moved p of the way from the last item's place to the first's, so the item
+/// scrolled to sits where the first one rested.</summary>
 public class UIScrollList : MonoBehaviour
 {
 	public readonly List<UIListItemContainer> items = new List<UIListItemContainer>();
+	readonly List<Vector3> places = new List<Vector3>();
 	public float minSnapDuration = 1;
 	public bool touchScroll = true;
 	public int flickIndex;
@@ -176,7 +179,7 @@ public class UIScrollList : MonoBehaviour
 
 	public int Count { get { Gather(); return items.Count; } }
 	/// <summary>0 at the first item, 1 at the last.</summary>
-	public float ScrollPosition { get { return position; } set { position = Mathf.Clamp01(value); } }
+	public float ScrollPosition { get { return position; } }
 
 	void Start() { Gather(); }
 
@@ -189,7 +192,7 @@ public class UIScrollList : MonoBehaviour
 			if (!items.Contains(c)) AddItem(c);
 	}
 
-	public void AddItem(UIListItemContainer item) { item.list = this; items.Add(item); }
+	public void AddItem(UIListItemContainer item) { item.list = this; items.Add(item); places.Add(item.transform.localPosition); }
 	public UIListItemContainer GetItem(int index) { return index >= 0 && index < items.Count ? items[index] : null; }
 
 	float PositionOf(int index) { return items.Count > 1 ? Mathf.Clamp01((float)index / (items.Count - 1)) : 0; }
@@ -201,10 +204,11 @@ public class UIScrollList : MonoBehaviour
 		if (scrollTime <= 0) Arrive();
 	}
 	public void ScrollToItem(UIListItemContainer item, float scrollTime) { ScrollToItem(items.IndexOf(item), scrollTime); }
-	/// <summary>Keeps a scroll already heading to this item on its own clock; else starts one.</summary>
+	/// <summary>Keeps a scroll already heading to this item in this time on its own clock; else
+	/// starts one from where the list is.</summary>
 	public void ScrollToItemNoDeltaUpdate(int index, float scrollTime)
 	{
-		if (target == Mathf.Clamp(index, 0, Mathf.Max(0, items.Count - 1))) { duration = scrollTime; return; }
+		if (target == Mathf.Clamp(index, 0, Mathf.Max(0, items.Count - 1)) && duration == scrollTime) return;
 		ScrollToItem(index, scrollTime);
 	}
 	public void TrialButtonControlScrollToItem(int index, float scrollTime) { ScrollToItem(index, scrollTime); }
@@ -214,6 +218,13 @@ public class UIScrollList : MonoBehaviour
 		position = PositionOf(target);
 		flickIndex = target;
 		target = -1;
+		Place();
+	}
+
+	void Place()
+	{
+		for (int i = 0; i < items.Count; i++)
+			items[i].transform.localPosition = places[i] + (places[0] - places[places.Count - 1]) * position;
 	}
 
 	void Update()
@@ -222,6 +233,7 @@ public class UIScrollList : MonoBehaviour
 		elapsed += Time.deltaTime;
 		if (elapsed >= duration) { Arrive(); return; }
 		position = Mathf.Lerp(from, PositionOf(target), elapsed / duration);
+		Place();
 	}
 }
 
