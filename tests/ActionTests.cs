@@ -102,6 +102,21 @@ public class ActionTests : GameTest
 	}
 
 	[Fact]
+	public void EveryTapTurnsTheHeroNotOnlyTheFirst()
+	{
+		Board(7);
+		Vector3 at = Camera.main.WorldToScreenPoint(Player.transform.position);
+		foreach (Vector2 tap in new[] { new Vector2(at.x - 100, at.y), new Vector2(at.x, at.y + 100) })
+		{
+			Touches(Finger(TouchPhase.Began, tap));
+			Touches(Finger(TouchPhase.Ended, tap));
+			Engine.Run(0.6f);
+		}
+		Assert.Equal(1, Player.turnedTo);
+		Assert.Equal(Quaternion.Euler(0, 90, 0), Player.transform.rotation);
+	}
+
+	[Fact]
 	public void HoldingFire2GrabsTheBlockAheadPullsItAlongAndPushesTheLineAhead()
 	{
 		Board(7);
@@ -124,6 +139,26 @@ public class ActionTests : GameTest
 		Engine.Step();
 		Assert.False(LevelScene.Buttons.grabbed || Player.grabActive);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void APushThatLandsAHairShortOfItsCellLeavesTheCellBehindEmpty()
+	{
+		Board(7);
+		Stick("Left Stick Horizontal", 1, 0.04f);
+		ActionScene.Put(1, 4, 3);
+		Input.PressButton("Fire2");
+		// A +x push lands a hair short for a frame and SpotCheck runs every fifth frame; a push and
+		// pull take 66 frames, so one of five pushes meets it.
+		for (int i = 0; i < 5; i++)
+		{
+			Stick("Left Stick Horizontal", 1, 0.04f);
+			Engine.Run(0.6f);
+			Assert.Same(Player.gameObject, Grid.grid[4, 3]);
+			Assert.Null(Grid.grid[3, 3]);
+			Stick("Left Stick Horizontal", -1, 0.04f);
+			Engine.Run(0.64f);
+		}
 	}
 
 	/// <summary>Makes the HUD's action button (buttonObjects[1]) tappable, as the HUD scene holds it:
