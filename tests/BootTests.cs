@@ -68,8 +68,8 @@ public class BootTests : GameTest
 		SceneManager scenes = managers.GetComponent<SceneManager>();
 		ChallengeManager challenges = managers.GetComponent<ChallengeManager>();
 
-		Assert.Equal(19, scenes.allScenes.Length);
-		Assert.Equal("Level1", scenes.allScenes[0]);
+		Assert.Equal(72, scenes.allScenes.Length);
+		Assert.Equal(new[] { "Level1", "Level72" }, new[] { scenes.allScenes[0], scenes.allScenes[71] });
 		Assert.Equal(7, scenes.allRows[18]);
 		Assert.True(scenes.left_side[18]);
 		Assert.Equal(10000, scenes.pointsToNextLevel[18]);
@@ -100,10 +100,11 @@ public class BootTests : GameTest
 		ChallengeManager c = managers.GetComponent<ChallengeManager>();
 		string[] music = ((TextAsset)Resources.Load("Audio/audioSources")).text.Split('\n')[7].Split(',');
 
-		// Each table sizes its arrays by its own line count: all must hold the same 19 levels.
+		// Each table sizes its arrays by its own line count: all must hold the same 72 scenes, and
+		// powerUpUnlock (read at sceneID - 19) the 54 story levels.
 		Assert.All(typeof(SceneManager).GetFields().Where(f => f.FieldType.IsArray && f.Name != "textPaths" && f.Name != "activeTypes"),
-			f => Assert.True(((Array)f.GetValue(s)).GetLength(0) == 19, f.Name));
-		for (int i = 0; i < 19; i++)
+			f => Assert.True(((Array)f.GetValue(s)).GetLength(0) == (f.Name == "powerUpUnlock" ? 54 : 72), f.Name));
+		for (int i = 0; i < 72; i++)
 		{
 			Assert.InRange(s.allRows[i], 4, 10);
 			Assert.InRange(s.allCols[i], 4, 10);
@@ -117,6 +118,7 @@ public class BootTests : GameTest
 			Assert.InRange(s.musicTrack[i], 1, Math.Min(10, music.Length - 2));   // Environment(track), Music(track + 1)
 			Assert.True(s.freqMin[i] <= s.freqMid[i] && s.freqMid[i] <= s.freqMax[i] && s.freqMax[i] <= 10);
 			Assert.True(s.badExplodeMin[i] <= s.badExplodeMax[i] && s.badImpMoveAmountMin[i] <= s.badImpMoveAmountMax[i]);
+			if (i >= 54) continue;
 			Assert.InRange(s.powerUpUnlock[i, 0], 1, 18);
 			Assert.InRange(s.powerUpUnlock[i, 1], 1, 18);
 		}

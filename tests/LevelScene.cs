@@ -7,8 +7,8 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// A story level as the game's scenes hold it (no scene is shipped), for the level jobs' tests.
-/// Build order: 0 "Splash", 1 "MainMenu", then "Level1".."Level19" (SceneManager.allScenes) at
-/// 2..20, each with a builder, so Application.LoadLevel by name or index works. The first level
+/// Build order: 0 "Splash", 1 "MainMenu", then "Level1".."Level72" (SceneManager.allScenes) at
+/// 2..73, each with a builder, so Application.LoadLevel by name or index works. The first level
 /// load also builds what the boot and menu scenes leave behind, kept across loads: the BootScene
 /// objects; the menu (tag "Menu": MainMenu2 with the menu-round tuning values that GridSetup copies
 /// over the level's table row, its audio manager and story panel; its OnLevelWasLoaded gives the
@@ -55,7 +55,7 @@ public static class LevelScene
 	static int difficulty, tiki;
 	static bool prefab;
 
-	/// <summary>Loads level n (1-19) of the story on a difficulty (1-3) with a character (1-3) and
+	/// <summary>Loads level n (1-72) of the story on a difficulty (1-3) with a character (1-3) and
 	/// runs the frame that loads it and the level's first frame.</summary>
 	public static void Load(int level, int storyDiffNum = 1, int character = 1, Action inspector = null)
 	{
@@ -78,8 +78,8 @@ public static class LevelScene
 
 	static void Register()
 	{
-		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 19).Select(i => "Level" + i)));
-		for (int i = 1; i <= 19; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
+		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 72).Select(i => "Level" + i)));
+		for (int i = 1; i <= 72; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
 		prefab = true;
 		for (int i = 0; i < CubeNames.Length; i++)
 		{

@@ -210,28 +210,38 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void FinishingTheLastTutorialOnEasyUnlocksTheFirstStoryLevel()
+	{
+		LevelScene.Load(18);
+		LevelScene.Play();
+		Touch.EndLevelStars();
+		Assert.Equal(0, PlayerPrefsX.GetIntArray("ppLevelStatus")[1]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void LastMediumLevelSavesItsBestUnlocksZonesAndHardAndOpensTheFinalStory()
 	{
-		LevelScene.Load(19, 2, 1, () => { LevelScene.Menu.trialNum = 1; LevelScene.Menu.timer = 12; });
+		LevelScene.Load(72, 2, 1, () => LevelScene.Menu.trialNum = 3);
 		LevelScene.Play();
-		Grid.score = 1000;
+		Grid.timer = Time.time + 12;
+		Grid.score = Grid.pointsToNextLevel;
 		Engine.Step();
 		Engine.Step();
 		Assert.Equal("high score", Touch.scoreNeed.Text);
 		Assert.True(Engine.RunUntil(() => Touch.endLevelScreen.activeSelf, 12f));
-		Assert.True(Engine.RunUntil(() => PlayerPrefsX.GetIntArray("ppHighScoresMed")[19] > 1000, 5f));
-		int best = PlayerPrefsX.GetIntArray("ppHighScoresMed")[19];
-		Assert.Equal(best, PlayerPrefsX.GetIntArray("ppTrialScoresMed")[1]);
-		Assert.Equal(0, PlayerPrefsX.GetIntArray("ppHighScores")[19]);
+		Assert.True(Engine.RunUntil(() => PlayerPrefsX.GetIntArray("ppHighScoresMed")[72] > Grid.pointsToNextLevel, 5f));
+		int best = PlayerPrefsX.GetIntArray("ppHighScoresMed")[72];
+		Assert.Equal(best, PlayerPrefsX.GetIntArray("ppTrialScoresMed")[3]);
+		Assert.Equal(0, PlayerPrefsX.GetIntArray("ppHighScores")[72]);
 
 		Touch.EndLevelStars();
-		int[] status = PlayerPrefsX.GetIntArray("ppLevelStatus2");
-		Assert.Equal(new[] { 1, 0 }, new[] { status[1], status[2] });
-		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { PlayerPrefs.GetInt("ppTrial1StarsMed"), PlayerPrefs.GetInt("ppStarPool1"), PlayerPrefs.GetInt("ppStarPool3"), PlayerPrefs.GetInt("ppDifficultyUnlockHard") });
-		Assert.Equal(new[] { 0, 0, 0, -1 }, PlayerPrefsX.GetIntArray("ppStarZonesUnlocked").Take(4));
+		Assert.Equal(1, PlayerPrefsX.GetIntArray("ppLevelStatus2")[54]);
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { PlayerPrefs.GetInt("ppTrial3StarsMed"), PlayerPrefs.GetInt("ppStarPool1"), PlayerPrefs.GetInt("ppStarPool3"), PlayerPrefs.GetInt("ppDifficultyUnlockHard") });
+		Assert.Equal(new[] { -1, 0, 0 }, PlayerPrefsX.GetIntArray("ppStarZonesUnlocked").Skip(16));
 		Touch.StartCoroutine(Touch.LoadNextLevel());
 		Engine.Run(1f);
-		Assert.Equal("Level19", Application.loadedLevelName);
+		Assert.Equal("Level72", Application.loadedLevelName);
 		Assert.True(LevelScene.Menu.storyPanel.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
