@@ -83,14 +83,13 @@ public static class ActionScene
 		LevelScene.Link(particle.AddComponent<FXController>());
 	}
 
-	/// <summary>Menu settings for a test board: no lanes, drops far off (so a cleared board does
-	/// not end the round), bombs that recharge in a second.</summary>
+	/// <summary>The level's row for a test board: 5 by 5, no lanes, drops far off (so a cleared
+	/// board does not end the round), a hero walking two cells a second, no bombs held and bombs
+	/// that recharge in a second.</summary>
 	public static void Quiet()
 	{
-		MainMenu2 m = LevelScene.Menu;
-		m.up_side = false;
-		m.trigTime = 100;
-		m.bombRecharge = 3;
+		LevelScene.Row("allRows", 5, "allCols", 5, "up_side", false, "right_side", false, "down_side", false, "left_side", false,
+			"trigSpawn", true, "trigTime", 100f, "charSpeed", 2f, "bombCount", 0, "bombRecharge", 3f);
 	}
 
 	/// <summary>Removes every block, bomb and gem from the board.</summary>

@@ -71,7 +71,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void ATapTurnsTheHeroASwipeWalksItOverAGemAndABombAndABlockedStepPlaysTheDenial()
 	{
-		Board(7, 1, 1, () => LevelScene.Menu.rechargeActive = false);
+		Board(7, 1, 1, () => Grid.rechargeActive = false);
 		GameObject gem = ActionScene.Put("Gem1_1", 2, 3), bomb = ActionScene.Put("Bomb", 1, 3);
 		ActionScene.Put(6, 1, 4);
 		Vector3 at = Camera.main.WorldToScreenPoint(Player.transform.position);
@@ -228,7 +228,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void TheSunButtonBombsTheBlockAheadAndSpendsACountedBomb()
 	{
-		Board(7, 1, 1, () => { LevelScene.Menu.rechargeActive = false; LevelScene.Menu.bombCount = 2; });
+		Board(7, 1, 1, () => { Grid.rechargeActive = false; LevelScene.Row("bombCount", 2); });
 		TouchControlHandler hud = LevelScene.Touch;
 		Assert.True(hud.sunBombRayStay[1].gameObject.activeSelf && !hud.sunBombRayStay[2].gameObject.activeSelf);
 		CubeObject a = ActionScene.Put(1, 3, 2);
@@ -456,7 +456,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void AGemFlickersThroughItsLastFourSecondsAndVanishes()
 	{
-		Board(7, 1, 1, () => LevelScene.Menu.gemVanish = 4.5f);
+		Board(7, 1, 1, () => LevelScene.Row("gemVanish", 4.5f));
 		GemObject gem = ActionScene.Put("Gem1_2", 2, 2).GetComponent<GemObject>();
 		Engine.Run(0.4f);
 		Assert.True(gem.flicker.enabled);
@@ -486,7 +486,7 @@ public class ActionTests : GameTest
 	public void TheHerosPlanesPickUpGemsWithinItsRadiusAndASurvivalGemAddsTimeWithItsLabel()
 	{
 		PlayerPrefs.SetInt("ppAttRadius1", 2);
-		Board(7, 2, 1, () => { LevelScene.Menu.survival = true; LevelScene.Menu.bombAddTime = 100; });
+		Board(7, 2, 1, () => { Grid.survival = true; Grid.bombAddTime = 100; });
 		Plane(2, new Vector3(0, 0, 2));
 		Plane(4, new Vector3(2, 0, 0));
 		float timer = Grid.timer;
@@ -505,7 +505,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void AnExplodersFuseCountsDownOnItsLabelThenItBlastsUpToTwoCellsOut()
 	{
-		Board(7, 1, 1, () => LevelScene.Menu.badExplodeMin = LevelScene.Menu.badExplodeMax = 1.5f);
+		Board(7, 1, 1, () => LevelScene.Row("badExplodeMin", 1.5f, "badExplodeMax", 1.5f));
 		CubeObject exploder = ActionScene.Put(7, 1, 5);
 		CubeObject[] hit = { ActionScene.Put(1, 2, 5), ActionScene.Put(2, 3, 5), ActionScene.Put(3, 1, 3) };
 		CubeObject[] spared = { ActionScene.Put(1, 4, 5), ActionScene.Put(2, 1, 2) };
@@ -525,7 +525,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void AHardBlockTakesThreeHitsOnItsLabelAndAnExploderAddOnBlowsWhenItsFuseEnds()
 	{
-		Board(7, 1, 1, () => LevelScene.Menu.badExplodeMin = LevelScene.Menu.badExplodeMax = 1.5f);
+		Board(7, 1, 1, () => LevelScene.Row("badExplodeMin", 1.5f, "badExplodeMax", 1.5f));
 		CubeObject hard = ActionScene.Put(1, 1, 1);
 		hard.NegativeHard();
 		CubeObject fused = ActionScene.Put(2, 5, 5), near = ActionScene.Put(3, 5, 4);
@@ -550,7 +550,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void LanesPushExplodersAlongButHolesAndNonMovingBlocksHoldTheirColumn()
 	{
-		Board(7, 1, 1, () => { LevelScene.Menu.badExplodeMin = LevelScene.Menu.badExplodeMax = 60; LevelScene.Menu.badHoleStepDelay = 60; });
+		Board(7, 1, 1, () => LevelScene.Row("badExplodeMin", 60f, "badExplodeMax", 60f, "badHoleStepDelay", 60f));
 		CubeObject exploder = ActionScene.Put(7, 1, 5), hole = ActionScene.Put(9, 2, 5), still = ActionScene.Put(1, 4, 5), plain = ActionScene.Put(2, 5, 5);
 		still.NegativeNonmove();
 		Grid.SendMessage("AddRowT");
@@ -565,13 +565,8 @@ public class ActionTests : GameTest
 	public void AnImpEatsTheBlockInItsWayAndABlackHoleEatsItsNeighboursAndPullsTheRingIn()
 	{
 		Random.seed = 3;
-		Board(7, 1, 1, () =>
-		{
-			MainMenu2 m = LevelScene.Menu;
-			m.badImpMoveAmountMin = m.badImpLifetime = m.badHoleStepAmount = 1;
-			m.badImpMoveAmountMax = 2;
-			m.badHoleStepDelay = 0.5f;
-		});
+		Board(7, 1, 1, () => LevelScene.Row("badImpMoveAmountMin", 1, "badImpLifetime", 1, "badHoleStepAmount", 1,
+			"badImpMoveAmountMax", 2, "badHoleStepDelay", 0.5f, "badImpMoveWaitMin", 0f, "badImpMoveWaitMax", 0f));
 		CubeObject imp = ActionScene.Put(8, 1, 1);
 		CubeObject[] prey = { ActionScene.Put(1, 2, 1), ActionScene.Put(1, 1, 2) };
 		CubeObject hole = ActionScene.Put(9, 5, 1), eaten = ActionScene.Put(2, 4, 1), pulled = ActionScene.Put(3, 4, 2);
@@ -593,8 +588,7 @@ public class ActionTests : GameTest
 		LevelScene.Load(3, 1, 1, () =>
 		{
 			ActionScene.Quiet();
-			LevelScene.Menu.trigSpawn = false;
-			LevelScene.Menu.badImpPct = 100;
+			LevelScene.Row("trigSpawn", false, "badImpActive", true, "badImpPct", 100f);
 			GameObject b = new GameObject("Boss");
 			b.SetActive(false);
 			b.tag = "Boss";
@@ -618,7 +612,7 @@ public class ActionTests : GameTest
 		Assert.True(Engine.RunUntil(() => Boss.animation.IsPlaying("animIdle0"), 1.1f));
 
 		BossLevel();
-		Grid.score = 1000;
+		Grid.score = 2000;
 		ActionScene.Clear();
 		Assert.True(Grid.levelFinished && Boss.animation.IsPlaying("animLose0"));
 		Assert.Empty(Engine.Errors);

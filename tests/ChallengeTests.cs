@@ -96,9 +96,9 @@ public class ChallengeTests : GameTest
 	[Fact]
 	public void ALevelFromNineteenOnWonTalliesTheStoryBonusesAndSavesTheNewBest()
 	{
-		LevelScene.Load(19, 1, 1, () => LevelScene.Menu.timer = 3);
+		LevelScene.Load(19, 1, 1, () => LevelScene.Row("timer", 3f));
 		LevelScene.Play();
-		Grid.score = 1000;
+		Grid.score = 10000;
 		Grid.chainBonus = 2;
 		Grid.blockBonus = 120;
 		StoryComplete screen = LevelScene.Pause.storyComplete;
@@ -108,7 +108,7 @@ public class ChallengeTests : GameTest
 		Engine.Step();
 		Input.ReleaseButton("Fire1");
 		Assert.True(Engine.RunUntil(() => screen.newHigh.activeSelf, 6f));
-		int total = 1000 + 200 + 2000 + Grid.manaBonus + Grid.timeBonus * 100;
+		int total = 10000 + 200 + 2000 + Grid.manaBonus + Grid.timeBonus * 100;
 		Engine.Run(1.4f);
 		Assert.Equal(new[] { total.ToString(), total.ToString() }, new[] { screen.scoreLabel.Text, screen.highScoreLabel.Text });
 		Assert.Equal(total, PlayerPrefsX.GetIntArray("ppHighScores")[19]);

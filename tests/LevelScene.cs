@@ -10,9 +10,10 @@ using Object = UnityEngine.Object;
 /// Build order: 0 "Splash", 1 "MainMenu", then "Level1".."Level72" (SceneManager.allScenes) at
 /// 2..73, each with a builder, so Application.LoadLevel by name or index works. The first level
 /// load also builds what the boot and menu scenes leave behind, kept across loads: the BootScene
-/// objects; the menu (tag "Menu": MainMenu2 with the menu-round tuning values that GridSetup copies
-/// over the level's table row, its audio manager and story panel; its OnLevelWasLoaded gives the
-/// player its character and starts TouchControlHandler.NewLevel); the HUD (tag "GUICamera":
+/// objects; the menu (tag "Menu": MainMenu2 with the tuning values that GridSetup copies in a menu
+/// round such as a challenge, its audio manager and story panel, and LevelSelect, the level
+/// select's LevelMenu; its OnLevelWasLoaded gives the player its character and starts
+/// TouchControlHandler.NewLevel); the HUD (tag "GUICamera":
 /// TouchControlHandler, with ControlsManager (tag "ControlsMgr"), PauseScreenControl (its play,
 /// reset and level-select buttons call PauseDown, RestartLevel, LevelSelectMenu), ButtonControl,
 /// an inactive StarManager with 19 zones, and the sound toggle as children). A level is a root
@@ -24,8 +25,9 @@ using Object = UnityEngine.Object;
 /// Fill gives a component fresh child objects for its null public object fields (arrays sized
 /// by name), each with a renderer and an animation holding the clips the HUD plays; Link points
 /// a game script's fields at the singletons above. Use: Load(level, difficulty, character,
-/// setup) where setup sets inspector values (Menu, Grid) before the level wakes; Play() taps the
-/// objective screen away and runs until the round is on.
+/// setup) where setup sets inspector values (Menu, Grid) or, with Row, the level's row in the
+/// tables before the level wakes; Play() taps the objective screen away and runs until the round
+/// is on.
 /// </summary>
 public static class LevelScene
 {
@@ -34,6 +36,7 @@ public static class LevelScene
 	public static PauseScreenControl Pause;
 	public static ButtonControl Buttons;
 	public static StarManager Stars;
+	public static LevelMenu LevelSelect;
 	public static GridManager Grid;
 	public static MainCharacterScript Player;
 	/// <summary>Run when a level is built, after the menu and before the level wakes (inspector values).</summary>
@@ -66,6 +69,19 @@ public static class LevelScene
 		Engine.Step();
 	}
 
+	/// <summary>For a setup: gives the loading level's row in the level tables (SceneManager) other
+	/// values ("column", value, ...), in each difficulty's table of a column that has one.</summary>
+	public static void Row(params object[] columns)
+	{
+		SceneManager tables = GameObject.FindWithTag("SceneManager").GetComponent<SceneManager>();
+		for (int i = 0; i + 1 < columns.Length; i += 2)
+			foreach (string table in new[] { "", "2", "3" })
+			{
+				FieldInfo f = typeof(SceneManager).GetField((string)columns[i] + table);
+				if (f != null) ((Array)f.GetValue(tables)).SetValue(columns[i + 1], Grid.sceneID - 1);
+			}
+	}
+
 	/// <summary>Waits for the objective screen, taps it away and runs until the round is on.</summary>
 	public static void Play()
 	{
@@ -78,7 +94,7 @@ public static class LevelScene
 
 	static void Register()
 	{
-		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 72).Select(i => "Level" + i)));
+		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(MenuScene.Levels));
 		for (int i = 1; i <= 72; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
 		prefab = true;
 		for (int i = 0; i < CubeNames.Length; i++)
@@ -113,6 +129,7 @@ public static class LevelScene
 		Grid.warningS = Grid.warningLow = Enumerable.Range(0, 8).Select(i => "Warning" + i).ToArray();
 		Grid.bombS = "Bomb";
 		Grid.gemLabelPrefabS = "GemLabel";
+		Grid.gemBombSmall = 0.5f; Grid.gemBombMedium = 1; Grid.gemBombLarge = 2;
 		GameObject p = Inactive("Player", root);
 		p.tag = "Player";
 		p.transform.position = new Vector3(2, 0, 2);
@@ -177,6 +194,9 @@ public static class LevelScene
 		Menu.controlsManager.menu = Menu;
 		Menu.touchControl = Touch;
 		Touch.mainMenu = Menu;
+		LevelSelect = Inactive("LevelMenu", m).AddComponent<LevelMenu>();
+		LevelSelect.touchControlHandler = Touch;
+		LevelSelect.Levels = MenuScene.Levels;
 		Pause = Inactive("PauseScreen", hud).AddComponent<PauseScreenControl>();
 		Buttons = Inactive("Buttons", hud).AddComponent<ButtonControl>();
 		Stars = Inactive("StarManager", hud).AddComponent<StarManager>();
@@ -214,7 +234,7 @@ public static class LevelScene
 		Stars.gameObject.SetActive(false);
 		Object.DontDestroyOnLoad(m);
 		Object.DontDestroyOnLoad(hud);
-		foreach (GameObject o in new[] { controls, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
+		foreach (GameObject o in new[] { controls, LevelSelect.gameObject, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
 		m.SetActive(true);
 		hud.SetActive(true);
 	}

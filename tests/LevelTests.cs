@@ -17,17 +17,22 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void GridBuildsTheLevelFromItsRowAndTheMenuAndLoadsTheUpgrades()
+	public void ALevelPickedFromTheLevelSelectBuildsItsOwnRowAndLoadsTheUpgrades()
 	{
 		PlayerPrefs.SetInt("ppAttCooldown1", 3);
 		PlayerPrefs.SetInt("ppAttSpeed1", 2);
 		PlayerPrefs.SetInt("ppAttMana1", 4);
+		LevelScene.Load(19, 3);
+		LevelScene.Pause.PauseUp();
+		LevelScene.Pause.lvlSelectButton.Tap();
+		Engine.Step();
 		Random.seed = 13;
-		LevelScene.Load(13, 2);
+		LevelScene.LevelSelect.LoadLevel40();
+		Engine.Step();
+		Engine.Step();
 
-		Assert.Equal(new object[] { true, 3, 3, "Level14", 8f }, new object[] { Grid.storyLevel, Grid.musicTrack, Grid.levelMesh, Grid.nextLevel, Grid.freqMax });
-		Assert.Equal(new[] { 7, 7 }, new[] { Grid.grid.GetLength(0), Grid.grid.GetLength(1) });
-		Assert.Equal(1000, Grid.pointsToNextLevel);
+		Assert.Equal(new object[] { true, 4, 4, "Level41", 8f }, new object[] { Grid.storyLevel, Grid.musicTrack, Grid.levelMesh, Grid.nextLevel, Grid.freqMax });
+		Assert.Equal(new[] { 9, 9, 150, 41000 }, new[] { Grid.grid.GetLength(0), Grid.grid.GetLength(1), Grid.roundedRestSeconds, Grid.pointsToNextLevel });
 		GameObject[] cubes = Cubes();
 		Assert.All(cubes, c => Assert.Same(c, Grid.grid[(int)c.transform.position.x + 1, (int)c.transform.position.z + 1]));
 		Assert.Subset(new[] { "Cube1(Clone)", "Cube2(Clone)", "Cube3(Clone)", "Cube4(Clone)" }.ToHashSet(), cubes.Select(c => c.name).ToHashSet());
@@ -64,11 +69,11 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TappingTheObjectiveScreenAwayStartsTheClockAndTheSpawning()
 	{
-		LevelScene.Load(2);
+		LevelScene.Load(7);
 		Engine.Run(4f);
-		GameObject objectives = Touch.objectiveScreens[2];
+		GameObject objectives = Touch.objectiveScreens[7];
 		Assert.True(objectives.activeSelf);
-		Assert.Equal("1000", Touch.obMenuScore.Text);
+		Assert.Equal("4000", Touch.obMenuScore.Text);
 		Assert.False(Grid.enabled || LevelScene.Player.enabled || Grid.IsInvoking());
 		int frozen = Grid.roundedRestSeconds;
 		Engine.Run(2f);
@@ -91,9 +96,9 @@ public class LevelTests : GameTest
 	{
 		foreach (string k in new[] { "Stop", "Speed", "Nuke", "Clock", "Score", "Gem" }) PlayerPrefs.SetInt("ppAdd" + k + "1", 5);
 		Random.seed = 6;
-		LevelScene.Load(2, 2, 1, () => { LevelScene.Menu.survival = true; LevelScene.Menu.trigColor = 1; });
+		LevelScene.Load(2, 2, 1, () => { Grid.survival = true; LevelScene.Row("delayCounter", 3f, "trigSpawn", true, "trigColor", 1); });
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Warning6(Clone)") != null, 2f));
-		Assert.True(Engine.RunUntil(() => GameObject.FindWithTag("Bomb") != null, 2f));
+		Assert.True(Engine.RunUntil(() => GameObject.FindWithTag("Bomb") != null, 4f));
 		Assert.Null(GameObject.Find("Warning6(Clone)"));
 		Assert.DoesNotContain(Cubes(), AddOn);
 		LevelScene.Play();
@@ -122,12 +127,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void EachActiveSideFillsItsLaneInTurnAndPushesItIn()
 	{
-		LevelScene.Load(2, 1, 1, () =>
-		{
-			MainMenu2 m = LevelScene.Menu;
-			m.left_side = m.down_side = m.right_side = true;
-			m.trigSpawn = false;
-		});
+		LevelScene.Load(2, 1, 1, () => LevelScene.Row("delayCounter", 3f, "left_side", true, "down_side", true, "right_side", true));
 		LevelScene.Play();
 		foreach (GameObject c in Cubes()) Object.Destroy(c);
 		System.Func<int, int, bool> full = (x, y) => Grid.grid[x, y] != null;
@@ -147,7 +147,7 @@ public class LevelTests : GameTest
 	{
 		LevelScene.Load(4);
 		LevelScene.Play();
-		Grid.score = 1000;
+		Grid.score = 2500;
 		Engine.Step();
 		Assert.True(Touch.levelCompleteTxt.activeSelf);
 		Engine.Run(2f);
@@ -163,7 +163,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TimeOutShowsTimeUpTheGameOverButtonReloadsAndAClearedBoardBelowTheTargetShowsTryAgain()
 	{
-		LevelScene.Load(3, 1, 1, () => { LevelScene.Menu.timer = 8; LevelScene.Menu.up_side = LevelScene.Menu.trigSpawn = false; });
+		LevelScene.Load(3, 1, 1, () => LevelScene.Row("timer", 8f, "up_side", false));
 		LevelScene.Play();
 		Assert.True(Engine.RunUntil(() => Grid.gameOver, 9f));
 		Assert.True(LevelScene.Player.animation.IsPlaying("animLoss1"));
@@ -272,7 +272,7 @@ public class LevelTests : GameTest
 		Engine.Step();
 		Assert.False(LevelScene.Pause.paused);
 		Assert.True(Grid.enabled && LevelScene.Player.enabled && Grid.IsInvoking("AddRowT") && Grid.IsInvoking("TriggerBlocks") && music.isPlaying);
-		Assert.Equal(0.2f, ray.speed);
+		Assert.Equal(Grid.bombRecharge, ray.speed);
 		Engine.Run(2f);
 		Assert.InRange(Grid.roundedRestSeconds, rest - 3, rest - 1);
 		Assert.Empty(Engine.Errors);
@@ -304,13 +304,13 @@ public class LevelTests : GameTest
 	[Fact]
 	public void HudShowsScoreTargetTimeAndSunAndTheCharactersButtonsForTheScene()
 	{
-		LevelScene.Load(3, 1, 2);
+		LevelScene.Load(3, 1, 2, () => LevelScene.Row("bombCount", 0));
 		LevelScene.Play();
 		Grid.score = 700;
 		Touch.SunJump(3);
 		Engine.Step();
 		Engine.Step();
-		Assert.Equal(new[] { "700", "1000", Grid.roundedRestSeconds.ToString() }, new[] { Touch.scoreLabel.Text, Touch.scoreNeed.Text, Touch.timeLabel.Text });
+		Assert.Equal(new[] { "700", "2000", Grid.roundedRestSeconds.ToString() }, new[] { Touch.scoreLabel.Text, Touch.scoreNeed.Text, Touch.timeLabel.Text });
 		AnimationState ray = Touch.sunBombRayStay[0].animation["RayGrow1"];
 		Assert.InRange(ray.time, 2f, 3f);
 		Assert.Equal(Mathf.FloorToInt(ray.time / ray.length * 8), Touch.sunSprite.animations[0].GetCurPosition());
@@ -330,7 +330,7 @@ public class LevelTests : GameTest
 		panel.SetActive(false);
 		StoryScore story = LevelScene.Fill(panel.AddComponent<StoryScore>());
 		panel.SetActive(true);
-		Assert.Equal(new[] { "1000", "700" }, new[] { story.targetScore.Text, story.yourScore.Text });
+		Assert.Equal(new[] { "2000", "700" }, new[] { story.targetScore.Text, story.yourScore.Text });
 		Assert.Empty(Engine.Errors);
 	}
 

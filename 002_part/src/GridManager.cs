@@ -749,12 +749,12 @@ public class GridManager : MonoBehaviour {
 		
 		bomb = Resources.Load("Objects/" + bombS) as GameObject;
 		
-		// AttributeLoad must run before GridSetup, because GridSetup overwrites maxBombs,
-		// bombRecharge and charSpeed with menu values whenever a menu is present.
+		// AttributeLoad must run before GridSetup, because in a menu round GridSetup overwrites
+		// maxBombs, bombRecharge and charSpeed with menu values.
 		AttributeLoad();
 	
-		// The menu reference comes from touchController only outside score crunch. GridSetup then
-		// copies menu settings over the values loaded above.
+		// The menu reference comes from touchController only outside score crunch. In a menu round
+		// GridSetup then copies menu settings over the values loaded above.
 		if(!scoreCrunch)
 		{
 			menu = touchController.mainMenu;
@@ -2556,12 +2556,13 @@ public class GridManager : MonoBehaviour {
 	} //end cubes
 	
 	/// <summary>
-	/// When a menu is present, its mode settings override everything loaded in Awake. The grid is
-	/// then built with a one-cell lane on every side.
+	/// In a menu round (sceneID 0 or less) with a menu present, its mode settings override the
+	/// inspector's; a story level keeps the row Awake read. The grid is then built with a one-cell
+	/// lane on every side.
 	/// </summary>
 	public void GridSetup()
 	{
-		if(menu != null)
+		if(menu != null && sceneID <= 0)
 		{
 			survival = menu.survival;
 			scoreAttack = menu.scoreAttack;
