@@ -7,15 +7,18 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// A story level as the game's scenes hold it (no scene is shipped), for the level jobs' tests.
-/// Build order: 0 "Splash", 1 "MainMenu", then "Level1".."Level19" (SceneManager.allScenes) at
-/// 2..20, each with a builder, so Application.LoadLevel by name or index works. The first level
-/// load also builds what the boot and menu scenes leave behind, kept across loads: the BootScene
-/// objects; the menu (tag "Menu": MainMenu2 with the menu-round tuning values that GridSetup copies
-/// over the level's table row, its audio manager and story panel; its OnLevelWasLoaded gives the
-/// player its character and starts TouchControlHandler.NewLevel); the HUD (tag "GUICamera":
+/// Build order: 0 "Splash", 1 "MainMenu", then "Level1".."Level72" (SceneManager.allScenes) at
+/// 2..73 and "Challenge" (sceneID -1) at 74, each with a builder, so Application.LoadLevel by name
+/// or index works. Choose, before the first load, builds what the boot and menu scenes leave
+/// behind, kept across loads (the HUD switched on with the first level): the BootScene
+/// objects; the menu (tag "Menu": MainMenu2 with its buttons (MenuScene.Press), the challenge
+/// scene that Play Now loads, its audio manager and story panel, and LevelSelect, the level
+/// select's LevelMenu; its OnLevelWasLoaded gives the player its character and starts
+/// TouchControlHandler.NewLevel); the HUD (tag "GUICamera":
 /// TouchControlHandler, with ControlsManager (tag "ControlsMgr"), PauseScreenControl (its play,
 /// reset and level-select buttons call PauseDown, RestartLevel, LevelSelectMenu), ButtonControl,
-/// an inactive StarManager with 19 zones, and the sound toggle as children). A level is a root
+/// an inactive StarManager with 19 zones, the level select with one trial list, and the sound
+/// toggle, which calls the menu's Sound, as children). A level is a root
 /// holding the Grid (tag "Grid"), the Player (tag "Player", at cell 3,3, one hero standing for all
 /// three), the joystick (tag "Joystick") and the camera (tag "MainCamera"). Registered prefabs
 /// for Resources.Load("Objects/" + name): CubeNames (Cube1-5 tagged "Cube", CubeEvil, CubeExploder,
@@ -24,8 +27,9 @@ using Object = UnityEngine.Object;
 /// Fill gives a component fresh child objects for its null public object fields (arrays sized
 /// by name), each with a renderer and an animation holding the clips the HUD plays; Link points
 /// a game script's fields at the singletons above. Use: Load(level, difficulty, character,
-/// setup) where setup sets inspector values (Menu, Grid) before the level wakes; Play() taps the
-/// objective screen away and runs until the round is on.
+/// setup) where setup sets inspector values (Menu, Grid) or, with Row, the level's row in the
+/// tables before the level wakes; Play() taps the objective screen away and runs until the round
+/// is on.
 /// </summary>
 public static class LevelScene
 {
@@ -34,6 +38,7 @@ public static class LevelScene
 	public static PauseScreenControl Pause;
 	public static ButtonControl Buttons;
 	public static StarManager Stars;
+	public static LevelMenu LevelSelect;
 	public static GridManager Grid;
 	public static MainCharacterScript Player;
 	/// <summary>Run when a level is built, after the menu and before the level wakes (inspector values).</summary>
@@ -54,7 +59,7 @@ public static class LevelScene
 	static readonly Dictionary<string, Object> Shared = new Dictionary<string, Object> { { "timeUp", null }, { "gameButtonParent", null }, { "playPauseButton", null } };
 	static bool prefab;
 
-	/// <summary>Loads level n (1-19) of the story on a difficulty (1-3) with a character (1-3) and
+	/// <summary>Loads level n (1-72) of the story on a difficulty (1-3) with a character (1-3) and
 	/// runs the frame that loads it and the level's first frame.</summary>
 	public static void Load(int level, int storyDiffNum = 1, int character = 1, Action inspector = null)
 	{
@@ -75,6 +80,19 @@ public static class LevelScene
 		MenuScene.Press(Menu, new[] { "Ku", "Kane", "Lono" }[character - 1]);
 	}
 
+	/// <summary>For a setup: gives the loading level's row in the level tables (SceneManager) other
+	/// values ("column", value, ...), in each difficulty's table of a column that has one.</summary>
+	public static void Row(params object[] columns)
+	{
+		SceneManager tables = GameObject.FindWithTag("SceneManager").GetComponent<SceneManager>();
+		for (int i = 0; i + 1 < columns.Length; i += 2)
+			foreach (string table in new[] { "", "2", "3" })
+			{
+				FieldInfo f = typeof(SceneManager).GetField((string)columns[i] + table);
+				if (f != null) ((Array)f.GetValue(tables)).SetValue(columns[i + 1], Grid.sceneID - 1);
+			}
+	}
+
 	/// <summary>Waits for the objective screen, taps it away and runs until the round is on.</summary>
 	public static void Play()
 	{
@@ -87,8 +105,8 @@ public static class LevelScene
 
 	static void Register()
 	{
-		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 19).Select(i => "Level" + i)));
-		for (int i = 1; i <= 19; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
+		Engine.SceneNames.AddRange(new[] { "Splash", "MainMenu" }.Concat(MenuScene.Levels));
+		for (int i = 1; i <= 72; i++) { int n = i; Engine.SceneBuilders[n + 1] = () => BuildLevel(n); }
 		Engine.SceneNames.Add("Challenge");
 		Engine.SceneBuilders[Engine.SceneNames.Count - 1] = () => BuildLevel(-1);
 		prefab = true;
@@ -124,6 +142,7 @@ public static class LevelScene
 		Grid.warningS = Grid.warningLow = Enumerable.Range(0, 8).Select(i => "Warning" + i).ToArray();
 		Grid.bombS = "Bomb";
 		Grid.gemLabelPrefabS = "GemLabel";
+		Grid.gemBombSmall = 0.5f; Grid.gemBombMedium = 1; Grid.gemBombLarge = 2;
 		GameObject p = Inactive("Player", root);
 		p.tag = "Player";
 		p.transform.position = new Vector3(2, 0, 2);
@@ -156,21 +175,6 @@ public static class LevelScene
 		Menu = m.AddComponent<MainMenu2>();
 		Menu.audioMgr = audio;
 		Menu.challengeLevel = "Challenge";
-		Menu.rows = Menu.cols = 5;
-		Menu.timer = 120;
-		Menu.timerActive = Menu.countDownAllowed = Menu.rechargeActive = Menu.randomStart = Menu.killBlock = true;
-		Menu.gemScoreSmall = 300; Menu.gemScoreMedium = 1200; Menu.gemScoreLarge = 3000;
-		Menu.maxBombs = 3; Menu.bombRecharge = 0.2f; Menu.bombAddTime = 60;
-		Menu.pointsToNextLevel = 1000;
-		Menu.charSpeed = 2;
-		Menu.redActive = Menu.blueActive = true;
-		Menu.delayCounter = 3;
-		Menu.up_side = Menu.trigSpawn = true;
-		Menu.trigNum = 2; Menu.trigTime = 8;
-		Menu.countDownTime = 10;
-		Menu.gemTimeSmall = 0.5f; Menu.gemTimeMedium = 1; Menu.gemTimeLarge = 2;
-		Menu.gemBombSmall = 0.5f; Menu.gemBombMedium = 1; Menu.gemBombLarge = 2;
-		Menu.gemVanish = 10;
 		Menu.storyPanel = Inactive("StoryPanel", m);
 		Fill(Menu.storyPanel.AddComponent<StoryPanelFader>(), "fadePanel", 7, "fadeInSpeed", 7, "waitTime", 7);
 
@@ -184,6 +188,9 @@ public static class LevelScene
 		Menu.controlsManager.menu = Menu;
 		Menu.touchControl = Touch;
 		Touch.mainMenu = Menu;
+		LevelSelect = Inactive("LevelMenu", m).AddComponent<LevelMenu>();
+		LevelSelect.touchControlHandler = Touch;
+		LevelSelect.Levels = MenuScene.Levels;
 		Pause = Inactive("PauseScreen", hud).AddComponent<PauseScreenControl>();
 		Buttons = Inactive("Buttons", hud).AddComponent<ButtonControl>();
 		Stars = Inactive("StarManager", hud).AddComponent<StarManager>();
@@ -234,7 +241,7 @@ public static class LevelScene
 		Stars.gameObject.SetActive(false);
 		Object.DontDestroyOnLoad(m);
 		Object.DontDestroyOnLoad(hud);
-		foreach (GameObject o in new[] { controls, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
+		foreach (GameObject o in new[] { controls, LevelSelect.gameObject, Pause.gameObject, Buttons.gameObject, sound.gameObject }) o.SetActive(true);
 		m.SetActive(true);
 	}
 
