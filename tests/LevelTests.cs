@@ -222,7 +222,9 @@ public class LevelTests : GameTest
 	[Fact]
 	public void LastMediumLevelSavesItsBestUnlocksZonesAndHardAndOpensTheFinalStory()
 	{
-		LevelScene.Load(72, 2, 1, () => LevelScene.Menu.trialNum = 3);
+		LevelScene.Choose(2, 1, null);
+		MenuScene.Press(LevelScene.Menu, "Trial3");
+		LevelScene.Load(72, 2);
 		LevelScene.Play();
 		Grid.timer = Time.time + 12;
 		Grid.score = Grid.pointsToNextLevel;
@@ -243,6 +245,19 @@ public class LevelTests : GameTest
 		Engine.Run(1f);
 		Assert.Equal("Level72", Application.loadedLevelName);
 		Assert.True(LevelScene.Menu.storyPanel.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LastEasyLevelUnlocksMediumAndEasyIsCompleteFromTheNextLevelOn()
+	{
+		LevelScene.Load(72);
+		LevelScene.Play();
+		Touch.EndLevelStars();
+		Assert.Equal(1, PlayerPrefs.GetInt("ppDifficultyUnlockEasy"));
+		Assert.False(LevelScene.Menu.easyModeComplete);
+		LevelScene.Load(20);
+		Assert.True(LevelScene.Menu.easyModeComplete);
 		Assert.Empty(Engine.Errors);
 	}
 
