@@ -169,7 +169,8 @@ public class MainMenu2 : MonoBehaviour
 	}
 
 	// A quit story level leaves the menu as it is; the level select that the level load hid comes
-	// back with the trial list that was active (as Trial_button_Control.AuxGUIConfigure shows it).
+	// back with the trial list that was active. This is AuxGUIConfigure's list loop alone: that method
+	// also clears the HUD's sceneID, which the level select's OnEnable has just used to focus the page.
 	public void LevelSelectMenu()
 	{
 		touchControl.trialLevelSelect.SetActiveRecursively(true);
