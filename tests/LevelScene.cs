@@ -11,14 +11,15 @@ using Object = UnityEngine.Object;
 /// 2..73 and "Challenge" (sceneID -1) at 74, each with a builder, so Application.LoadLevel by name
 /// or index works. Choose, before the first load, builds what the boot and menu scenes leave
 /// behind, kept across loads (the HUD switched on with the first level): the BootScene
-/// objects; the menu (tag "Menu": MainMenu2 with its buttons (MenuScene.Press), the challenge
-/// scene that Play Now loads, its audio manager and story panel, and LevelSelect, the level
-/// select's LevelMenu; its OnLevelWasLoaded gives the player its character and starts
+/// objects; the menu (tag "Menu": MainMenu2 with its buttons (MenuScene.Press) and gamepad select
+/// buttons, the challenge scene that Play Now loads, its audio manager and story panel, and
+/// LevelSelect, the level select's LevelMenu; its OnLevelWasLoaded gives the player its character and starts
 /// TouchControlHandler.NewLevel); the HUD (tag "GUICamera":
 /// TouchControlHandler, with ControlsManager (tag "ControlsMgr"), PauseScreenControl (its play,
 /// reset and level-select buttons call PauseDown, RestartLevel, LevelSelectMenu), ButtonControl,
-/// an inactive StarManager with 19 zones, the level select with one trial list, and the sound
-/// toggle, which calls the menu's Sound, as children). A level is a root
+/// an inactive StarManager with 19 zones, the level select, and the sound toggle, which calls
+/// the menu's Sound, as children). Story holds the story panel and the level select as
+/// MenuScene builds them. A level is a root
 /// holding the Grid (tag "Grid"), the Player (tag "Player", at cell 3,3, one hero standing for all
 /// three), the joystick (tag "Joystick") and the camera (tag "MainCamera"). Registered prefabs
 /// for Resources.Load("Objects/" + name): CubeNames (Cube1-5 tagged "Cube", CubeEvil, CubeExploder,
@@ -39,6 +40,8 @@ public static class LevelScene
 	public static ButtonControl Buttons;
 	public static StarManager Stars;
 	public static LevelMenu LevelSelect;
+	/// <summary>The story panel and level select, as MenuScene builds them.</summary>
+	public static MenuScene Story;
 	public static GridManager Grid;
 	public static MainCharacterScript Player;
 	/// <summary>Run when a level is built, after the menu and before the level wakes (inspector values).</summary>
@@ -175,8 +178,6 @@ public static class LevelScene
 		Menu = m.AddComponent<MainMenu2>();
 		Menu.audioMgr = audio;
 		Menu.challengeLevel = "Challenge";
-		Menu.storyPanel = Inactive("StoryPanel", m);
-		Fill(Menu.storyPanel.AddComponent<StoryPanelFader>(), "fadePanel", 7, "fadeInSpeed", 7, "waitTime", 7);
 
 		GameObject hud = Inactive("GUICamera", null);
 		hud.tag = "GUICamera";
@@ -186,6 +187,7 @@ public static class LevelScene
 		controls.tag = "ControlsMgr";
 		Menu.controlsManager = controls.AddComponent<ControlsManager>();
 		Menu.controlsManager.menu = Menu;
+		Menu.selectButtons = Enumerable.Range(0, 10).Select(i => Link(MenuScene.Child(m.transform, "SelectButton" + i, typeof(UISelectObject)).GetComponent<UISelectObject>())).ToArray();
 		Menu.touchControl = Touch;
 		Touch.mainMenu = Menu;
 		LevelSelect = Inactive("LevelMenu", m).AddComponent<LevelMenu>();
@@ -201,18 +203,7 @@ public static class LevelScene
 		Tap(sound, Menu, "Sound");
 		Pause.soundButton = sound.gameObject;
 		Buttons.soundButton = sound;
-		// The level select that a quit level brings back: one trial list with its arrows and dot.
-		Trial_button_Control trials = Inactive("TrialLevelSelect", hud).AddComponent<Trial_button_Control>();
-		trials.scrollList = new[] { Inactive("Trial1", trials.gameObject).AddComponent<UIScrollList>() };
-		trials.selectSplit = Inactive("Split", trials.gameObject).AddComponent<UISelectSplit>();
-		trials.trialSceneID = trials.nextDotToDisable = new int[1];
-		trials.dotsUIMaterials = new[] { new Material((Shader)null), new Material((Shader)null) };
-		trials.dotsUI = new[] { Inactive("Dot", trials.gameObject) };
-		trials.dotsUI[0].AddComponent<MeshRenderer>();
-		trials.loadingText = Inactive("Loading", trials.gameObject);
-		trials.rightButton = Inactive("Right", trials.gameObject);
-		trials.leftButton = Inactive("Left", trials.gameObject);
-		Touch.trialLevelSelect = trials.gameObject;
+		Story = MenuScene.Story(Menu, Touch, LevelSelect, audio);
 		Fill(Touch, "objectiveScreens", 28, "objectiveScreensPC", 28, "playerMessage", 21, "playerMessagePC", 21,
 			"tutorialFinish", 19, "tutorialFinishPC", 19, "showMessage", 21, "sunBombRayStay", 9, "sunFire", 9, "charged", 9,
 			"manaButtonLabel", 3, "highScores", 73, "trialScore", 4);

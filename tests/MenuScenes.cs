@@ -91,6 +91,16 @@ public class MenuScene
 		return m;
 	}
 
+	/// <summary>The story panel (under the menu) and the level select (under the HUD) that the menu
+	/// and HUD kept across a level scene's loads hold too.</summary>
+	public static MenuScene Story(MainMenu2 menu, TouchControlHandler hud, LevelMenu levelMenu, AudioManager audio)
+	{
+		MenuScene m = new MenuScene { root = hud.gameObject, menu = menu, hud = hud, levelMenu = levelMenu, controls = menu.controlsManager, audio = audio };
+		m.BuildStoryPanel();
+		m.BuildLevelSelect(hud.camera);
+		return m;
+	}
+
 	/// <summary>Shows the menu: every object wakes, in the order of the hierarchy; kane and the
 	/// difficulty are tapped, then the level select shows.</summary>
 	public void Show()

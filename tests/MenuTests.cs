@@ -162,11 +162,18 @@ public class MenuTests : GameTest
 	[Fact]
 	public void LevelFiftyFiveTellsTheStoryBeforeItLoads()
 	{
-		MenuScene m = Menu(1, Status(55));
+		PlayerPrefsX.SetIntArray("ppLevelStatus", Status(60));
+		LevelScene.Load(38, 1, 2);
+		LevelScene.Play();
+		LevelScene.Pause.PauseUp();
+		LevelScene.Pause.lvlSelectButton.Tap();
+		Engine.Run(1f);
+		MenuScene m = LevelScene.Story;
 		m.trials.AuxGUIConfigure(2);
-		m.trials.SetSelection();
-		MenuScene.Touch(m.levelButtons[55].gameObject);
-		Assert.Equal(new[] { "ui01", "gameplay21", "gameplay09", "gameplay09", "gameplay04", "gameplay07", "gameplay06", "gameplay21" }, m.Listen(7));
+		// The quit leaves the audio manager paused, so the menu's sounds share its pause source:
+		// the story's first sound cuts the button's click in the same frame.
+		m.levelButtons[55].Tap();
+		Assert.Equal(new[] { "gameplay21", "gameplay09", "gameplay09", "gameplay04", "gameplay07", "gameplay06", "gameplay21" }, m.Listen(7));
 
 		Assert.True(m.trials.loadingText.activeSelf);
 		Assert.DoesNotContain(m.bamboo[3].levelButton, b => b.controlIsEnabled);
@@ -174,7 +181,8 @@ public class MenuTests : GameTest
 		Assert.True(m.fader.checkBox.enabled);
 		Assert.Same(m.fader.loadButton1.GetComponent<UISelectObject>(), m.controls.currentSelected);
 
-		MenuScene.Tap(m.fader.loadButton1.gameObject);
+		m.fader.loadButton1.Tap();
+		Engine.Step();
 		Assert.Equal("Level55", Application.loadedLevelName);
 		Assert.False(m.menu.storyPanel.activeSelf);
 		Assert.Empty(Engine.Errors);

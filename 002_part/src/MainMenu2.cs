@@ -169,7 +169,8 @@ public class MainMenu2 : MonoBehaviour
 	}
 
 	// A quit story level leaves the menu as it is; the level select that the level load hid comes
-	// back with the trial list that was active. This is AuxGUIConfigure's list loop alone: that method
+	// back with the trial list that was active, and the level list takes the selection that the load
+	// cleared, as the page arrows give it. This is AuxGUIConfigure's list loop alone: that method
 	// also clears the HUD's sceneID, which the level select's OnEnable has just used to focus the page.
 	public void LevelSelectMenu()
 	{
@@ -177,6 +178,7 @@ public class MainMenu2 : MonoBehaviour
 		Trial_button_Control trials = touchControl.trialLevelSelect.GetComponent<Trial_button_Control>();
 		for (int i = 0; i < trials.scrollList.Length; i++)
 			if (i != trials.activeScrollList) trials.scrollList[i].gameObject.SetActiveRecursively(false);
+		trials.SetSelection();
 	}
 
 	// A quit challenge goes back to its briefing, which resets itself when shown.
