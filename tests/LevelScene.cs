@@ -18,7 +18,7 @@ using Object = UnityEngine.Object;
 /// TouchControlHandler, with ControlsManager (tag "ControlsMgr"), PauseScreenControl (its play,
 /// reset and level-select buttons call PauseDown, RestartLevel, LevelSelectMenu), ButtonControl,
 /// an inactive StarManager with 19 zones, the level select, and the sound toggle, which calls
-/// the menu's Sound, as children). Story holds the story panel and the level select as
+/// the menu's Sound, as children). Story holds the select buttons, story panel and level select as
 /// MenuScene builds them. A level is a root
 /// holding the Grid (tag "Grid"), the Player (tag "Player", at cell 3,3, one hero standing for all
 /// three), the joystick (tag "Joystick") and the camera (tag "MainCamera"). Registered prefabs
@@ -40,7 +40,7 @@ public static class LevelScene
 	public static ButtonControl Buttons;
 	public static StarManager Stars;
 	public static LevelMenu LevelSelect;
-	/// <summary>The story panel and level select, as MenuScene builds them.</summary>
+	/// <summary>The menu's select buttons and story panel and the level select, as MenuScene builds them.</summary>
 	public static MenuScene Story;
 	public static GridManager Grid;
 	public static MainCharacterScript Player;
@@ -187,7 +187,6 @@ public static class LevelScene
 		controls.tag = "ControlsMgr";
 		Menu.controlsManager = controls.AddComponent<ControlsManager>();
 		Menu.controlsManager.menu = Menu;
-		Menu.selectButtons = Enumerable.Range(0, 10).Select(i => Link(MenuScene.Child(m.transform, "SelectButton" + i, typeof(UISelectObject)).GetComponent<UISelectObject>())).ToArray();
 		Menu.touchControl = Touch;
 		Touch.mainMenu = Menu;
 		LevelSelect = Inactive("LevelMenu", m).AddComponent<LevelMenu>();

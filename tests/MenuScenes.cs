@@ -66,7 +66,7 @@ public class MenuScene
 		m.controls.menu = m.menu;
 		m.menu.audioMgr = m.audio;
 		m.menu.controlsManager = m.controls;
-		m.menu.selectButtons = Enumerable.Range(0, 10).Select(i => m.Select(m.menu.transform, "SelectButton" + i)).ToArray();
+		m.BuildSelectButtons();
 		m.menu.rows = m.menu.cols = 3;
 
 		m.hud = Child(r, "GUICamera", typeof(TouchControlHandler)).GetComponent<TouchControlHandler>();
@@ -91,11 +91,12 @@ public class MenuScene
 		return m;
 	}
 
-	/// <summary>The story panel (under the menu) and the level select (under the HUD) that the menu
-	/// and HUD kept across a level scene's loads hold too.</summary>
+	/// <summary>The gamepad select buttons and story panel (under the menu) and the level select
+	/// (under the HUD) that the menu and HUD kept across a level scene's loads hold too.</summary>
 	public static MenuScene Story(MainMenu2 menu, TouchControlHandler hud, LevelMenu levelMenu, AudioManager audio)
 	{
 		MenuScene m = new MenuScene { root = hud.gameObject, menu = menu, hud = hud, levelMenu = levelMenu, controls = menu.controlsManager, audio = audio };
+		m.BuildSelectButtons();
 		m.BuildStoryPanel();
 		m.BuildLevelSelect(hud.camera);
 		return m;
@@ -121,6 +122,11 @@ public class MenuScene
 		b.methodToInvoke = handler;
 		b.Tap();
 		Engine.Step();
+	}
+
+	void BuildSelectButtons()
+	{
+		menu.selectButtons = Enumerable.Range(0, 10).Select(i => Select(menu.transform, "SelectButton" + i)).ToArray();
 	}
 
 	void BuildStoryPanel()
