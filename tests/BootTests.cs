@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -132,6 +133,27 @@ public class BootTests : GameTest
 		}
 		Assert.Equal(3, c.rows.Length);
 		Assert.All(c.randomStart, Assert.True);
+
+		// The same tables saved with a line break at the end, read where the decimal separator is
+		// a comma: every table holds the same rows and values.
+		foreach (string path in BootScene.SceneTables.Concat(BootScene.ChallengeTables))
+			Resources.Register(path, new TextAsset(((TextAsset)Resources.Load(path)).text + "\n", null));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			GameObject again = BootScene.Managers();
+			SceneManager s2 = again.GetComponent<SceneManager>();
+			ChallengeManager c2 = again.GetComponent<ChallengeManager>();
+			Assert.Empty(Engine.Errors);
+			Assert.All(typeof(SceneManager).GetFields().Where(f => f.FieldType.IsArray && f.Name != "textPaths" && f.Name != "activeTypes"),
+				f => Assert.True(((Array)f.GetValue(s)).Cast<object>().SequenceEqual(((Array)f.GetValue(s2)).Cast<object>()), f.Name));
+			foreach (Action load in new Action[] { c2.TimeAttack, c2.BombCollect, c2.BombCrunch })
+				load();
+			Assert.All(typeof(ChallengeManager).GetFields().Where(f => f.FieldType.IsArray && f.Name != "textPaths"),
+				f => Assert.True(((Array)f.GetValue(c)).Cast<object>().SequenceEqual(((Array)f.GetValue(c2)).Cast<object>()), f.Name));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	static DataManager Data(bool wipe, params string[] values)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 /// <summary>
 /// Holds per-level settings as parallel arrays: index i in every array describes the same level,
 /// taken from line i of a text resource where each line is one level with comma-separated fields in
@@ -144,10 +145,9 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
         // Resources.Load takes a path under a Resources folder without the file extension. If the
         // asset is missing or not a TextAsset, the cast gives null and the next line throws.
         UnityEngine.TextAsset loadText = UnityEngine.Resources.Load(this.textPaths[0]) as UnityEngine.TextAsset;
-        // Splitting on '\n' alone leaves any '\r' at the end of each line, and a trailing newline
-        // yields a final empty line. That empty entry still gets an array slot and then fails to
-        // parse.
-        string[] lines = loadText.text.Split(new char[] { '\n' });
+        // Splitting on '\n' alone leaves any '\r' at the end of each line; the text's trailing
+        // line break is trimmed first, so it yields no final empty line.
+        string[] lines = loadText.text.TrimEnd().Split(new char[] { '\n' });
         // Every array is sized to the line count, so level i in all of them comes from the same
         // line.
         this.rows = new int[lines.Length];
@@ -177,9 +177,9 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
             // start.
             this.rows[i] = Int32.Parse(values[0]);
             this.cols[i] = Int32.Parse(values[1]);
-            // Single.Parse follows the current culture. Where the decimal separator is ',', "1.5"
-            // fails, and a value written "1,5" would already have been split into two columns.
-            this.timer[i] = Single.Parse(values[2]);
+            // Decimals are read with a '.' whatever the device's culture; a value written "1,5"
+            // would already have been split into two columns.
+            this.timer[i] = Single.Parse(values[2], CultureInfo.InvariantCulture);
             // Boolean.Parse accepts only "true" or "false" (case-insensitive, surrounding
             // whitespace trimmed); "1", "0" or an empty field throws.
             this.timerActive[i] = Boolean.Parse(values[3]);
@@ -206,7 +206,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
     {
         // Throws if the resource is missing, because the cast result is used without a null check.
         UnityEngine.TextAsset loadText = UnityEngine.Resources.Load(this.textPaths[1]) as UnityEngine.TextAsset;
-        string[] lines = loadText.text.Split(new char[] { '\n' });
+        string[] lines = loadText.text.TrimEnd().Split(new char[] { '\n' });
         this.pointsToNextLevel = new int[lines.Length];
         this.timeGain = new float[lines.Length];
         this.charSpeed = new float[lines.Length];
@@ -263,45 +263,45 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
             // block/find spot, 17-20 countdown and bomb timings, 21-27 gem values, 28-33 enemy
             // percentages, 34-42 explode, hole and imp tuning.
             this.pointsToNextLevel[i] = Int32.Parse(values[0]);
-            this.timeGain[i] = Single.Parse(values[1]);
-            this.charSpeed[i] = Single.Parse(values[2]);
+            this.timeGain[i] = Single.Parse(values[1], CultureInfo.InvariantCulture);
+            this.charSpeed[i] = Single.Parse(values[2], CultureInfo.InvariantCulture);
             this.redActive[i] = Boolean.Parse(values[3]);
             this.blueActive[i] = Boolean.Parse(values[4]);
             this.brownActive[i] = Boolean.Parse(values[5]);
-            this.delayCounter[i] = Single.Parse(values[6]);
+            this.delayCounter[i] = Single.Parse(values[6], CultureInfo.InvariantCulture);
             this.up_side[i] = Boolean.Parse(values[7]);
             this.right_side[i] = Boolean.Parse(values[8]);
             this.down_side[i] = Boolean.Parse(values[9]);
             this.left_side[i] = Boolean.Parse(values[10]);
             this.trigSpawn[i] = Boolean.Parse(values[11]);
             this.trigNum[i] = Int32.Parse(values[12]);
-            this.trigTime[i] = Single.Parse(values[13]);
+            this.trigTime[i] = Single.Parse(values[13], CultureInfo.InvariantCulture);
             this.trigColor[i] = Int32.Parse(values[14]);
             this.killBlock[i] = Boolean.Parse(values[15]);
             this.findBlockSpot[i] = Boolean.Parse(values[16]);
-            this.countDownTime[i] = Single.Parse(values[17]);
-            this.bombAddTime[i] = Single.Parse(values[18]);
-            this.bombPercentage[i] = Single.Parse(values[19]);
-            this.bombRecharge[i] = Single.Parse(values[20]);
-            this.gemTimeSmall[i] = Single.Parse(values[21]);
-            this.gemTimeMedium[i] = Single.Parse(values[22]);
-            this.gemTimeLarge[i] = Single.Parse(values[23]);
-            this.gemBombSmall[i] = Single.Parse(values[24]);
-            this.gemBombMedium[i] = Single.Parse(values[25]);
-            this.gemBombLarge[i] = Single.Parse(values[26]);
-            this.gemVanish[i] = Single.Parse(values[27]);
-            this.badNoMovePct[i] = Single.Parse(values[28]);
-            this.badHardPct[i] = Single.Parse(values[29]);
-            this.badExplode1Pct[i] = Single.Parse(values[30]);
-            this.badImpPct[i] = Single.Parse(values[31]);
-            this.badExplode2Pct[i] = Single.Parse(values[32]);
-            this.badHolePct[i] = Single.Parse(values[33]);
-            this.badExplodeMin[i] = Single.Parse(values[34]);
-            this.badExplodeMax[i] = Single.Parse(values[35]);
-            this.badHoleStepDelay[i] = Single.Parse(values[36]);
+            this.countDownTime[i] = Single.Parse(values[17], CultureInfo.InvariantCulture);
+            this.bombAddTime[i] = Single.Parse(values[18], CultureInfo.InvariantCulture);
+            this.bombPercentage[i] = Single.Parse(values[19], CultureInfo.InvariantCulture);
+            this.bombRecharge[i] = Single.Parse(values[20], CultureInfo.InvariantCulture);
+            this.gemTimeSmall[i] = Single.Parse(values[21], CultureInfo.InvariantCulture);
+            this.gemTimeMedium[i] = Single.Parse(values[22], CultureInfo.InvariantCulture);
+            this.gemTimeLarge[i] = Single.Parse(values[23], CultureInfo.InvariantCulture);
+            this.gemBombSmall[i] = Single.Parse(values[24], CultureInfo.InvariantCulture);
+            this.gemBombMedium[i] = Single.Parse(values[25], CultureInfo.InvariantCulture);
+            this.gemBombLarge[i] = Single.Parse(values[26], CultureInfo.InvariantCulture);
+            this.gemVanish[i] = Single.Parse(values[27], CultureInfo.InvariantCulture);
+            this.badNoMovePct[i] = Single.Parse(values[28], CultureInfo.InvariantCulture);
+            this.badHardPct[i] = Single.Parse(values[29], CultureInfo.InvariantCulture);
+            this.badExplode1Pct[i] = Single.Parse(values[30], CultureInfo.InvariantCulture);
+            this.badImpPct[i] = Single.Parse(values[31], CultureInfo.InvariantCulture);
+            this.badExplode2Pct[i] = Single.Parse(values[32], CultureInfo.InvariantCulture);
+            this.badHolePct[i] = Single.Parse(values[33], CultureInfo.InvariantCulture);
+            this.badExplodeMin[i] = Single.Parse(values[34], CultureInfo.InvariantCulture);
+            this.badExplodeMax[i] = Single.Parse(values[35], CultureInfo.InvariantCulture);
+            this.badHoleStepDelay[i] = Single.Parse(values[36], CultureInfo.InvariantCulture);
             this.badHoleStepAmount[i] = Int32.Parse(values[37]);
-            this.badImpMoveWaitMin[i] = Single.Parse(values[38]);
-            this.badImpMoveWaitMax[i] = Single.Parse(values[39]);
+            this.badImpMoveWaitMin[i] = Single.Parse(values[38], CultureInfo.InvariantCulture);
+            this.badImpMoveWaitMax[i] = Single.Parse(values[39], CultureInfo.InvariantCulture);
             this.badImpMoveAmountMin[i] = Int32.Parse(values[40]);
             this.badImpMoveAmountMax[i] = Int32.Parse(values[41]);
             this.badImpLifetime[i] = Int32.Parse(values[42]);
@@ -315,7 +315,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
     public void BombCollect()
     {
         UnityEngine.TextAsset loadText = UnityEngine.Resources.Load(this.textPaths[2]) as UnityEngine.TextAsset;
-        string[] lines = loadText.text.Split(new char[] { '\n' });
+        string[] lines = loadText.text.TrimEnd().Split(new char[] { '\n' });
         this.pointsToNextLevel = new int[lines.Length];
         this.timeGain = new float[lines.Length];
         this.charSpeed = new float[lines.Length];
@@ -366,45 +366,45 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
             string data = lines[i];
             string[] values = data.Split(new char[] { ',' });
             this.pointsToNextLevel[i] = Int32.Parse(values[0]);
-            this.timeGain[i] = Single.Parse(values[1]);
-            this.charSpeed[i] = Single.Parse(values[2]);
+            this.timeGain[i] = Single.Parse(values[1], CultureInfo.InvariantCulture);
+            this.charSpeed[i] = Single.Parse(values[2], CultureInfo.InvariantCulture);
             this.redActive[i] = Boolean.Parse(values[3]);
             this.blueActive[i] = Boolean.Parse(values[4]);
             this.brownActive[i] = Boolean.Parse(values[5]);
-            this.delayCounter[i] = Single.Parse(values[6]);
+            this.delayCounter[i] = Single.Parse(values[6], CultureInfo.InvariantCulture);
             this.up_side[i] = Boolean.Parse(values[7]);
             this.right_side[i] = Boolean.Parse(values[8]);
             this.down_side[i] = Boolean.Parse(values[9]);
             this.left_side[i] = Boolean.Parse(values[10]);
             this.trigSpawn[i] = Boolean.Parse(values[11]);
             this.trigNum[i] = Int32.Parse(values[12]);
-            this.trigTime[i] = Single.Parse(values[13]);
+            this.trigTime[i] = Single.Parse(values[13], CultureInfo.InvariantCulture);
             this.trigColor[i] = Int32.Parse(values[14]);
             this.killBlock[i] = Boolean.Parse(values[15]);
             this.findBlockSpot[i] = Boolean.Parse(values[16]);
-            this.countDownTime[i] = Single.Parse(values[17]);
-            this.bombAddTime[i] = Single.Parse(values[18]);
-            this.bombPercentage[i] = Single.Parse(values[19]);
-            this.bombRecharge[i] = Single.Parse(values[20]);
-            this.gemTimeSmall[i] = Single.Parse(values[21]);
-            this.gemTimeMedium[i] = Single.Parse(values[22]);
-            this.gemTimeLarge[i] = Single.Parse(values[23]);
-            this.gemBombSmall[i] = Single.Parse(values[24]);
-            this.gemBombMedium[i] = Single.Parse(values[25]);
-            this.gemBombLarge[i] = Single.Parse(values[26]);
-            this.gemVanish[i] = Single.Parse(values[27]);
-            this.badNoMovePct[i] = Single.Parse(values[28]);
-            this.badHardPct[i] = Single.Parse(values[29]);
-            this.badExplode1Pct[i] = Single.Parse(values[30]);
-            this.badImpPct[i] = Single.Parse(values[31]);
-            this.badExplode2Pct[i] = Single.Parse(values[32]);
-            this.badHolePct[i] = Single.Parse(values[33]);
-            this.badExplodeMin[i] = Single.Parse(values[34]);
-            this.badExplodeMax[i] = Single.Parse(values[35]);
-            this.badHoleStepDelay[i] = Single.Parse(values[36]);
+            this.countDownTime[i] = Single.Parse(values[17], CultureInfo.InvariantCulture);
+            this.bombAddTime[i] = Single.Parse(values[18], CultureInfo.InvariantCulture);
+            this.bombPercentage[i] = Single.Parse(values[19], CultureInfo.InvariantCulture);
+            this.bombRecharge[i] = Single.Parse(values[20], CultureInfo.InvariantCulture);
+            this.gemTimeSmall[i] = Single.Parse(values[21], CultureInfo.InvariantCulture);
+            this.gemTimeMedium[i] = Single.Parse(values[22], CultureInfo.InvariantCulture);
+            this.gemTimeLarge[i] = Single.Parse(values[23], CultureInfo.InvariantCulture);
+            this.gemBombSmall[i] = Single.Parse(values[24], CultureInfo.InvariantCulture);
+            this.gemBombMedium[i] = Single.Parse(values[25], CultureInfo.InvariantCulture);
+            this.gemBombLarge[i] = Single.Parse(values[26], CultureInfo.InvariantCulture);
+            this.gemVanish[i] = Single.Parse(values[27], CultureInfo.InvariantCulture);
+            this.badNoMovePct[i] = Single.Parse(values[28], CultureInfo.InvariantCulture);
+            this.badHardPct[i] = Single.Parse(values[29], CultureInfo.InvariantCulture);
+            this.badExplode1Pct[i] = Single.Parse(values[30], CultureInfo.InvariantCulture);
+            this.badImpPct[i] = Single.Parse(values[31], CultureInfo.InvariantCulture);
+            this.badExplode2Pct[i] = Single.Parse(values[32], CultureInfo.InvariantCulture);
+            this.badHolePct[i] = Single.Parse(values[33], CultureInfo.InvariantCulture);
+            this.badExplodeMin[i] = Single.Parse(values[34], CultureInfo.InvariantCulture);
+            this.badExplodeMax[i] = Single.Parse(values[35], CultureInfo.InvariantCulture);
+            this.badHoleStepDelay[i] = Single.Parse(values[36], CultureInfo.InvariantCulture);
             this.badHoleStepAmount[i] = Int32.Parse(values[37]);
-            this.badImpMoveWaitMin[i] = Single.Parse(values[38]);
-            this.badImpMoveWaitMax[i] = Single.Parse(values[39]);
+            this.badImpMoveWaitMin[i] = Single.Parse(values[38], CultureInfo.InvariantCulture);
+            this.badImpMoveWaitMax[i] = Single.Parse(values[39], CultureInfo.InvariantCulture);
             this.badImpMoveAmountMin[i] = Int32.Parse(values[40]);
             this.badImpMoveAmountMax[i] = Int32.Parse(values[41]);
             this.badImpLifetime[i] = Int32.Parse(values[42]);
@@ -418,7 +418,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
     public void BombCrunch()
     {
         UnityEngine.TextAsset loadText = UnityEngine.Resources.Load(this.textPaths[3]) as UnityEngine.TextAsset;
-        string[] lines = loadText.text.Split(new char[] { '\n' });
+        string[] lines = loadText.text.TrimEnd().Split(new char[] { '\n' });
         this.pointsToNextLevel = new int[lines.Length];
         this.timeGain = new float[lines.Length];
         this.charSpeed = new float[lines.Length];
@@ -468,45 +468,45 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
             string data = lines[i];
             string[] values = data.Split(new char[] { ',' });
             this.pointsToNextLevel[i] = Int32.Parse(values[0]);
-            this.timeGain[i] = Single.Parse(values[1]);
-            this.charSpeed[i] = Single.Parse(values[2]);
+            this.timeGain[i] = Single.Parse(values[1], CultureInfo.InvariantCulture);
+            this.charSpeed[i] = Single.Parse(values[2], CultureInfo.InvariantCulture);
             this.redActive[i] = Boolean.Parse(values[3]);
             this.blueActive[i] = Boolean.Parse(values[4]);
             this.brownActive[i] = Boolean.Parse(values[5]);
-            this.delayCounter[i] = Single.Parse(values[6]);
+            this.delayCounter[i] = Single.Parse(values[6], CultureInfo.InvariantCulture);
             this.up_side[i] = Boolean.Parse(values[7]);
             this.right_side[i] = Boolean.Parse(values[8]);
             this.down_side[i] = Boolean.Parse(values[9]);
             this.left_side[i] = Boolean.Parse(values[10]);
             this.trigSpawn[i] = Boolean.Parse(values[11]);
             this.trigNum[i] = Int32.Parse(values[12]);
-            this.trigTime[i] = Single.Parse(values[13]);
+            this.trigTime[i] = Single.Parse(values[13], CultureInfo.InvariantCulture);
             this.trigColor[i] = Int32.Parse(values[14]);
             this.killBlock[i] = Boolean.Parse(values[15]);
             this.findBlockSpot[i] = Boolean.Parse(values[16]);
-            this.countDownTime[i] = Single.Parse(values[17]);
-            this.bombAddTime[i] = Single.Parse(values[18]);
-            this.bombPercentage[i] = Single.Parse(values[19]);
-            this.bombRecharge[i] = Single.Parse(values[20]);
-            this.gemTimeSmall[i] = Single.Parse(values[21]);
-            this.gemTimeMedium[i] = Single.Parse(values[22]);
-            this.gemTimeLarge[i] = Single.Parse(values[23]);
-            this.gemBombSmall[i] = Single.Parse(values[24]);
-            this.gemBombMedium[i] = Single.Parse(values[25]);
-            this.gemBombLarge[i] = Single.Parse(values[26]);
-            this.gemVanish[i] = Single.Parse(values[27]);
-            this.badNoMovePct[i] = Single.Parse(values[28]);
-            this.badHardPct[i] = Single.Parse(values[29]);
-            this.badExplode1Pct[i] = Single.Parse(values[30]);
-            this.badImpPct[i] = Single.Parse(values[31]);
-            this.badExplode2Pct[i] = Single.Parse(values[32]);
-            this.badHolePct[i] = Single.Parse(values[33]);
-            this.badExplodeMin[i] = Single.Parse(values[34]);
-            this.badExplodeMax[i] = Single.Parse(values[35]);
-            this.badHoleStepDelay[i] = Single.Parse(values[36]);
+            this.countDownTime[i] = Single.Parse(values[17], CultureInfo.InvariantCulture);
+            this.bombAddTime[i] = Single.Parse(values[18], CultureInfo.InvariantCulture);
+            this.bombPercentage[i] = Single.Parse(values[19], CultureInfo.InvariantCulture);
+            this.bombRecharge[i] = Single.Parse(values[20], CultureInfo.InvariantCulture);
+            this.gemTimeSmall[i] = Single.Parse(values[21], CultureInfo.InvariantCulture);
+            this.gemTimeMedium[i] = Single.Parse(values[22], CultureInfo.InvariantCulture);
+            this.gemTimeLarge[i] = Single.Parse(values[23], CultureInfo.InvariantCulture);
+            this.gemBombSmall[i] = Single.Parse(values[24], CultureInfo.InvariantCulture);
+            this.gemBombMedium[i] = Single.Parse(values[25], CultureInfo.InvariantCulture);
+            this.gemBombLarge[i] = Single.Parse(values[26], CultureInfo.InvariantCulture);
+            this.gemVanish[i] = Single.Parse(values[27], CultureInfo.InvariantCulture);
+            this.badNoMovePct[i] = Single.Parse(values[28], CultureInfo.InvariantCulture);
+            this.badHardPct[i] = Single.Parse(values[29], CultureInfo.InvariantCulture);
+            this.badExplode1Pct[i] = Single.Parse(values[30], CultureInfo.InvariantCulture);
+            this.badImpPct[i] = Single.Parse(values[31], CultureInfo.InvariantCulture);
+            this.badExplode2Pct[i] = Single.Parse(values[32], CultureInfo.InvariantCulture);
+            this.badHolePct[i] = Single.Parse(values[33], CultureInfo.InvariantCulture);
+            this.badExplodeMin[i] = Single.Parse(values[34], CultureInfo.InvariantCulture);
+            this.badExplodeMax[i] = Single.Parse(values[35], CultureInfo.InvariantCulture);
+            this.badHoleStepDelay[i] = Single.Parse(values[36], CultureInfo.InvariantCulture);
             this.badHoleStepAmount[i] = Int32.Parse(values[37]);
-            this.badImpMoveWaitMin[i] = Single.Parse(values[38]);
-            this.badImpMoveWaitMax[i] = Single.Parse(values[39]);
+            this.badImpMoveWaitMin[i] = Single.Parse(values[38], CultureInfo.InvariantCulture);
+            this.badImpMoveWaitMax[i] = Single.Parse(values[39], CultureInfo.InvariantCulture);
             this.badImpMoveAmountMin[i] = Int32.Parse(values[40]);
             this.badImpMoveAmountMax[i] = Int32.Parse(values[41]);
             this.badImpLifetime[i] = Int32.Parse(values[42]);

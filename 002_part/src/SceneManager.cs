@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 // This script for holding all parameters in the scene, but without any easy accesss
 
@@ -301,10 +302,10 @@ public class SceneManager : MonoBehaviour {
 		TextAsset text15 = Resources.Load(textPaths[14]) as TextAsset;
 
 		// Scene Load
-		allScenes = text.text.Split("\n"[0]); // Split out each level
+		allScenes = text.text.TrimEnd().Split("\n"[0]); // Split out each level
 
 		// GEM STATES
-		string[] allGemStates = text2.text.Split("\n"[0]);
+		string[] allGemStates = text2.text.TrimEnd().Split("\n"[0]);
 		// Each table sizes its arrays from its own line count, so the fifteen files can hold
 		// different numbers of levels, and a level index valid in one table may be out of range in
 		// another.
@@ -328,7 +329,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		// ROWS/COLS
-		string[] allRC = text3.text.Split("\n"[0]);
+		string[] allRC = text3.text.TrimEnd().Split("\n"[0]);
 		allRows = new int[allRC.Length];
 		allCols = new int[allRC.Length];
 		for(int current = 0; current < allRC.Length; current++){
@@ -341,7 +342,7 @@ public class SceneManager : MonoBehaviour {
 		}	
 
 		// PERCENTAGE
-		string[] allPct = text4.text.Split("\n"[0]);
+		string[] allPct = text4.text.TrimEnd().Split("\n"[0]);
 		// Four fields per line in this file: bombPercentage, bombCount, maxBombs and bombRecharge,
 		// with the recharge read as a float.
 		bombPercentage = new int[allPct.Length];
@@ -356,14 +357,13 @@ public class SceneManager : MonoBehaviour {
 			bombPercentage[current] = int.Parse(curData[0]);
 			bombCount[current] = int.Parse(curData[1]);
 			maxBombs[current] = int.Parse(curData[2]);
-			// float.Parse without a culture argument follows the current culture, so "1.5" can
-			// fail or read differently where the decimal separator is a comma; a comma could not
+			// float.Parse reads a '.' decimal whatever the device's culture; a comma could not
 			// appear inside a field here anyway because commas already split the fields.
-			bombRecharge[current] = float.Parse(curData[3]);
+			bombRecharge[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
 		}	
 
 		// GEM SCORE - TIME
-		string[] allGemScore = text5.text.Split("\n"[0]);
+		string[] allGemScore = text5.text.TrimEnd().Split("\n"[0]);
 		gemScoreSmall = new int[allGemScore.Length];
 		gemScoreMedium = new int[allGemScore.Length];
 		gemScoreLarge = new int[allGemScore.Length];
@@ -390,11 +390,11 @@ public class SceneManager : MonoBehaviour {
 			gemScoreLarge[current] = int.Parse(curData[2]);
 			
 			// Gem Time
-			gemTimeSmall[current] = float.Parse(curData[3]);
-			gemTimeMedium[current] = float.Parse(curData[4]);
-			gemTimeLarge[current] = float.Parse(curData[5]);
+			gemTimeSmall[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
+			gemTimeMedium[current] = float.Parse(curData[4], CultureInfo.InvariantCulture);
+			gemTimeLarge[current] = float.Parse(curData[5], CultureInfo.InvariantCulture);
 
-			gemVanish[current] = float.Parse(curData[6]);
+			gemVanish[current] = float.Parse(curData[6], CultureInfo.InvariantCulture);
 
 			// Recharges
 			mana1RegenS[current] = int.Parse(curData[7]);
@@ -409,7 +409,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// TRIGGER
-		string[] allTrigger = text6.text.Split("\n"[0]);
+		string[] allTrigger = text6.text.TrimEnd().Split("\n"[0]);
 		up_side = new bool[allTrigger.Length];
 		right_side = new bool[allTrigger.Length];
 		down_side = new bool[allTrigger.Length];
@@ -428,7 +428,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// DIFFICULTY
-		string[] allDifficulty = text7.text.Split("\n"[0]);
+		string[] allDifficulty = text7.text.TrimEnd().Split("\n"[0]);
 		delayCounter = new float[allDifficulty.Length];
 		charSpeed = new float[allDifficulty.Length];
 		timer = new float[allDifficulty.Length];
@@ -446,9 +446,9 @@ public class SceneManager : MonoBehaviour {
 			string[] curData = data.Split(","[0]); // Split out each level attribute
 			
 			// Data
-			delayCounter[current] = float.Parse(curData[0]);
-			charSpeed[current] = float.Parse(curData[1]);
-			timer[current] = float.Parse(curData[2]);
+			delayCounter[current] = float.Parse(curData[0], CultureInfo.InvariantCulture);
+			charSpeed[current] = float.Parse(curData[1], CultureInfo.InvariantCulture);
+			timer[current] = float.Parse(curData[2], CultureInfo.InvariantCulture);
 			countDownAllowed[current] = bool.Parse(curData[3]);
 			countDownTime[current] = int.Parse(curData[4]);
 			gameMode[current] = int.Parse(curData[5]);
@@ -459,7 +459,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// TRIGGERS
-		string[] allTriggers = text8.text.Split("\n"[0]);
+		string[] allTriggers = text8.text.TrimEnd().Split("\n"[0]);
 		trigSpawn = new bool[allTriggers.Length];
 		trigNum = new int[allTriggers.Length];
 		trigTime = new float[allTriggers.Length];
@@ -475,16 +475,16 @@ public class SceneManager : MonoBehaviour {
 			// Data
 			trigSpawn[current] = bool.Parse(curData[0]);
 			trigNum[current] = int.Parse(curData[1]);
-			trigTime[current] = float.Parse(curData[2]);
+			trigTime[current] = float.Parse(curData[2], CultureInfo.InvariantCulture);
 			trigColor[current] = int.Parse(curData[3]);
 			killBlock[current] = bool.Parse(curData[4]);
 			findBlockSpot[current] = bool.Parse(curData[5]);
 			randomStart[current] = bool.Parse(curData[6]);
-			instantiateDelay[current] = float.Parse(curData[7]);
+			instantiateDelay[current] = float.Parse(curData[7], CultureInfo.InvariantCulture);
 		}
 
 		// PICKUPS
-		string[] allGoodies = text9.text.Split("\n"[0]);
+		string[] allGoodies = text9.text.TrimEnd().Split("\n"[0]);
 		goodSpawnActive = new bool[allGoodies.Length];
 		goodSpeedActive = new bool[allGoodies.Length];
 		goodNukeActive = new bool[allGoodies.Length];
@@ -522,9 +522,9 @@ public class SceneManager : MonoBehaviour {
 			goodAreaBombActive[current] = bool.Parse(curData[9]);
 			// The frequencies come straight after the flags at fields 10 to 12, so adding a flag
 			// column to the file moves every later field by one.
-			freqMin[current] = float.Parse(curData[10]);
-			freqMid[current] = float.Parse(curData[11]);
-			freqMax[current] = float.Parse(curData[12]);
+			freqMin[current] = float.Parse(curData[10], CultureInfo.InvariantCulture);
+			freqMid[current] = float.Parse(curData[11], CultureInfo.InvariantCulture);
+			freqMax[current] = float.Parse(curData[12], CultureInfo.InvariantCulture);
 			spawnMax[current] = int.Parse(curData[13]);
 			speedMax[current] = int.Parse(curData[14]);
 			nukeMax[current] = int.Parse(curData[15]);
@@ -535,7 +535,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// BAD 
-		string[] allBad = text10.text.Split("\n"[0]);
+		string[] allBad = text10.text.TrimEnd().Split("\n"[0]);
 		badEvilActive = new bool[allBad.Length];
 		badNoMoveActive = new bool[allBad.Length];
 		badHardActive = new bool[allBad.Length];
@@ -583,55 +583,55 @@ public class SceneManager : MonoBehaviour {
 			
 			// Evil
 			badEvilActive[current] = bool.Parse(curData[0]);
-			badEvilPct[current] = float.Parse(curData[1]);
+			badEvilPct[current] = float.Parse(curData[1], CultureInfo.InvariantCulture);
 
 			// No Move
 			badNoMoveActive[current] = bool.Parse(curData[2]);
-			badNoMovePct[current] = float.Parse(curData[3]);
+			badNoMovePct[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
 
 			// Hard
 			badHardActive[current] = bool.Parse(curData[4]);
-			badHardPct[current] = float.Parse(curData[5]);
+			badHardPct[current] = float.Parse(curData[5], CultureInfo.InvariantCulture);
 
 			// Explode1
 			badExplode1Active[current] = bool.Parse(curData[6]);
-			badExplode1Pct[current] = float.Parse(curData[7]);
+			badExplode1Pct[current] = float.Parse(curData[7], CultureInfo.InvariantCulture);
 
 			// Explode2
 			badExplode2Active[current] = bool.Parse(curData[8]);
-			badExplode2Pct[current] = float.Parse(curData[9]);
+			badExplode2Pct[current] = float.Parse(curData[9], CultureInfo.InvariantCulture);
 
 			// Imp
 			badImpActive[current] = bool.Parse(curData[10]);
-			badImpPct[current] = float.Parse(curData[11]);
+			badImpPct[current] = float.Parse(curData[11], CultureInfo.InvariantCulture);
 
 			// Hole
 			badHoleActive[current] = bool.Parse(curData[12]);
-			badHolePct[current] = float.Parse(curData[13]);
+			badHolePct[current] = float.Parse(curData[13], CultureInfo.InvariantCulture);
 
 			// Directional
 			badDirectionalActive[current] = bool.Parse(curData[14]);
-			badDirectionalPct[current] = float.Parse(curData[15]);
+			badDirectionalPct[current] = float.Parse(curData[15], CultureInfo.InvariantCulture);
 
 			// Line
 			badLineActive[current] = bool.Parse(curData[16]);
-			badLinePct[current] = float.Parse(curData[17]);
+			badLinePct[current] = float.Parse(curData[17], CultureInfo.InvariantCulture);
 
 			// Square
 			badSquareActive[current] = bool.Parse(curData[18]);
-			badSquarePct[current] = float.Parse(curData[19]);
+			badSquarePct[current] = float.Parse(curData[19], CultureInfo.InvariantCulture);
 
 			// Explode
-			badExplodeMin[current] = float.Parse(curData[20]);
-			badExplodeMax[current] = float.Parse(curData[21]);
+			badExplodeMin[current] = float.Parse(curData[20], CultureInfo.InvariantCulture);
+			badExplodeMax[current] = float.Parse(curData[21], CultureInfo.InvariantCulture);
 
 			// Hole
-			badHoleStepDelay[current] = float.Parse(curData[22]);
+			badHoleStepDelay[current] = float.Parse(curData[22], CultureInfo.InvariantCulture);
 			badHoleStepAmount[current] = int.Parse(curData[23]);
 
 			// Imp
-			badImpMoveWaitMin[current] = float.Parse(curData[24]);
-			badImpMoveWaitMax[current] = float.Parse(curData[25]);
+			badImpMoveWaitMin[current] = float.Parse(curData[24], CultureInfo.InvariantCulture);
+			badImpMoveWaitMax[current] = float.Parse(curData[25], CultureInfo.InvariantCulture);
 			badImpMoveAmountMin[current] = int.Parse(curData[26]);
 			badImpMoveAmountMax[current] = int.Parse(curData[27]);
 			badImpLifetime[current] = int.Parse(curData[28]);
@@ -650,7 +650,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		// Powerup Unlock
-		string[] allUnlocks = text11.text.Split("\n"[0]);
+		string[] allUnlocks = text11.text.TrimEnd().Split("\n"[0]);
 		// Rows match the line count of this file, and column 0 and column 1 take the first and
 		// second field on each line.
 		powerUpUnlock = new int[allUnlocks.Length,2];
@@ -663,7 +663,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		// LAYER TWO and THREE
-		string[] allLayers = text12.text.Split("\n"[0]);
+		string[] allLayers = text12.text.TrimEnd().Split("\n"[0]);
 		gemScoreSmall2 = new int[allLayers.Length];
 		gemScoreMedium2 = new int[allLayers.Length];
 		gemScoreLarge2 = new int[allLayers.Length];
@@ -684,21 +684,21 @@ public class SceneManager : MonoBehaviour {
 			gemScoreSmall2[current] = int.Parse(curData[0]);
 			gemScoreMedium2[current] = int.Parse(curData[1]);
 			gemScoreLarge2[current] = int.Parse(curData[2]);
-			gemVanish2[current] = float.Parse(curData[3]);
+			gemVanish2[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
 			
 			// Other
-			timer2[current] = float.Parse(curData[4]);
-			freqMin2[current] = float.Parse(curData[5]);
-			freqMid2[current] = float.Parse(curData[6]);
-			freqMax2[current] = float.Parse(curData[7]);
+			timer2[current] = float.Parse(curData[4], CultureInfo.InvariantCulture);
+			freqMin2[current] = float.Parse(curData[5], CultureInfo.InvariantCulture);
+			freqMid2[current] = float.Parse(curData[6], CultureInfo.InvariantCulture);
+			freqMax2[current] = float.Parse(curData[7], CultureInfo.InvariantCulture);
 			bombCount2[current] = int.Parse(curData[8]);
 			maxBombs2[current] = int.Parse(curData[9]);
-			bombRecharge2[current] = float.Parse(curData[10]);
+			bombRecharge2[current] = float.Parse(curData[10], CultureInfo.InvariantCulture);
 			pointsToNextLevel2[current] = int.Parse(curData[11]);
 		}
 		
 		//THREE
-		string[] allLayers3 = text13.text.Split("\n"[0]);
+		string[] allLayers3 = text13.text.TrimEnd().Split("\n"[0]);
 		gemScoreSmall3 = new int[allLayers3.Length];
 		gemScoreMedium3 = new int[allLayers3.Length];
 		gemScoreLarge3 = new int[allLayers3.Length];
@@ -719,22 +719,22 @@ public class SceneManager : MonoBehaviour {
 			gemScoreSmall3[current] = int.Parse(curData[0]);
 			gemScoreMedium3[current] = int.Parse(curData[1]);
 			gemScoreLarge3[current] = int.Parse(curData[2]);
-			gemVanish3[current] = float.Parse(curData[3]);
+			gemVanish3[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
 			
 			// Other
-			timer3[current] = float.Parse(curData[4]);
-			freqMin3[current] = float.Parse(curData[5]);
-			freqMid3[current] = float.Parse(curData[6]);
-			freqMax3[current] = float.Parse(curData[7]);
+			timer3[current] = float.Parse(curData[4], CultureInfo.InvariantCulture);
+			freqMin3[current] = float.Parse(curData[5], CultureInfo.InvariantCulture);
+			freqMid3[current] = float.Parse(curData[6], CultureInfo.InvariantCulture);
+			freqMax3[current] = float.Parse(curData[7], CultureInfo.InvariantCulture);
 			bombCount3[current] = int.Parse(curData[8]);
 			maxBombs3[current] = int.Parse(curData[9]);
-			bombRecharge3[current] = float.Parse(curData[10]);
+			bombRecharge3[current] = float.Parse(curData[10], CultureInfo.InvariantCulture);
 			pointsToNextLevel3[current] = int.Parse(curData[11]);
 		}
 
 		//TWO
 		// BAD 
-		string[] allTwo = text14.text.Split("\n"[0]);
+		string[] allTwo = text14.text.TrimEnd().Split("\n"[0]);
 		badEvilActive2 = new bool[allTwo.Length];
 		badNoMoveActive2 = new bool[allTwo.Length];
 		badHardActive2 = new bool[allTwo.Length];
@@ -782,55 +782,55 @@ public class SceneManager : MonoBehaviour {
 			
 			// Evil
 			badEvilActive2[current] = bool.Parse(curData[0]);
-			badEvilPct2[current] = float.Parse(curData[1]);
+			badEvilPct2[current] = float.Parse(curData[1], CultureInfo.InvariantCulture);
 
 			// No Move
 			badNoMoveActive2[current] = bool.Parse(curData[2]);
-			badNoMovePct2[current] = float.Parse(curData[3]);
+			badNoMovePct2[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
 
 			// Hard
 			badHardActive2[current] = bool.Parse(curData[4]);
-			badHardPct2[current] = float.Parse(curData[5]);
+			badHardPct2[current] = float.Parse(curData[5], CultureInfo.InvariantCulture);
 
 			// Explode1
 			badExplode1Active2[current] = bool.Parse(curData[6]);
-			badExplode1Pct2[current] = float.Parse(curData[7]);
+			badExplode1Pct2[current] = float.Parse(curData[7], CultureInfo.InvariantCulture);
 
 			// Explode2
 			badExplode2Active2[current] = bool.Parse(curData[8]);
-			badExplode2Pct2[current] = float.Parse(curData[9]);
+			badExplode2Pct2[current] = float.Parse(curData[9], CultureInfo.InvariantCulture);
 
 			// Imp
 			badImpActive2[current] = bool.Parse(curData[10]);
-			badImpPct2[current] = float.Parse(curData[11]);
+			badImpPct2[current] = float.Parse(curData[11], CultureInfo.InvariantCulture);
 
 			// Hole
 			badHoleActive2[current] = bool.Parse(curData[12]);
-			badHolePct2[current] = float.Parse(curData[13]);
+			badHolePct2[current] = float.Parse(curData[13], CultureInfo.InvariantCulture);
 
 			// Directional
 			badDirectionalActive2[current] = bool.Parse(curData[14]);
-			badDirectionalPct2[current] = float.Parse(curData[15]);
+			badDirectionalPct2[current] = float.Parse(curData[15], CultureInfo.InvariantCulture);
 
 			// Line
 			badLineActive2[current] = bool.Parse(curData[16]);
-			badLinePct2[current] = float.Parse(curData[17]);
+			badLinePct2[current] = float.Parse(curData[17], CultureInfo.InvariantCulture);
 
 			// Square
 			badSquareActive2[current] = bool.Parse(curData[18]);
-			badSquarePct2[current] = float.Parse(curData[19]);
+			badSquarePct2[current] = float.Parse(curData[19], CultureInfo.InvariantCulture);
 
 			// Explode
-			badExplodeMin2[current] = float.Parse(curData[20]);
-			badExplodeMax2[current] = float.Parse(curData[21]);
+			badExplodeMin2[current] = float.Parse(curData[20], CultureInfo.InvariantCulture);
+			badExplodeMax2[current] = float.Parse(curData[21], CultureInfo.InvariantCulture);
 
 			// Hole
-			badHoleStepDelay2[current] = float.Parse(curData[22]);
+			badHoleStepDelay2[current] = float.Parse(curData[22], CultureInfo.InvariantCulture);
 			badHoleStepAmount2[current] = int.Parse(curData[23]);
 
 			// Imp
-			badImpMoveWaitMin2[current] = float.Parse(curData[24]);
-			badImpMoveWaitMax2[current] = float.Parse(curData[25]);
+			badImpMoveWaitMin2[current] = float.Parse(curData[24], CultureInfo.InvariantCulture);
+			badImpMoveWaitMax2[current] = float.Parse(curData[25], CultureInfo.InvariantCulture);
 			badImpMoveAmountMin2[current] = int.Parse(curData[26]);
 			badImpMoveAmountMax2[current] = int.Parse(curData[27]);
 			badImpLifetime2[current] = int.Parse(curData[28]);
@@ -849,7 +849,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// THREE
-		string[] allThree = text15.text.Split("\n"[0]);
+		string[] allThree = text15.text.TrimEnd().Split("\n"[0]);
 		badEvilActive3 = new bool[allThree.Length];
 		badNoMoveActive3 = new bool[allThree.Length];
 		badHardActive3 = new bool[allThree.Length];
@@ -897,55 +897,55 @@ public class SceneManager : MonoBehaviour {
 			
 			// Evil
 			badEvilActive3[current] = bool.Parse(curData[0]);
-			badEvilPct3[current] = float.Parse(curData[1]);
+			badEvilPct3[current] = float.Parse(curData[1], CultureInfo.InvariantCulture);
 
 			// No Move
 			badNoMoveActive3[current] = bool.Parse(curData[2]);
-			badNoMovePct3[current] = float.Parse(curData[3]);
+			badNoMovePct3[current] = float.Parse(curData[3], CultureInfo.InvariantCulture);
 
 			// Hard
 			badHardActive3[current] = bool.Parse(curData[4]);
-			badHardPct3[current] = float.Parse(curData[5]);
+			badHardPct3[current] = float.Parse(curData[5], CultureInfo.InvariantCulture);
 
 			// Explode1
 			badExplode1Active3[current] = bool.Parse(curData[6]);
-			badExplode1Pct3[current] = float.Parse(curData[7]);
+			badExplode1Pct3[current] = float.Parse(curData[7], CultureInfo.InvariantCulture);
 
 			// Explode2
 			badExplode2Active3[current] = bool.Parse(curData[8]);
-			badExplode2Pct3[current] = float.Parse(curData[9]);
+			badExplode2Pct3[current] = float.Parse(curData[9], CultureInfo.InvariantCulture);
 
 			// Imp
 			badImpActive3[current] = bool.Parse(curData[10]);
-			badImpPct3[current] = float.Parse(curData[11]);
+			badImpPct3[current] = float.Parse(curData[11], CultureInfo.InvariantCulture);
 
 			// Hole
 			badHoleActive3[current] = bool.Parse(curData[12]);
-			badHolePct3[current] = float.Parse(curData[13]);
+			badHolePct3[current] = float.Parse(curData[13], CultureInfo.InvariantCulture);
 
 			// Directional
 			badDirectionalActive3[current] = bool.Parse(curData[14]);
-			badDirectionalPct3[current] = float.Parse(curData[15]);
+			badDirectionalPct3[current] = float.Parse(curData[15], CultureInfo.InvariantCulture);
 
 			// Line
 			badLineActive3[current] = bool.Parse(curData[16]);
-			badLinePct3[current] = float.Parse(curData[17]);
+			badLinePct3[current] = float.Parse(curData[17], CultureInfo.InvariantCulture);
 
 			// Square
 			badSquareActive3[current] = bool.Parse(curData[18]);
-			badSquarePct3[current] = float.Parse(curData[19]);
+			badSquarePct3[current] = float.Parse(curData[19], CultureInfo.InvariantCulture);
 
 			// Explode
-			badExplodeMin3[current] = float.Parse(curData[20]);
-			badExplodeMax3[current] = float.Parse(curData[21]);
+			badExplodeMin3[current] = float.Parse(curData[20], CultureInfo.InvariantCulture);
+			badExplodeMax3[current] = float.Parse(curData[21], CultureInfo.InvariantCulture);
 
 			// Hole
-			badHoleStepDelay3[current] = float.Parse(curData[22]);
+			badHoleStepDelay3[current] = float.Parse(curData[22], CultureInfo.InvariantCulture);
 			badHoleStepAmount3[current] = int.Parse(curData[23]);
 
 			// Imp
-			badImpMoveWaitMin3[current] = float.Parse(curData[24]);
-			badImpMoveWaitMax3[current] = float.Parse(curData[25]);
+			badImpMoveWaitMin3[current] = float.Parse(curData[24], CultureInfo.InvariantCulture);
+			badImpMoveWaitMax3[current] = float.Parse(curData[25], CultureInfo.InvariantCulture);
 			badImpMoveAmountMin3[current] = int.Parse(curData[26]);
 			badImpMoveAmountMax3[current] = int.Parse(curData[27]);
 			badImpLifetime3[current] = int.Parse(curData[28]);
