@@ -638,7 +638,10 @@ public class ActionTests : GameTest
 	{
 		BossLevel();
 		Assert.True(Boss.animation.IsPlaying("animIdle0"));
+		Assert.True(Engine.RunUntil(() => Boss.animation["animIdle0"].time >= 0.5f, 1.1f));
 		Grid.SendMessage("AddRowT");
+		Assert.True(Boss.animation.IsPlaying("animAttack0"));
+		Engine.Run(0.7f);   // the idle clip that the attack cut short ends meanwhile: the attack plays on
 		Assert.True(Boss.animation.IsPlaying("animAttack0"));
 		Assert.Equal(2, Enumerable.Range(1, 5).Count(x => Grid.grid[x, 6].GetComponent<CubeObject>().color == 8));
 		Grid.timer = Time.time;

@@ -151,7 +151,7 @@ public class EffectsTests : GameTest
 		AnimTexture anim = Make<AnimTexture>("Water", a => { a.width = 4; a.height = 2; }, typeof(MeshRenderer));
 		Color low = new Color(0.2f, 0.4f, 0, 1), high = new Color(0.3f, 0.6f, 0.1f, 1);
 		ColorTweak tweak = Make<ColorTweak>("Glow", t => { t.color1 = low; t.color2 = high; }, typeof(MeshRenderer));
-		ColorTweak2 tweak2 = Make<ColorTweak2>("Glow2", t => { t.color1 = low; t.color2 = high; }, typeof(MeshRenderer));
+		ColorTweak2 tweak2 = Make<ColorTweak2>("Glow2", t => { t.color1 = low; t.color2 = high; t.renderer.material.mainTexture = new Texture2D(2, 2); }, typeof(MeshRenderer));
 		PauseScreenTransparent pause = Make<PauseScreenTransparent>("Pause", p => p.renderer.material.color = new Color(0.2f, 0.4f, 0.6f, 1), typeof(MeshRenderer));
 
 		Engine.Step();
@@ -172,6 +172,8 @@ public class EffectsTests : GameTest
 			Assert.InRange(c.r, 0.2f, 0.3f);
 			Assert.InRange(c.g, 0.4f, 0.6f);
 		}
+		tweak2.ModImageColors(Color.red);   // the tint reaches the screen
+		Assert.Equal(Color.Lerp(Color.white, Color.red, 0.66f), ((Texture2D)tweak2.renderer.material.mainTexture).GetShownPixel(1, 0));
 	}
 
 	[Fact]
@@ -227,6 +229,12 @@ public class EffectsTests : GameTest
 		Assert.Equal(0.25f, r3.transform.localScale.z, 3);
 		Engine.Run(1.1f);
 		Assert.Equal(1, r3.transform.localScale.z, 3);
+
+		// At 33 frames a second each Stretch cuts the last tween short; the stretch still returns to the original scale.
+		Engine.Run(6f, 0.03f);
+		float peak = 0;
+		for (int i = 0; i < 20; i++) { Engine.Step(0.03f); peak = Mathf.Max(peak, r1.transform.localScale.z); }
+		Assert.InRange(peak, 0.85f, 1);
 	}
 
 	[Fact]

@@ -130,8 +130,11 @@ public class UpgradeTests : GameTest
 		Drop(s.Star(0, 3), Zone(1));
 		Drop(s.Star(0, 2), Zone(1));   // full
 		Drop(s.Star(0, 2), Zone(0));   // the pool's own tag
-		Assert.Equal(new[] { "11100", "10000", "00000" }, new[] { s.Shown(0), s.Shown(1), s.Shown(2) });
-		Assert.Equal(new[] { 3, 1, 0 }, new[] { Zone(0).starCount, Zone(1).starCount, Zone(2).starCount });
+		s.stars.UnlockStarZone(3);
+		for (int i = 0; i < 5; i++) UpgradeScreens.Tap(s.stars, "AddStar3");   // each star unlocks one more slot
+		Drop(s.Star(0, 2), Zone(3));   // all five slots full
+		Assert.Equal(new[] { "11100", "10000", "00000", "11111" }, new[] { s.Shown(0), s.Shown(1), s.Shown(2), s.Shown(3) });
+		Assert.Equal(new[] { 3, 1, 0, 5, 5 }, new[] { Zone(0).starCount, Zone(1).starCount, Zone(2).starCount, Zone(3).starCount, s.stars.starCount[3] });
 		Assert.Empty(Engine.Errors);
 
 		UIButton notAStar = new GameObject("button").AddComponent<UIButton>();

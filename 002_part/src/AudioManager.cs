@@ -571,6 +571,7 @@ public class AudioManager : MonoBehaviour
             sfxSource3.Stop();
             sfxSource4.Stop();
             pauseSource.Stop();
+            loopSource.Stop();
             
             musicSource.clip = null;
             envSource.clip = null;

@@ -20,7 +20,7 @@ public class BossController : MonoBehaviour
 	public Transform spawnLoc;
 	
 	public void  Start (){
-		StartCoroutine(PlayIdle());
+		StartCoroutine("PlayIdle");
 	}
 	
 	public void  Update (){
@@ -35,12 +35,12 @@ public class BossController : MonoBehaviour
 		temp = Random.Range(0,animIdle.Length);
 		animation.CrossFade(animIdle[temp].name);
 		yield return new WaitForSeconds(animIdle[temp].length);
-		StartCoroutine(PlayIdle());
+		StartCoroutine("PlayIdle");
 	}
 	
 	public IEnumerator  PlayAttack (){
-		// A coroutine started with an IEnumerator is not stopped by the string form of
-		// StopCoroutine, so the idle loop may keep running and cross-fade over this clip.
+		// The idle loop is always started by name, so the string form of StopCoroutine ends it
+		// and it cannot cross-fade over this clip.
 		StopCoroutine("PlayIdle");
 		var temp = 0;
 		temp = Random.Range(0,animAttack.Length);
@@ -48,7 +48,7 @@ public class BossController : MonoBehaviour
 		yield return new WaitForSeconds(animAttack[temp].length);
 		// Idle resumes once the chosen clip's full length has passed. Win and lose follow the same
 		// pattern.
-		StartCoroutine(PlayIdle());
+		StartCoroutine("PlayIdle");
 	}
 	
 	public IEnumerator  PlayWin (){
@@ -57,7 +57,7 @@ public class BossController : MonoBehaviour
 		temp = Random.Range(0,animWin.Length);
 		animation.CrossFade(animWin[temp].name);
 		yield return new WaitForSeconds(animWin[temp].length);
-		StartCoroutine(PlayIdle());
+		StartCoroutine("PlayIdle");
 	}
 	
 	public IEnumerator  PlayLose (){
@@ -66,6 +66,6 @@ public class BossController : MonoBehaviour
 		temp = Random.Range(0,animLose.Length);
 		animation.CrossFade(animLose[temp].name);
 		yield return new WaitForSeconds(animLose[temp].length);
-		StartCoroutine(PlayIdle());
+		StartCoroutine("PlayIdle");
 	}
 }

@@ -91,6 +91,7 @@ public class ColorTweak2 : UnityEngine.MonoBehaviour
         }
 
         objectTexture.SetPixels(pixels, 0);
+        objectTexture.Apply();
         UnityEngine.Debug.Log("setting pixels");
     }
 

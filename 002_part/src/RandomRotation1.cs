@@ -12,6 +12,7 @@ public class RandomRotation1 : MonoBehaviour {
 	public bool stretch;
 	public float speed = 10;
 	public Vector3 baseVector;
+	Vector3 baseScale;
 	#endregion
 	
 	#region Object Attachments
@@ -24,6 +25,7 @@ public class RandomRotation1 : MonoBehaviour {
 	void Start () {
 		// Stores the world position, and UnStretch later uses its Z as a scale value.
 		baseVector = transform.position;
+		baseScale = transform.localScale;
 		StartCoroutine("WaitandGo");
 		
 		Debug.Log("test print");
@@ -59,7 +61,9 @@ public class RandomRotation1 : MonoBehaviour {
 		//Stretching up and down?
 		float stretchValue = Random.Range(0.001f, 0.01f);
 		// ScaleFrom tweens from the given Z scale back to the current one, ping ponging for half a
-		// second per leg.
+		// second per leg; the scale is first reset to the original, so a tween cut short mid-way
+		// does not become the next target.
+		transform.localScale = baseScale;
 		iTween.ScaleFrom(gameObject, iTween.Hash ("z", stretchValue, "time", 0.5f, "loopType", iTween.LoopType.pingPong));
 		// Values 6 to 9 pick left and 1 to 5 pick right, since the upper bound is excluded; right
 		// is a little more likely.

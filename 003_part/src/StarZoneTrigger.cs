@@ -177,11 +177,12 @@ public class StarZoneTrigger: MonoBehaviour
         {            
             int dropSaved = sb.starZone.starZone;            
 
-            // A drop is taken only while the zone has room in its unlocked slots and the star
-            // comes from an object with a different tag.
+            // A drop is taken only while the zone has room in its unlocked slots (unlockedCount is
+            // the index of the last one) and the star comes from an object with a different tag.
+            // Past its slots only the pool takes a star, as an extra.
             if (unlockedCount >= starCount && gameObject.tag != droppedStar.tag)
             {
-                if (starCount <= star.Length)
+                if (starCount < star.Length)
                 {
                     sb.starDrop();
 

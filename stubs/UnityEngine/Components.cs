@@ -22,13 +22,14 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        Color[] pixels;
+        Color[] pixels, shown;   // shown: what the screen draws, the pixels as the last Apply sent them
         public TextureFormat format = TextureFormat.RGBA32;
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             this.width = width; this.height = height; this.format = format;
             pixels = Enumerable.Repeat(Color.white, width * height).ToArray();
+            shown = pixels.ToArray();
         }
         // Placeholder art: the size from the PNG header, blank pixels.
         internal static Texture2D FromPng(string name, byte[] png)
@@ -43,8 +44,10 @@ namespace UnityEngine
         public Color[] GetPixels(int miplevel) { return GetPixels(); }
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
+        public void Apply() { shown = pixels.ToArray(); }
+        public void Apply(bool updateMipmaps) { Apply(); }
+        /// <summary>Stand-in only: a pixel as the screen draws it.</summary>
+        public Color GetShownPixel(int x, int y) { return shown[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
         internal override Object CloneAsset()
         {
             Texture2D t = (Texture2D)base.CloneAsset();
