@@ -98,6 +98,27 @@ public class ActionTests : GameTest
 		Input.SetAxis("Left Stick Vertical", 0);
 		Assert.Equal(new Vector3(0, 0, 2), Player.transform.position);
 		Assert.Same(Player.gameObject, Grid.grid[1, 3]);
+
+		// A bomb checks its cell every 0.1 s; whichever frame of that check the pickup meets, the
+		// hero keeps the bomb's cell. Each picked-up bomb is spent on a block ahead.
+		for (int i = 0; i < 6; i++)
+		{
+			ActionScene.Put("Bomb", 2, 3);
+			Engine.Run(0.02f * (i + 1));
+			Input.SetAxis("Left Stick Horizontal", 1);
+			Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(1, 0, 2), 1f));
+			Input.SetAxis("Left Stick Horizontal", 0);
+			Assert.Same(Player.gameObject, Grid.grid[2, 3]);
+			Assert.Equal(2, Grid.bombCount);
+			CubeObject ahead = ActionScene.Put(1, 3, 3);
+			Press("Button0");
+			Assert.True(Engine.RunUntil(() => ahead == null, 1f));
+			Assert.Equal(1, Grid.bombCount);
+			Input.SetAxis("Left Stick Horizontal", -1);
+			Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(0, 0, 2), 1f));
+			Input.SetAxis("Left Stick Horizontal", 0);
+			Assert.Same(Player.gameObject, Grid.grid[1, 3]);
+		}
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -417,7 +438,7 @@ public class ActionTests : GameTest
 	[Fact]
 	public void AddOnsFireWhenTheirBlockExplodesAndTheUpgradesScoreEachBlockAndChainTheGems()
 	{
-		foreach (string[] k in new[] { new[] { "ppAddNuke1", "1" }, new[] { "ppAddClock1", "3" }, new[] { "ppAttGem1", "2" }, new[] { "ppAddGem1", "4" } })
+		foreach (string[] k in new[] { new[] { "ppAddNuke1", "1" }, new[] { "ppAddClock1", "3" }, new[] { "ppAttGem1", "2" }, new[] { "ppAddGem1", "4" }, new[] { "ppAddStop1", "4" } })
 			PlayerPrefs.SetInt(k[0], int.Parse(k[1]));
 		Board(7, 2);
 		Grid.freqMin = Grid.freqMid = Grid.freqMax = 0;
@@ -443,6 +464,15 @@ public class ActionTests : GameTest
 		gems.Boom();
 		Assert.True(Engine.RunUntil(() => Grid.grid[1, 3] != null && Grid.grid[1, 3].CompareTag("Gem"), 1f));
 		Assert.Equal(2f, Grid.grid[1, 3].GetComponent<GemObject>().chainScore);
+
+		// A level-4 spawn add-on caught by a nuke stops time for a second, then delays the spawning.
+		CubeObject stop = ActionScene.Put(2, 5, 1), nuke2 = ActionScene.Put(2, 1, 5);
+		stop.PositiveSpawn();
+		nuke2.PositiveNuke();
+		nuke2.Boom();
+		Assert.True(Engine.RunUntil(() => stop == null, 0.5f));
+		Assert.True(Grid.stopTime);
+		Assert.True(Engine.RunUntil(() => Grid.spawnTime, 1.5f));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -461,6 +491,38 @@ public class ActionTests : GameTest
 		Assert.False(evil.animation.isPlaying || corner.animation.isPlaying);
 		Assert.True(Engine.RunUntil(() => bomb == null && hit.All(c => c == null), 0.5f));
 		Assert.Same(Player.gameObject, Grid.grid[3, 3]);
+
+		// A wide earth bomb spares the hero on its diagonal and still blasts the earth beyond.
+		BombObject wide = ActionScene.Put("Bomb", 4, 2).GetComponent<BombObject>();
+		wide.ChangeType(2);
+		wide.ChangeType(4);
+		CubeObject soil = ActionScene.Put(5, 5, 1);
+		wide.Boom();
+		Engine.Run(0.12f);
+		Assert.True(soil.animation.IsPlaying("explosion"));
+		Assert.Same(Player.gameObject, Grid.grid[3, 3]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ASinkingBombGemOrBlockShrinksForASecondAndLeavesItsFreedCellToWhoeverTakesIt()
+	{
+		Board(7);
+		BombObject bomb = ActionScene.Put("Bomb", 4, 3).GetComponent<BombObject>();
+		GemObject gem = ActionScene.Put("Gem1_1", 3, 2).GetComponent<GemObject>();
+		CubeObject block = ActionScene.Put(1, 1, 1);
+		Engine.Step();
+		bomb.SendMessage("Sink");
+		gem.SendMessage("Sink");
+		block.SendMessage("Sink");
+		Assert.True(Grid.grid[4, 3] == null && Grid.grid[3, 2] == null && Grid.grid[1, 1] == null);
+		Stick("Left Stick Vertical", -1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(2, 0, 1), 1f));
+		Engine.Run(0.1f);
+		Assert.True(bomb != null && bomb.transform.localScale == Vector3.zero);
+		Assert.True(block != null && block.transform.localScale == Vector3.zero);
+		Assert.True(Engine.RunUntil(() => bomb == null && gem == null && block == null, 0.6f));
+		Assert.Same(Player.gameObject, Grid.grid[3, 2]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -481,6 +543,8 @@ public class ActionTests : GameTest
 		BombObject earth = ActionScene.Put("Bomb", 3, 2).GetComponent<BombObject>();
 		earth.ChangeType(4);
 		CubeObject soil = ActionScene.Put(5, 2, 2), fire = ActionScene.Put(1, 4, 2);
+		// The gem beside it is spared and does not cut the blast short.
+		ActionScene.Put("Gem1_1", 3, 1);
 		earth.Boom();
 		Engine.Run(0.12f);
 		Assert.True(soil.animation.IsPlaying("explosion"));

@@ -178,6 +178,13 @@ public class LevelTests : GameTest
 		Assert.False(Touch.timeUp.activeSelf);
 		LevelScene.Play();
 		foreach (GameObject c in Cubes()) Object.Destroy(c);
+		// A gem left on the cleared board holds the round until the hero picks up this last gem.
+		GameObject gem = ActionScene.Put("Gem1_1", 3, 2);
+		Engine.Step();
+		Assert.False(Grid.gameOver);
+		Input.SetAxis("Left Stick Vertical", -1);
+		Assert.True(Engine.RunUntil(() => gem == null, 1f));
+		Input.SetAxis("Left Stick Vertical", 0);
 		Engine.Step();
 		Assert.True(Grid.gameOver);
 		Assert.True(Engine.RunUntil(() => Touch.timeUp.activeSelf, 1f));

@@ -165,18 +165,19 @@ public class BombObject : MonoBehaviour
 			grid.grid[x_explode,z_explode] = null;
 			
 			// CubeBad and Player pieces are never hit. With neither earthOnly nor noFire set every
-			// other neighbour is hit; noFire skips colour 1; earthOnly hits only colour 5.
+			// other neighbour is hit; noFire skips colour 1; earthOnly hits only colour 5, so it
+			// spares gems and bombs, which have no colour.
 			if (cubetop != null && cubetop.transform.position.z < grid.rows && !cubetop.CompareTag("CubeBad") && !cubetop.CompareTag("Player")){
 				if  (!earthOnly && !noFire){
 					cubetop.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cubetop.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cubetop.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cubetop.GetComponent(typeof(CubeObject))).color != 1)){
 					cubetop.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
 				}
-				else if (earthOnly == true && ((CubeObject)cubetop.GetComponent(typeof(CubeObject))).color == 5){
+				else if (earthOnly == true && cubetop.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cubetop.GetComponent(typeof(CubeObject))).color == 5){
 					cubetop.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
@@ -188,11 +189,11 @@ public class BombObject : MonoBehaviour
 					cubebottom.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cubebottom.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cubebottom.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cubebottom.GetComponent(typeof(CubeObject))).color != 1)){
 					cubebottom.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cubebottom.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cubebottom.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cubebottom.GetComponent(typeof(CubeObject))).color == 5){
 					cubebottom.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
@@ -204,11 +205,11 @@ public class BombObject : MonoBehaviour
 					cube_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cube_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cube_right.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cube_right.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cube_right.GetComponent(typeof(CubeObject))).color != 1)){
 					cube_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cube_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cube_right.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cube_right.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cube_right.GetComponent(typeof(CubeObject))).color == 5){
 					cube_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cube_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
@@ -220,11 +221,11 @@ public class BombObject : MonoBehaviour
 					cube_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cube_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cube_left.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cube_left.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cube_left.GetComponent(typeof(CubeObject))).color != 1)){
 					cube_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cube_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cube_left.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cube_left.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cube_left.GetComponent(typeof(CubeObject))).color == 5){
 					cube_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cube_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
@@ -232,64 +233,64 @@ public class BombObject : MonoBehaviour
 			}
 			//if big bomb or kick with skull
 			
-			if (cubetop_left != null && cubetop_left.transform.position.z < grid.rows  && cubetop_left.transform.position.x >= 0 && !cubetop_left.CompareTag("CubeBad") && bigExplode){
+			if (cubetop_left != null && cubetop_left.transform.position.z < grid.rows  && cubetop_left.transform.position.x >= 0 && !cubetop_left.CompareTag("CubeBad") && !cubetop_left.CompareTag("Player") && bigExplode){
 				if  (!earthOnly && !noFire){
 					cubetop_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cubetop_left.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cubetop_left.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cubetop_left.GetComponent(typeof(CubeObject))).color != 1)){
 					cubetop_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cubetop_left.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cubetop_left.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cubetop_left.GetComponent(typeof(CubeObject))).color == 5){
 					cubetop_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			
-			if (cubetop_right != null && cubetop_right.transform.position.z < grid.rows && cubetop_right.transform.position.x < grid.cols && !cubetop_right.CompareTag("CubeBad") && bigExplode){
+			if (cubetop_right != null && cubetop_right.transform.position.z < grid.rows && cubetop_right.transform.position.x < grid.cols && !cubetop_right.CompareTag("CubeBad") && !cubetop_right.CompareTag("Player") && bigExplode){
 				if  (!earthOnly && !noFire){
 					cubetop_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cubetop_right.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cubetop_right.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cubetop_right.GetComponent(typeof(CubeObject))).color != 1)){
 					cubetop_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cubetop_right.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cubetop_right.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cubetop_right.GetComponent(typeof(CubeObject))).color == 5){
 					cubetop_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubetop_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			
-			if (cubebottom_left != null && cubebottom_left.transform.position.z >= 0 && cubebottom_left.transform.position.x >= 0 && !cubebottom_left.CompareTag("CubeBad") && bigExplode){
+			if (cubebottom_left != null && cubebottom_left.transform.position.z >= 0 && cubebottom_left.transform.position.x >= 0 && !cubebottom_left.CompareTag("CubeBad") && !cubebottom_left.CompareTag("Player") && bigExplode){
 				if  (!earthOnly && !noFire){
 					cubebottom_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cubebottom_left.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cubebottom_left.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cubebottom_left.GetComponent(typeof(CubeObject))).color != 1)){
 					cubebottom_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cubebottom_left.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cubebottom_left.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cubebottom_left.GetComponent(typeof(CubeObject))).color == 5){
 					cubebottom_left.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom_left.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			
-			if (cubebottom_right != null && cubebottom_right.transform.position.z >= 0 && cubebottom_right.transform.position.x < grid.cols && !cubebottom_right.CompareTag("CubeBad") && bigExplode){
+			if (cubebottom_right != null && cubebottom_right.transform.position.z >= 0 && cubebottom_right.transform.position.x < grid.cols && !cubebottom_right.CompareTag("CubeBad") && !cubebottom_right.CompareTag("Player") && bigExplode){
 				if  (!earthOnly && !noFire){
 					cubebottom_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (noFire == true && ((CubeObject)cubebottom_right.GetComponent(typeof(CubeObject))).color != 1){
+				}else if (noFire == true && (cubebottom_right.GetComponent(typeof(CubeObject)) == null || ((CubeObject)cubebottom_right.GetComponent(typeof(CubeObject))).color != 1)){
 					cubebottom_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
-				}else if (earthOnly == true && ((CubeObject)cubebottom_right.GetComponent(typeof(CubeObject))).color == 5){
+				}else if (earthOnly == true && cubebottom_right.GetComponent(typeof(CubeObject)) != null && ((CubeObject)cubebottom_right.GetComponent(typeof(CubeObject))).color == 5){
 					cubebottom_right.SendMessage("Boom",SendMessageOptions.DontRequireReceiver);
 					if (gemChain == true)
 						cubebottom_right.SendMessage("Chain", SendMessageOptions.DontRequireReceiver);
@@ -300,7 +301,8 @@ public class BombObject : MonoBehaviour
 	
 	/// <summary>
 	/// Pushed runs every 0.1 s from Start. A resting bomb whose grid cell is empty or holds another
-	/// object removes itself, so the grid decides whether the bomb survives.
+	/// object removes itself, so the grid decides whether the bomb survives; a sinking bomb, whose
+	/// cell Sink freed, is left to finish its shrink.
 	/// </summary>
 	public void  Pushed (){
 		var x_explode = (int)(gameObject.transform.position.x+1);
@@ -308,7 +310,7 @@ public class BombObject : MonoBehaviour
 		if (x_explode > grid.cols || x_explode <= 0 || z_explode > grid.rows || z_explode <= 0 ){
 			return;
 		} else {
-		if (transform.position == endPoint){
+		if (transform.position == endPoint && !sinking){
 			if (grid.grid[x_explode,z_explode] == null || grid.grid[x_explode,z_explode] != gameObject)
 				KillObject();
 		  }
@@ -359,7 +361,8 @@ public class BombObject : MonoBehaviour
 		var x = (int)(gameObject.transform.position.x+1);
 		var z = (int)(gameObject.transform.position.z+1);
 		
-		grid.grid[x,z] = null;
+		if (grid.grid[x,z] == gameObject)
+			grid.grid[x,z] = null;
 		Destroy(gameObject);
 	}
 	

@@ -457,7 +457,8 @@ public class CubeObject : MonoBehaviour
 
 	/// <summary>
 	/// Fixes stale copies: a block at rest whose grid cell points to something else is no longer
-	/// owned by the board and removes itself.
+	/// owned by the board and removes itself. A sinking block, whose cell Sink freed, is left to
+	/// finish its shrink.
 	/// </summary>
 	public virtual void Pushed()
 	{
@@ -469,7 +470,7 @@ public class CubeObject : MonoBehaviour
 		{
 			return;
 		}
-		if (base.transform.position == endPoint && (grid.grid[x, z] == null || grid.grid[x, z] != gameObject))
+		if (base.transform.position == endPoint && !sinking && (grid.grid[x, z] == null || grid.grid[x, z] != gameObject))
 		{
 			KillObject();
 		}
@@ -495,7 +496,7 @@ public class CubeObject : MonoBehaviour
 			GameObject right = grid.grid[x + 1, z];
 			GameObject left = grid.grid[x - 1, z];
 			int matches = 0;
-			StartCoroutine(AddOnExplode());
+			grid.StartCoroutine(AddOnExplode());
 			// Extra score per block from the gem attribute level: 6+ gives 5, 4-5 gives 10, 2-3
 			// gives 15, and below 2 nothing.
 			if (attributeLevel4 >= 6)
@@ -722,7 +723,7 @@ public class CubeObject : MonoBehaviour
 		// from setting each other off without end.
 		if (!isPositiveNuke)
 		{
-			StartCoroutine(AddOnExplode());
+			grid.StartCoroutine(AddOnExplode());
 		}
 		if (attributeLevel4 >= 6)
 		{
@@ -1118,7 +1119,7 @@ public class CubeObject : MonoBehaviour
 		if (flashes > 0)
 		{
 			yield return new WaitForSeconds(0.2f * (grid.flashStart / 5));
-			StartCoroutine(CubeFlash(flashes - 1));
+			StartCoroutine("CubeFlash", flashes - 1);
 		}
 	}
 
@@ -1153,7 +1154,7 @@ public class CubeObject : MonoBehaviour
 			makeSmall = true;
 			if (tempFlash > -1)
 			{
-				StartCoroutine(CubeFlash(tempFlash));
+				StartCoroutine("CubeFlash", tempFlash);
 			}
 		}
 	}

@@ -134,9 +134,9 @@ public class GemObject : MonoBehaviour
             flicker.enabled = true;
             yield return new WaitForSeconds(1f / flickerCount);
             flickerCount++;
-            // Each pass starts a fresh coroutine instead of looping. It is started by reference,
-            // not by name.
-            StartCoroutine(Flicker());
+            // Each pass starts a fresh coroutine instead of looping. It is started by name, so
+            // Pause can stop it.
+            StartCoroutine("Flicker");
         }
     }
 
@@ -491,14 +491,14 @@ public class GemObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Frees the grid cell computed from the current position before destroying the gem, so a gem
-    /// should not be mid-slide here.
+    /// Frees the grid cell computed from the current position before destroying the gem, but only
+    /// while that cell still holds the gem, so a piece that took the cell keeps it.
     /// </summary>
     public void KillObject()
     {
         int col = (int)(gameObject.transform.position.x + 1);
         int row = (int)(gameObject.transform.position.z + 1);
-        grid.grid[col, row] = null;
+        if (grid.grid[col, row] == gameObject) grid.grid[col, row] = null;
         Destroy(gameObject);
     }
 
@@ -530,10 +530,10 @@ public class GemObject : MonoBehaviour
             // depending on whether pointsToNextLevel was reached.
             if (!grid.trigSpawn && !grid.up_side && !grid.left_side && !grid.down_side && !grid.right_side)
             {
-                // FindGameObjectsWithTag still includes this gem during OnDestroy, so the
-                // remaining count covers it.
+                // FindGameObjectsWithTag still includes this gem during OnDestroy, so a count of
+                // one means no other gem remains.
                 GameObject[] gems = GameObject.FindGameObjectsWithTag("Gem");
-                if (gems.Length < 1)
+                if (gems.Length < 2)
                 {
                     GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
                     if (cubes == null || cubes.Length < 3)
