@@ -138,6 +138,36 @@ public class ActionTests : GameTest
 		Input.ReleaseButton("Fire2");
 		Engine.Step();
 		Assert.False(LevelScene.Buttons.grabbed || Player.grabActive);
+
+		// Holding a block at +z, a step toward +x walks into the gem beside the hero.
+		Stick("Left Stick Vertical", 1, 0.04f);
+		CubeObject c = ActionScene.Put(3, 3, 4);
+		GameObject gem = ActionScene.Put("Gem1_1", 4, 3);
+		Input.PressButton("Fire2");
+		Stick("Left Stick Horizontal", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => gem == null, 1f));
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(3, 0, 2), 1f));
+		Assert.Equal(new[] { Player.gameObject, c.gameObject, null }, new[] { Grid.grid[4, 3], Grid.grid[3, 4], Grid.grid[3, 3] });
+		Assert.Equal(new Vector3(2, 0, 3), c.transform.position);
+		Input.ReleaseButton("Fire2");
+		Engine.Step();
+		Assert.Empty(Engine.Errors);
+
+		// On a board wider than tall, a pull along +x near the far side moves the hero and the block.
+		Board(7, 1, 1, () => LevelScene.Row("allCols", 8));
+		Input.SetAxis("Left Stick Horizontal", 1);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(6, 0, 2), 3f));
+		Input.SetAxis("Left Stick Horizontal", 0);
+		Engine.Run(0.1f);
+		Stick("Left Stick Horizontal", -1, 0.04f);
+		a = ActionScene.Put(1, 6, 3);
+		Input.PressButton("Fire2");
+		Stick("Left Stick Horizontal", 1, 0.3f);
+		Assert.True(Engine.RunUntil(() => Player.transform.position == new Vector3(7, 0, 2), 1f));
+		Engine.Run(0.1f);
+		Assert.Equal(new[] { a.gameObject, Player.gameObject }, new[] { Grid.grid[7, 3], Grid.grid[8, 3] });
+		Assert.Equal(new Vector3(6, 0, 2), a.transform.position);
+		Input.ReleaseButton("Fire2");
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -417,9 +447,9 @@ public class ActionTests : GameTest
 	[Fact]
 	public void AddOnsFireWhenTheirBlockExplodesAndTheUpgradesScoreEachBlockAndChainTheGems()
 	{
-		foreach (string[] k in new[] { new[] { "ppAddNuke1", "1" }, new[] { "ppAddClock1", "3" }, new[] { "ppAttGem1", "2" }, new[] { "ppAddGem1", "4" } })
+		foreach (string[] k in new[] { new[] { "ppAddNuke1", "1" }, new[] { "ppAddClock1", "3" }, new[] { "ppAttGem1", "2" }, new[] { "ppAddGem1", "4" }, new[] { "ppAddStop1", "6" } })
 			PlayerPrefs.SetInt(k[0], int.Parse(k[1]));
-		Board(7, 2);
+		Board(7, 2, 1, () => LevelScene.Row("timer", 6f));
 		Grid.freqMin = Grid.freqMid = Grid.freqMax = 0;
 		CubeObject nuke = ActionScene.Put(1, 3, 2);
 		nuke.PositiveNuke();
@@ -443,6 +473,17 @@ public class ActionTests : GameTest
 		gems.Boom();
 		Assert.True(Engine.RunUntil(() => Grid.grid[1, 3] != null && Grid.grid[1, 3].CompareTag("Gem"), 1f));
 		Assert.Equal(2f, Grid.grid[1, 3].GetComponent<GemObject>().chainScore);
+
+		// Two time stops with two seconds left: the clock cannot run out during the freeze, and
+		// after it the round has the seconds it had before.
+		Assert.True(Engine.RunUntil(() => Grid.roundedRestSeconds <= 2, 15f));
+		int left = Grid.roundedRestSeconds;
+		CubeObject[] stops = { ActionScene.Put(4, 5, 1), ActionScene.Put(5, 5, 3) };
+		foreach (CubeObject stop in stops) { stop.PositiveSpawn(); stop.Boom(); }
+		Engine.Run(5f);
+		Assert.False(Grid.gameOver);
+		Assert.True(Engine.RunUntil(() => !Grid.stopTime, 2f));
+		Assert.InRange(Grid.roundedRestSeconds, left - 1, left);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -140,6 +140,18 @@ public class LevelTests : GameTest
 		Assert.True(Engine.RunUntil(() => full(5, 3), 13f));
 		Assert.True(full(3, 5) && full(1, 3) && full(3, 1));
 		Assert.Empty(Engine.Errors);
+
+		// With the right side off, the bottom lane follows the left one; blue and brown only.
+		LevelScene.Load(2, 1, 1, () => LevelScene.Row("delayCounter", 3f, "left_side", true, "down_side", true, "right_side", false,
+			"redActive", false, "blueActive", true, "greenActive", false, "whiteActive", false, "brownActive", true));
+		LevelScene.Play();
+		foreach (GameObject c in Cubes()) Object.Destroy(c);
+		Assert.True(Engine.RunUntil(lanes[2], 10f));
+		Assert.False(lanes[3]());
+		int[] colors = Cubes().Select(c => c.GetComponent<CubeObject>().color).ToArray();
+		Assert.Contains(2, colors);
+		Assert.All(colors, c => Assert.Contains(c, new[] { 2, 5 }));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

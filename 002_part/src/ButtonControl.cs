@@ -169,9 +169,9 @@ public class ButtonControl : MonoBehaviour
 			mana1Charged = false;
 			mana2Charged = false;
 			mana3Charged = false;
-			chargeSpriteAnims[0].Hide(false);
-			chargeSpriteAnims[1].Hide(false);
-			chargeSpriteAnims[2].Hide(false);
+			chargeSpriteAnims[0].Hide(true);
+			chargeSpriteAnims[1].Hide(true);
+			chargeSpriteAnims[2].Hide(true);
 			buttonObjects[2].renderer.material.mainTexture = buttonTexturesUp[2];
 			buttonObjects[3].renderer.material.mainTexture = buttonTexturesUp[3];
 			tiki = touchControlHandler.tiki;

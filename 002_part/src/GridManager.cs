@@ -1896,7 +1896,7 @@ public class GridManager : MonoBehaviour {
 		int badBlockSet = 0;
 		float randomColor;
 		// An integer Random.Range excludes its maximum, so this yields 0..colors. With 2 colours,
-		// the values 0 and 1 give cube[0] and 2 gives tempCube[1].
+		// the values 0 and 1 give tempCube[0] and 2 gives tempCube[1].
 		randomColor = Random.Range(0, colors+1);
 		
 		Destroy(grid[x,y]);
@@ -1996,15 +1996,15 @@ public class GridManager : MonoBehaviour {
 		
 		else if(randomColor <= 1)
 		{
-			tempLoad = cube[0];
+			tempLoad = tempCube[0];
 			grid[x,y] = Instantiate(tempLoad, locations[x,y], tempLoad.transform.rotation) as GameObject;
 		}
 		
 		else if(randomColor <= 2)
 		{
 			tempLoad = cube[1];
-			// Colours after the first come from the packed tempCube slots. tempLoad is assigned
-			// but not used here.
+			// Colours come from the packed tempCube slots. tempLoad is assigned but not used
+			// here.
 			grid[x,y] = Instantiate(tempCube[1], locations[x,y], tempCube[1].transform.rotation) as GameObject;
 		}
 		
@@ -2179,7 +2179,7 @@ public class GridManager : MonoBehaviour {
 			else if(left_side && down_side)
 			{
 				InvokeRepeating("AddRowL", (delayCounter*2)-tempTimer, (delayCounter*sideCount));
-				InvokeRepeating("AddRowR", (delayCounter*3)-tempTimer, (delayCounter*sideCount));
+				InvokeRepeating("AddRowB", (delayCounter*3)-tempTimer, (delayCounter*sideCount));
 			}
 			
 			else if(left_side && right_side)
@@ -3775,18 +3775,21 @@ public class GridManager : MonoBehaviour {
 	
 	/// <summary>
 	/// This freezes all scheduled spawning for the given time and then restarts it. The deadline
-	/// also moves back by time, so the clock loses nothing. Overlapping calls extend the freeze.
+	/// moves back by time when the freeze starts, so the clock loses nothing and cannot run out
+	/// during it. Overlapping calls extend the freeze and the deadline.
 	/// </summary>
 	public IEnumerator TimeStop(float time)
 	{
 		if(stopTime)
 		{
 			wait2+= time;
+			timer+= time;
 			yield break;
 		}
 		
 		stopTime = true;
 		wait2 = Time.time + time;
+		timer+= time;
 		CancelInvoke();
 		
 		while(Time.time < wait2)
@@ -3806,8 +3809,6 @@ public class GridManager : MonoBehaviour {
 		}
 		
 		ManaStart();
-		
-		timer+= time;
 		
 		stopTime = false;
 	} //end time stop

@@ -1474,14 +1474,15 @@ public class MainCharacterScript : MonoBehaviour {
                         }
                         // A gem in the hero's own row, one column ahead, is collected and the hero
                         // moves into it.
-                        if (grid.grid[x, finY + 1] != null && grid.grid[x, finY + 1].tag == "Gem")
+                        if (grid.grid[finY + 1, y - 1] != null && grid.grid[finY + 1, y - 1].tag == "Gem")
                         {
                             canPush = true;
-                            grid.grid[x, finY + 1].SendMessage("PlaneHit", (object)0);
-                            grid.grid[x, finY + 1].SendMessage("Grabbed", playerNum);
-                            Destroy(grid.grid[x, finY + 1]);
-                            grid.grid[x, finY] = null;
-                            grid.grid[x, finY + 1] = gameObject;
+                            grid.grid[finY + 1, y - 1].SendMessage("PlaneHit", (object)0);
+                            grid.grid[finY + 1, y - 1].SendMessage("Grabbed", playerNum);
+                            Destroy(grid.grid[finY + 1, y - 1]);
+                            grid.grid[finY, y - 1] = null;
+                            grid.grid[finY + 1, y - 1] = gameObject;
+                            endPoint = grid.locations[finY + 1, y - 1];
                             transform.rotation = Quaternion.Euler(0, 180, 0);
                             turnedTo = 3;
                             direction = 0;
@@ -2968,8 +2969,7 @@ public class MainCharacterScript : MonoBehaviour {
                             }
                             direction = 0;
                             endPoint = grid.locations[(int)transform.position.x + 2, y];
-                            // Compared against rows although this pull runs along columns.
-                            if (finY > grid.rows)
+                            if (finY > grid.cols)
                                 endPoint = transform.position;
                         }
                         break;

@@ -2450,6 +2450,7 @@ public class TouchControlHandler : MonoBehaviour
 
         GameObject currentPlayer = GameObject.FindWithTag("Player");
         currentPlayer = character;
+        player = currentPlayer.GetComponent<MainCharacterScript>();
     }
 
     public virtual IEnumerator GameoverReturn()
