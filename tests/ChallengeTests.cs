@@ -102,6 +102,14 @@ public class ChallengeTests : GameTest
 		Assert.Equal(new[] { 5000, 5000 }, new[] { PlayerPrefs.GetInt("ppSurvivalHighScore"), PlayerPrefs.GetInt("ppSurvivalScoreLatest") });
 		Assert.Equal(new[] { "1000", "5000" }, new[] { screen.bonusScoreLabel.Text, screen.highScoreLabel.Text });
 		Assert.Equal(new[] { 5000, 3000, 2000, 0, 0, 0, 0, 0, 0, 0 }, PlayerPrefsX.GetIntArray("ppListSurvivalHighScores"));
+
+		// Without a stored score list the run still ends with its buttons and keeps its latest score.
+		PlayerPrefs.DeleteKey("ppListSurvivalHighScores");
+		screen.gameObject.SetActiveRecursively(false);
+		screen.gameObject.SetActiveRecursively(true);
+		screen.SetChallengeComplete(2, 1500, PlayerPrefs.GetInt("ppSurvivalHighScore"), 0, 0, 0, 0, 0, 0, 0, 0);
+		Assert.True(Engine.RunUntil(() => screen.panelButton.activeSelf, 3f));
+		Assert.Equal(new[] { 5000, 1500 }, new[] { PlayerPrefs.GetInt("ppSurvivalHighScore"), PlayerPrefs.GetInt("ppSurvivalScoreLatest") });
 		Assert.Empty(Engine.Errors);
 	}
 

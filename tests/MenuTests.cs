@@ -94,6 +94,12 @@ public class MenuTests : GameTest
 		Assert.False(d.bambooX.activeSelf);
 		Assert.True(d.hardTxtOn.activeSelf);
 		Assert.False(d.hardTxtOff.activeSelf);
+
+		// Progress reset locks hard again, and the menu shown next no longer lets it be picked.
+		d.gameObject.SetActive(false);
+		PlayerPrefs.SetInt("ppDifficultyUnlockHard", 0);
+		d.gameObject.SetActive(true);
+		Assert.True(d.bambooX.activeSelf && !d.uiHardButton.enabled);
 	}
 
 	[Fact]
@@ -220,17 +226,21 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void TrialEntriesShowTheirBestAndTheTrialPanelsStartOnTrialTwo()
+	public void TrialEntriesShowTheirBestAndTheTrialPanelsStartOnTrialOne()
 	{
 		MenuScene m = Menu(2);
-		PlayerPrefsX.SetIntArray("ppTrialScoresMed", new[] { 0, 500, 0, 0 });
+		PlayerPrefsX.SetIntArray("ppTrialScoresMed", new[] { 300, 500, 0, 0 });
+		PlayerPrefsX.SetIntArray("ppTrialScoresHard", new[] { 200, 0, 0, 0 });
 		PlayerPrefs.SetInt("ppTrial1StarsMed", 7);
-		TrialScores[] entries = new[] { 1, 2 }.Select(trial =>
+		PlayerPrefs.SetInt("ppTrial0StarsMed", 4);
+		PlayerPrefs.SetInt("ppTrial0StarsHard", 5);
+		TrialScores[] entries = new[] { 21, 22, 20, 30 }.Select(entry =>
 		{
+			int trial = entry % 10;
 			GameObject go = new GameObject("Trial" + trial);
 			go.SetActive(false);
 			TrialScores t = go.AddComponent<TrialScores>();
-			t.difficulty = 2;
+			t.difficulty = entry / 10;
 			t.trialCount = trial;
 			t.trialScores = new int[4];
 			t.starCount = new int[4];
@@ -249,6 +259,7 @@ public class MenuTests : GameTest
 		Assert.False(entries[0].nameSingle.enabled);
 		Assert.False(entries[1].scoreGroup[0].enabled);
 		Assert.True(entries[1].nameSingle.enabled);
+		Assert.Equal(new[] { "300", "4", "200", "5" }, new[] { entries[2].scoreTxt.Text, entries[2].starsTxt.Text, entries[3].scoreTxt.Text, entries[3].starsTxt.Text });
 		Assert.Same(m.menu, entries[0].button.scriptWithMethodToInvoke);
 		entries[1].button.Tap();
 		Engine.Step();
@@ -264,8 +275,8 @@ public class MenuTests : GameTest
 		c.trial02.SetActive(false);
 		panels.SetActive(true);
 		Engine.Step();
-		Assert.True(c.trial01.activeSelf && c.trial02.activeSelf);
-		Assert.False(c.trial03.activeSelf || c.storyStage.activeSelf);
+		Assert.True(c.trial01.activeSelf);
+		Assert.False(c.trial02.activeSelf || c.trial03.activeSelf || c.storyStage.activeSelf);
 		c.HideStart();
 		Assert.False(c.trial02.activeSelf);
 		Assert.True(c.trial01.activeSelf);
@@ -304,15 +315,15 @@ public class MenuTests : GameTest
 		p.mobile = mobile;
 		p.GUICam = Camera.main;
 		p.levelSelect = m.levelMenu;
-		p.buttonObjects = Enumerable.Range(0, 30).Select(i =>
+		p.buttonObjects = Enumerable.Range(0, 60).Select(i =>
 		{
 			GameObject b = MenuScene.Child(go.transform, i.ToString(), typeof(MeshRenderer), typeof(BoxCollider));
 			b.tag = "NumButton";
-			b.transform.position = new Vector3(i - 15, -17, -5);
+			b.transform.position = new Vector3(i % 30 - 15, i < 30 ? -17 : -14, -5);
 			return b;
 		}).ToArray();
-		p.buttonTexturesUp = Enumerable.Range(0, 30).Select(i => new Texture2D(1, 1)).ToArray();
-		p.buttonTexturesDown = Enumerable.Range(0, 30).Select(i => new Texture2D(1, 1)).ToArray();
+		p.buttonTexturesUp = Enumerable.Range(0, 60).Select(i => new Texture2D(1, 1)).ToArray();
+		p.buttonTexturesDown = Enumerable.Range(0, 60).Select(i => new Texture2D(1, 1)).ToArray();
 		go.SetActive(true);
 		Engine.Step();
 		return p;
@@ -344,6 +355,9 @@ public class MenuTests : GameTest
 		Object.DestroyImmediate(cover);
 		Click(p.buttonObjects[29]);
 		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Level25", 0.4f));
+		Engine.Run(1);
+		Click(p.buttonObjects[48]);
+		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Level44", 0.4f));
 	}
 
 	static void Click(GameObject target)

@@ -126,6 +126,32 @@ public class TitleMenuTests : GameTest
 			Assert.True(brief.openButtons[p].activeSelf);
 			Assert.EndsWith("_idle", mess.Cast<AnimationState>().Single(s => s.enabled).name);
 		}
+
+		// A second close with nothing open, an open tapped while a close still shrinks, and the
+		// screen hidden mid-shrink each leave the panels opening again.
+		Engine.Run(1f);
+		ButtonOf(brief, "ActionsClose").Tap();
+		Engine.Step();
+		ButtonOf(brief, "GemsOpen").Tap();
+		Engine.Step();
+		Assert.False(brief.messChallenge[1].activeSelf);
+		Engine.Run(1f);
+		ButtonOf(brief, "GemsClose").Tap();
+		Engine.Step();
+		ButtonOf(brief, "ActionsOpen").Tap();
+		Engine.Step();
+		Engine.Run(1f);
+		Assert.True(!controls.blockInput && brief.openButtons[1].activeSelf && brief.messChallenge[1].activeSelf);
+		ButtonOf(brief, "ActionsOpen").Tap();
+		Engine.Step();
+		Engine.Run(1f);
+		ButtonOf(brief, "ActionsClose").Tap();
+		Engine.Step();
+		brief.gameObject.SetActive(false);
+		brief.gameObject.SetActive(true);
+		ButtonOf(brief, "ActionsOpen").Tap();
+		Engine.Step();
+		Assert.True(brief.messParent[1].activeSelf && !brief.messChallenge[1].activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -388,6 +414,20 @@ public class TitleMenuTests : GameTest
 	{
 		MainMenu menu = Make<MainMenu>("Menu");
 		Engine.Step();
+		// Fire1 held over a few frames picks Survival only; held again on Return it goes back only.
+		Input.PressButton("Fire1");
+		Engine.Run(0.1f);
+		Assert.Contains(GUI.controls, c => c.text == "Easy");
+		Assert.False(menu.survival);
+		Input.ReleaseButton("Fire1");
+		Input.SetAxis("Left Stick Vertical", 1);
+		Engine.Step();
+		Engine.Step();
+		Assert.Equal("Survival Return", GUI.GetNameOfFocusedControl());
+		Input.PressButton("Fire1");
+		Engine.Run(0.1f);
+		Input.ReleaseButton("Fire1");
+		Assert.Contains(GUI.controls, c => c.text == "Menu");
 		Input.SetAxis("Left Stick Vertical", 1);
 		Engine.Step();
 		Engine.Step();
@@ -427,6 +467,7 @@ public class TitleMenuTests : GameTest
 		Engine.Step();
 		Assert.NotNull(GameObject.Find("Game(Clone)"));
 		Assert.Equal(30, menu.rowSize);
+		Assert.True(menu.scoreAttack);
 	}
 
 	[Fact]

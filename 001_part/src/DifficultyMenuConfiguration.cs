@@ -38,6 +38,7 @@ public class DifficultyMenuConfiguration : MonoBehaviour
 		{
 			bambooX.SetActiveRecursively(true);
 			uiHardButton.SetStateLabel(0, "Disabled");
+			uiHardButton.enabled = false;
 			hardTxtOn.SetActiveRecursively(false);
 			hardTxtOff.SetActiveRecursively(true);
 		}
@@ -45,6 +46,7 @@ public class DifficultyMenuConfiguration : MonoBehaviour
 		else if (hardModeUnlocked == DIFFICUlTY_MODE_UNLOCKED)
 		{
 			bambooX.SetActiveRecursively(false);
+			uiHardButton.SetStateLabel(0, "Hard");
 			uiHardButton.enabled = true;
 			hardTxtOn.SetActiveRecursively(true);
 			hardTxtOff.SetActiveRecursively(false);

@@ -354,7 +354,7 @@ public class ChallengeComplete : MonoBehaviour
 	public virtual void SaveChallengeModeScores(int challengeMode, int finalScore)
 	{
 		var saveScores = "";
-		int[] SaveScoreArray = null;
+		int[] SaveScoreArray = new int[0];
 		int[] reAlignedScores = null;
 		int amount;
 		var latest = "Latest";
@@ -368,18 +368,19 @@ public class ChallengeComplete : MonoBehaviour
 			break;
 		case 2:
 			saveScores = "ppListSurvivalHighScores";
-			if(PlayerPrefs.HasKey("ppListSurvivalHighScores"))
+			if(PlayerPrefs.HasKey("ppSurvivalScoreLatest"))
 				PlayerPrefs.SetInt("ppSurvivalScoreLatest", finalScore);
 			break;
 		case 3:
 			saveScores = "ppListCrunchTimeHighScores";
-			if(PlayerPrefs.HasKey("ppListCrunchTimeHighScores"))
+			if(PlayerPrefs.HasKey("ppCrunchTimeScoreLatest"))
 				PlayerPrefs.SetInt("ppCrunchTimeScoreLatest", finalScore);
 			break;
 		}	
 		if(PlayerPrefs.HasKey(saveScores))
 			SaveScoreArray = PlayerPrefsX.GetIntArray(saveScores);
-		// The new score is appended and the combined list is sorted in descending order.
+		// The new score is appended and the combined list is sorted in descending order. Without a
+		// stored list the array stays empty, so nothing is kept.
 		amount = SaveScoreArray.Length + 1;
 		reAlignedScores = new int[amount];
 		for(var i=0; i < SaveScoreArray.Length; i++)

@@ -127,6 +127,8 @@ public class ChallengeDiffMess : MonoBehaviour
         }
 
         selected = 0;
+        // A shrink stopped when the screen was hidden never cleared busy.
+        busy = false;
 
         // Starts at 1 because index 0 is not a help panel. Panels 1 to 6 are closed and their open
         // buttons shown.
@@ -190,11 +192,11 @@ public class ChallengeDiffMess : MonoBehaviour
     /// </summary>
     public void  ActionsOpen()
     {
-        // Input is blocked before the busy check, so it is set even when the call is ignored.
-        controlsManager.blockInput = true;
-        openButtons[1].SetActiveRecursively(false);
+        // Input is blocked and the open button hidden only when the call is not ignored.
         if (!busy)
         {
+            controlsManager.blockInput = true;
+            openButtons[1].SetActiveRecursively(false);
             busy = true;
             // Only the Actions and Gems open paths deselect the play button first.
             playButton.Deselect();
@@ -258,9 +260,8 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
-            // With nothing open, nothing is shrunk, and busy stays set until some shrink clears
-            // it.
+            // Busy is set only when a panel is open, since only its shrink clears it again.
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(ActionsShrink());
             selected = 0;
@@ -275,7 +276,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(ActionsShrink());
             selected = 0;
@@ -296,18 +297,18 @@ public class ChallengeDiffMess : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // Switches to the idle clip so the reversed clip does not stay on its last frame.
         messActions.animation.Play("messActions_idle");
-        // The Close methods set busy and leave it set, so this line is what lets the next Open or
-        // Close run.
+        // A Close that starts this shrink sets busy and leaves it set, so this line is what lets
+        // the next Open or Close run.
         busy = false;
         // Shows the Actions open button again, which ActionsOpen hid.
         openButtons[1].SetActiveRecursively(true);
     }
     public void  AdjacencyOpen()
     {
-        controlsManager.blockInput = true;
-        openButtons[2].SetActiveRecursively(false);
         if (!busy)
         {
+            controlsManager.blockInput = true;
+            openButtons[2].SetActiveRecursively(false);
             busy = true;
             switch (selected)
             {
@@ -354,7 +355,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(AdjacencyShrink());
             selected = 0;
@@ -374,10 +375,10 @@ public class ChallengeDiffMess : MonoBehaviour
     }
     public void  ControlsOpen()
     {
-        controlsManager.blockInput = true;
-        openButtons[3].SetActiveRecursively(false);
         if (!busy)
         {
+            controlsManager.blockInput = true;
+            openButtons[3].SetActiveRecursively(false);
             busy = true;
             switch (selected)
             {
@@ -423,7 +424,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(ControlsShrink());
             selected = 0;
@@ -443,10 +444,10 @@ public class ChallengeDiffMess : MonoBehaviour
     }
     public void  GemsOpen()
     {
-        controlsManager.blockInput = true;
-        openButtons[4].SetActiveRecursively(false);
         if (!busy)
         {
+            controlsManager.blockInput = true;
+            openButtons[4].SetActiveRecursively(false);
             busy = true;
             playButton.Deselect();
             switch (selected)
@@ -493,7 +494,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(GemsShrink());
             selected = 0;
@@ -508,7 +509,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(GemsShrink());
             selected = 0;
@@ -527,10 +528,10 @@ public class ChallengeDiffMess : MonoBehaviour
     }
     public void  PushPullOpen()
     {
-        controlsManager.blockInput = true;
-        openButtons[5].SetActiveRecursively(false);
         if (!busy)
         {
+            controlsManager.blockInput = true;
+            openButtons[5].SetActiveRecursively(false);
             busy = true;
             switch (selected)
             {
@@ -576,7 +577,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(PushPullShrink());
             selected = 0;
@@ -596,10 +597,10 @@ public class ChallengeDiffMess : MonoBehaviour
     }
     public void SunBlastOpen()
     {
-        controlsManager.blockInput = true;
-        openButtons[6].SetActiveRecursively(false);
         if (!busy)
         {
+            controlsManager.blockInput = true;
+            openButtons[6].SetActiveRecursively(false);
             busy = true;
             switch (selected)
             {
@@ -645,7 +646,7 @@ public class ChallengeDiffMess : MonoBehaviour
     {
         if (!busy)
         {
-            busy = true;
+            busy = selected != 0;
             if (selected != 0)
                 StartCoroutine(SunBlastShrink());
             selected = 0;

@@ -88,7 +88,7 @@ public class Char_Select_Button_Control : MonoBehaviour
 	/// <summary>
 	/// Sets the pressed texture, waits 0.3 seconds so the press can be seen, calls the matching
 	/// LoadLevel method, then starts ResetButtons. IDs with no case, such as 25 to 28 or anything
-	/// above 58, load nothing and start no reset, so a pressed texture set by the caller stays in
+	/// above 59, load nothing and start no reset, so a pressed texture set by the caller stays in
 	/// place.
 	/// </summary>
 	public System.Collections.IEnumerator ButtonCatcher (int buttonID) 
@@ -284,8 +284,8 @@ public class Char_Select_Button_Control : MonoBehaviour
 				StartCoroutine(ResetButtons());
 
 				break;
-			// From here the button ID no longer equals the level number: IDs 29 to 47 load the
-			// level four below, so 29 loads level 25 and 47 loads level 43.
+			// From here the button ID no longer equals the level number: IDs 29 to 59 load the
+			// level four below, so 29 loads level 25 and 59 loads level 55.
 			case 29:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
@@ -418,79 +418,84 @@ public class Char_Select_Button_Control : MonoBehaviour
 				levelSelect.LoadLevel43();
 				StartCoroutine(ResetButtons());
 				break;
-			// From 48 the gap is three, so 48 loads level 45 and 58 loads level 55. No case here
-			// calls LoadLevel44.
 			case 48:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel45();
+				levelSelect.LoadLevel44();
 				StartCoroutine(ResetButtons());
 				break;
 			case 49:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel46();
+				levelSelect.LoadLevel45();
 				StartCoroutine(ResetButtons());
 				break;
 			case 50:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel47();
+				levelSelect.LoadLevel46();
 				StartCoroutine(ResetButtons());
 				break;
 			case 51:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel48();
+				levelSelect.LoadLevel47();
 				StartCoroutine(ResetButtons());
 				break;
 			case 52:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel49();
+				levelSelect.LoadLevel48();
 				StartCoroutine(ResetButtons());
 				break;
 			case 53:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel50();
+				levelSelect.LoadLevel49();
 				StartCoroutine(ResetButtons());
 				break;
 			case 54:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel51();
+				levelSelect.LoadLevel50();
 				StartCoroutine(ResetButtons());
 				break;
 			case 55:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel52();
+				levelSelect.LoadLevel51();
 				StartCoroutine(ResetButtons());
 				break;
 			case 56:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel53();
+				levelSelect.LoadLevel52();
 				StartCoroutine(ResetButtons());
 				break;
 			case 57:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);
-				levelSelect.LoadLevel54();
+				levelSelect.LoadLevel53();
 				StartCoroutine(ResetButtons());
 				break;
 			case 58:
+				
+				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
+				yield return new WaitForSeconds(0.3f);
+				levelSelect.LoadLevel54();
+				StartCoroutine(ResetButtons());
+				break;
+			case 59:
 				
 				buttonObjects[buttonID].renderer.material.mainTexture = buttonTexturesDown[buttonID];
 				yield return new WaitForSeconds(0.3f);

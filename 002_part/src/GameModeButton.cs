@@ -12,7 +12,7 @@ public class GameModeButton : MonoBehaviour {
 	/// without a menu the button is left as is.
 	/// </summary>
 	public void Start () {
-		if (!mainMenu)
+		if (!mainMenu && GameObject.FindWithTag("Menu"))
 			mainMenu = (MainMenu2)GameObject.FindWithTag("Menu").GetComponent(typeof(MainMenu2));
 		if (mainMenu){
 			if (button)

@@ -102,7 +102,7 @@ public class MainMenu : MonoBehaviour {
 						Input.ResetInputAxes();
 					}
 					
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						menuScreen = 1;
 						focus = 0;
 						Input.ResetInputAxes();
@@ -116,7 +116,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						menuScreen = 2;
 						focus = 0;
 						Input.ResetInputAxes();
@@ -130,7 +130,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						menuScreen = 3;
 						focus = 0;
 						Input.ResetInputAxes();
@@ -144,7 +144,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						menuScreen = 4;
 						focus = 0;
 						Input.ResetInputAxes();
@@ -158,7 +158,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						menuScreen = 5;
 						focus = 0;
 						Input.ResetInputAxes();
@@ -215,7 +215,7 @@ public class MainMenu : MonoBehaviour {
 						Input.ResetInputAxes();
 					}
 					
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						survival = true;
 						Easy();
 						Instantiate(spawnThis);
@@ -230,7 +230,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						survival = true;
 						Medium();
 						Instantiate(spawnThis);
@@ -245,7 +245,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						survival = true;
 						Hard();
 						Instantiate(spawnThis);
@@ -260,7 +260,7 @@ public class MainMenu : MonoBehaviour {
 						focus -=1;
 						Input.ResetInputAxes();
 					}
-					if(Input.GetButton("Fire1")){
+					if(Input.GetButtonDown("Fire1")){
 						menuScreen = 0;
 						focus = 0;
 						Input.ResetInputAxes();
@@ -326,6 +326,7 @@ public class MainMenu : MonoBehaviour {
 				delay = GUILayout.HorizontalSlider(delay, .1f, 5f);
 				
 				if(GUILayout.Button("Begin")){
+					scoreAttack = true;
 					Instantiate(spawnThis);
 					menuScreen = -1;
 				}

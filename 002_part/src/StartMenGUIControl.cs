@@ -173,14 +173,15 @@ public class StartMenGUIControl : UnityEngine.MonoBehaviour
     }
     
     /// <summary>
-    /// Checks boardOut only before the wait; if the board closes during the 0.566s, the buttons are
-    /// still turned on.
+    /// Checks boardOut before and after the wait; if the board closes during the 0.566s, the
+    /// buttons stay off.
     /// </summary>
     public virtual System.Collections.IEnumerator Delay()
     {
         if (boardOut) 
         {
             yield return new UnityEngine.WaitForSeconds(0.566f);
+            if (!boardOut) yield break;
             ToggleButtonOn();
             boardPlaying = false;
         }
@@ -227,14 +228,15 @@ public class StartMenGUIControl : UnityEngine.MonoBehaviour
     }
     
     /// <summary>
-    /// Checks socialOn only before the 0.666s wait, so closing within that time still shows the
-    /// social buttons.
+    /// Checks socialOn before and after the 0.666s wait, so closing within that time keeps the
+    /// social buttons hidden.
     /// </summary>
     public virtual System.Collections.IEnumerator Delay2()
     {
         if (socialOn) 
         {
             yield return new UnityEngine.WaitForSeconds(0.666f);
+            if (!socialOn) yield break;
             ToggleButtonOn2();
             boardPlaying2 = false;
             // ToggleButtonOn2 already sets these same navigation links.

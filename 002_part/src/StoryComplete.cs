@@ -138,6 +138,8 @@ public class StoryComplete : MonoBehaviour
 		// count-up.
 		visibleHighScore = highScore;
 		scoreLabel.Text		= score.ToString();
+		// The score tween starts from visibleScore, so it must match the label too.
+		visibleScore = score;
 		tempNum = score;
 		total = 0;
 		ready = true;

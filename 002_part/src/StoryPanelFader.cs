@@ -172,12 +172,12 @@ public class StoryPanelFader : MonoBehaviour {
 					loadButton2.enabled  = true;
 
 				}break;
+			// Panels after 5 get one sound cue and one wait of waitTime[i].
+			default: {
+					mainMenu.audioMgr.Gameplay(9, 9, 1.0f);
+					yield return new WaitForSeconds(waitTime[i]);
+				}break;
 			}
-
-			// This runs for every panel after the switch, so panels 3 to 5 get a second sound cue
-			// and a second wait of waitTime[i].
-			mainMenu.audioMgr.Gameplay(9, 9, 1.0f);
-			yield return new WaitForSeconds(waitTime[i]);
 		}
 	}
 	

@@ -60,6 +60,9 @@ public class TrialScores : MonoBehaviour
 		    if (PlayerPrefs.HasKey("ppTrialScoresMed"))
 				trialScores = PlayerPrefsX.GetIntArray("ppTrialScoresMed");
 			
+			if (PlayerPrefs.HasKey("ppTrial0StarsMed"))
+				starCount[0] = PlayerPrefs.GetInt("ppTrial0StarsMed");
+			
 		   	if (PlayerPrefs.HasKey("ppTrial1StarsMed"))
 				starCount[1] = PlayerPrefs.GetInt("ppTrial1StarsMed");
 			
@@ -73,6 +76,9 @@ public class TrialScores : MonoBehaviour
 		case 3:
 			if (PlayerPrefs.HasKey("ppTrialScoresHard"))
 				trialScores = PlayerPrefsX.GetIntArray("ppTrialScoresHard");
+			
+			if (PlayerPrefs.HasKey("ppTrial0StarsHard"))
+				starCount[0] = PlayerPrefs.GetInt("ppTrial0StarsHard");
 			
 		   	if (PlayerPrefs.HasKey("ppTrial1StarsHard"))
 				starCount[1] = PlayerPrefs.GetInt("ppTrial1StarsHard");

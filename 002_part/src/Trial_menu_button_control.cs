@@ -17,7 +17,7 @@ public class Trial_menu_button_control : MonoBehaviour
 	public virtual void Start()
 	{
 		// trial01 is not touched here, so its scene state decides whether it starts shown.
-		trial02.SetActiveRecursively(true);
+		trial02.SetActiveRecursively(false);
 		trial03.SetActiveRecursively(false);
 		storyStage.SetActiveRecursively(false);
 	}

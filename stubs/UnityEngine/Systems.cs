@@ -38,7 +38,8 @@ namespace UnityEngine
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
 
     /// <summary>Input as the host sets it for the coming frame; what it does not set reads as idle.
-    /// "Down" and "Up" states and touches last one frame.</summary>
+    /// "Down" and "Up" states and touches last one frame. ResetInputAxes zeroes the axes and keys,
+    /// and held buttons read as released for the rest of that frame only, as in Unity.</summary>
     public static class Input
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -46,6 +47,7 @@ namespace UnityEngine
         static readonly HashSet<string> keysDown = new HashSet<string>();
         static readonly bool[] mouse = new bool[3];
         static Touch[] frameTouches = new Touch[0];
+        static bool buttonsReset;
         public static Vector3 mousePosition;
 
         // Host side.
@@ -58,7 +60,7 @@ namespace UnityEngine
 
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
         public static float GetAxisRaw(string name) { return GetAxis(name); }
-        public static bool GetButton(string name) { return held.Contains(name); }
+        public static bool GetButton(string name) { return !buttonsReset && held.Contains(name); }
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static bool GetButtonUp(string name) { return up.Contains(name); }
         public static bool GetKeyDown(string name) { return keysDown.Contains(name.ToLowerInvariant()); }
@@ -70,10 +72,10 @@ namespace UnityEngine
         public static Touch[] touches { get { return frameTouches; } }
         public static Touch GetTouch(int index) { return frameTouches[index]; }
         public static bool multiTouchEnabled = true;
-        public static void ResetInputAxes() { axes.Clear(); held.Clear(); down.Clear(); up.Clear(); keysDown.Clear(); }
+        public static void ResetInputAxes() { axes.Clear(); down.Clear(); up.Clear(); keysDown.Clear(); buttonsReset = true; }
 
-        internal static void EndFrame() { down.Clear(); up.Clear(); keysDown.Clear(); frameTouches = new Touch[0]; }
-        internal static void Reset() { ResetInputAxes(); Array.Clear(mouse, 0, 3); mousePosition = Vector3.zero; frameTouches = new Touch[0]; }
+        internal static void EndFrame() { down.Clear(); up.Clear(); keysDown.Clear(); frameTouches = new Touch[0]; buttonsReset = false; }
+        internal static void Reset() { ResetInputAxes(); held.Clear(); buttonsReset = false; Array.Clear(mouse, 0, 3); mousePosition = Vector3.zero; frameTouches = new Touch[0]; }
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
