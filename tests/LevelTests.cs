@@ -46,6 +46,8 @@ public class LevelTests : GameTest
 	public void ScoreCrunchGridPlacesTheShippedLayoutAndEasyIgnoresTheUpgrades()
 	{
 		PlayerPrefs.SetInt("ppAttMana1", 4);
+		// The layout saved with a line break at its end, as editors save it.
+		Resources.Register("text/blocks/level_1", new TextAsset(((TextAsset)Resources.Load("text/blocks/level_1")).text + "\n", null));
 		LevelScene.Load(2, 1, 1, () =>
 		{
 			Grid.scoreCrunch = true;

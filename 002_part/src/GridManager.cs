@@ -2529,8 +2529,8 @@ public class GridManager : MonoBehaviour {
 		string content = txt.text;
 		
 		// Only newline characters split the lines, so a carriage return stays attached to the last
-		// token of each line.
-		string[] lines = content.Split("\n"[0]);
+		// token of each line; a line break at the end of the file is trimmed first.
+		string[] lines = content.TrimEnd().Split("\n"[0]);
 		
 		for( i = 0; i < lines.Length; i++)
 		{
