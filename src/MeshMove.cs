@@ -25,8 +25,8 @@ public class MeshMove : MonoBehaviour {
     {
         // Basically, I needed a way to access the Mesh's 
         // vertices, and an easy way is to use a MeshFilter
-        MeshFilter _MeshFilterl = (MeshFilter)this.GetComponent<MeshFilter>();
-        mesh = _MeshFilterl.mesh;
+        MeshFilter meshFilter = this.GetComponent<MeshFilter>();
+        mesh = meshFilter.mesh;
         verts = mesh.vertices;
 	}
 	
