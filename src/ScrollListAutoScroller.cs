@@ -15,7 +15,7 @@ public class ScrollListAutoScroller : MonoBehaviour
 		creditsScrollList = gameObject.GetComponent<UIScrollList>();
 		if(!creditsScrollList)
 		{
-			Debug.LogError("[ScrollLLisAutoScroller] creditsScrollList is null! Program may not work properly!");
+			Debug.LogError("[ScrollListAutoScroller] creditsScrollList is null! Program may not work properly!");
 		}
 		
 	}
