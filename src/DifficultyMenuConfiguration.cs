@@ -3,7 +3,7 @@ public class DifficultyMenuConfiguration : MonoBehaviour
 {	
 	//Difficulty mode settings constiables
 	const int DIFFICULTY_MODE_LOCKED = 0;
-	const int DIFFICUlTY_MODE_UNLOCKED = 1;
+	const int DIFFICULTY_MODE_UNLOCKED = 1;
 
 	public UIButton uiHardButton;
 	public GameObject hardTxtOn;
@@ -43,7 +43,7 @@ public class DifficultyMenuConfiguration : MonoBehaviour
 			hardTxtOff.SetActiveRecursively(true);
 		}
 		//Restore text to Hard
-		else if (hardModeUnlocked == DIFFICUlTY_MODE_UNLOCKED)
+		else if (hardModeUnlocked == DIFFICULTY_MODE_UNLOCKED)
 		{
 			bambooX.SetActiveRecursively(false);
 			uiHardButton.SetStateLabel(0, "Hard");
@@ -65,9 +65,9 @@ public class DifficultyMenuConfiguration : MonoBehaviour
 			{
 				return DIFFICULTY_MODE_LOCKED;
 			}
-			if(savedMediumStatus == DIFFICUlTY_MODE_UNLOCKED)
+			if(savedMediumStatus == DIFFICULTY_MODE_UNLOCKED)
 			{
-				return DIFFICUlTY_MODE_UNLOCKED;
+				return DIFFICULTY_MODE_UNLOCKED;
 			}
 		}
 		//return an error
