@@ -175,7 +175,7 @@ public class StarZoneTrigger: MonoBehaviour
 
         if (sb != null)
         {            
-            int dropSaved = sb.starZone.starZone;            
+            int sourceZone = sb.starZone.starZone;            
 
             // A drop is taken only while the zone has room in its unlocked slots (unlockedCount is
             // the index of the last one) and the star comes from an object with a different tag.
@@ -190,7 +190,7 @@ public class StarZoneTrigger: MonoBehaviour
                     {                            
                         // A star dragged out of the pool is refilled from the extra stars when the
                         // manager still has one, so the pool slot lights up again.
-                        if (dropSaved == 0)
+                        if (sourceZone == 0)
                         {                                                   
                             if (starManager.takeExtraStar() == true)
                             {
