@@ -1,7 +1,7 @@
 using UnityEngine;
 public class DifficultyMenuConfiguration : MonoBehaviour
 {	
-	//Difficulty mode settings constiables
+	//Difficulty mode settings constants
 	const int DIFFICULTY_MODE_LOCKED = 0;
 	const int DIFFICULTY_MODE_UNLOCKED = 1;
 
