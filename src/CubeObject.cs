@@ -712,9 +712,9 @@ public class CubeObject : MonoBehaviour
 
 	/// <summary>
 	/// Removal by a nuke. It counts toward the colour chain like an explosion but sets off no
-	/// neighbours; message &lt; 1 ends the streak.
+	/// neighbours; remaining &lt; 1 ends the streak.
 	/// </summary>
-	public virtual void Nuked(int message)
+	public virtual void Nuked(int remaining)
 	{
 		int x = (int)(gameObject.transform.position.x + 1);
 		int z = (int)(gameObject.transform.position.z + 1);
@@ -762,7 +762,7 @@ public class CubeObject : MonoBehaviour
 		}
 		grid.grid[x, z] = null;
 		Gem(x, z);
-		if (message < 1)
+		if (remaining < 1)
 		{
 			switch (color)
 			{
@@ -795,7 +795,7 @@ public class CubeObject : MonoBehaviour
 	/// Drops a gem when the colour's chain count lands exactly on gemDrop + gemDelay * step, for
 	/// step 0..29.
 	/// </summary>
-	public virtual void Gem(int x, int y)
+	public virtual void Gem(int x, int z)
 	{
 		int count = 0;
 		bool hasCount = true;
@@ -829,14 +829,14 @@ public class CubeObject : MonoBehaviour
 				if (count == gemDrop + gemDelay * step)
 				{
 					GameObject prefab = step == 0 ? smallGem : (step == 1 ? midGem : bigGem);
-					grid.grid[x, y] = (GameObject)Instantiate(prefab, grid.locations[x, y], prefab.transform.rotation);
+					grid.grid[x, z] = (GameObject)Instantiate(prefab, grid.locations[x, z], prefab.transform.rotation);
 				}
 			}
 		}
 		// A chained block passes the chain mark to the gem that now fills its cell.
-		if (gemChain && grid.grid[x, y] != null)
+		if (gemChain && grid.grid[x, z] != null)
 		{
-			grid.grid[x, y].SendMessage("Chained");
+			grid.grid[x, z].SendMessage("Chained");
 		}
 	}
 
@@ -865,8 +865,7 @@ public class CubeObject : MonoBehaviour
 	{
 		int x = (int)(gameObject.transform.position.x + 1);
 		int z = (int)(gameObject.transform.position.z + 1);
-		GameObject prefab = null;
-		prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.bombS));
+		GameObject prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.bombS));
 		grid.grid[x, z] = (GameObject)Instantiate(prefab, grid.locations[x, z], prefab.transform.rotation);
 		if (type == 2)
 		{
@@ -889,8 +888,7 @@ public class CubeObject : MonoBehaviour
 		{
 			int x = (int)(gameObject.transform.position.x + 1);
 			int z = (int)(gameObject.transform.position.z + 1);
-			GameObject prefab = null;
-			prefab = ((!grid.optimize) ? ((GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.cubeS[tempColor - 1]))) : ((GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.cubeLow[tempColor - 1]))));
+			GameObject prefab = ((!grid.optimize) ? ((GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.cubeS[tempColor - 1]))) : ((GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.cubeLow[tempColor - 1]))));
 			grid.grid[x, z] = (GameObject)Instantiate(prefab, grid.locations[x, z], prefab.transform.rotation);
 			// Only the first add-on in this order moves to the new cube; any others the block had
 			// are lost.
@@ -2051,10 +2049,10 @@ public class CubeObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Blast from a timed exploder. num is the remaining reach: a direct neighbour gets num - 1,
-	/// and across an empty cell the block two away gets num - 2.
+	/// Blast from a timed exploder. reach is what is left of the blast: a direct neighbour gets
+	/// reach - 1, and across an empty cell the block two away gets reach - 2.
 	/// </summary>
-	public virtual void BadExplode(int num)
+	public virtual void BadExplode(int reach)
 	{
 		int x = (int)(base.gameObject.transform.position.x + 1);
 		int z = (int)(base.gameObject.transform.position.z + 1);
@@ -2069,15 +2067,15 @@ public class CubeObject : MonoBehaviour
 		GameObject left = grid.grid[x - 1, z];
 		// The own cell is cleared first, so neighbours sending the blast back find it empty.
 		grid.grid[x, z] = null;
-		// With num 2 the blast reaches two cells out; any num of 0 or less destroys only this
+		// With reach 2 the blast reaches two cells out; any reach of 0 or less destroys only this
 		// block.
-		if (num > 0)
+		if (reach > 0)
 		{
 			if (up != null && z - 1 < grid.rows)
 			{
 				if (up.tag == "Bomb" || up.tag == "Cube")
 				{
-					up.SendMessage("BadExplode", num - 1, SendMessageOptions.DontRequireReceiver);
+					up.SendMessage("BadExplode", reach - 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else if (up == null && z < grid.rows)
@@ -2085,14 +2083,14 @@ public class CubeObject : MonoBehaviour
 				up = grid.grid[x, z + 2];
 				if (up != null && !(up.transform.position.z >= grid.rows) && (up.tag == "Bomb" || up.tag == "Cube"))
 				{
-					up.SendMessage("BadExplode", num - 2, SendMessageOptions.DontRequireReceiver);
+					up.SendMessage("BadExplode", reach - 2, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			if (right != null && x - 1 < grid.cols)
 			{
 				if (right.tag == "Bomb" || right.tag == "Cube")
 				{
-					right.SendMessage("BadExplode", num - 1, SendMessageOptions.DontRequireReceiver);
+					right.SendMessage("BadExplode", reach - 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else if (right == null && x < grid.cols)
@@ -2100,14 +2098,14 @@ public class CubeObject : MonoBehaviour
 				right = grid.grid[x + 2, z];
 				if (right != null && !(right.transform.position.x >= grid.cols) && (right.tag == "Bomb" || right.tag == "Cube"))
 				{
-					right.SendMessage("BadExplode", num - 2, SendMessageOptions.DontRequireReceiver);
+					right.SendMessage("BadExplode", reach - 2, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			if (down != null && z - 1 >= 0)
 			{
 				if (down.tag == "Bomb" || down.tag == "Cube")
 				{
-					down.SendMessage("BadExplode", num - 1, SendMessageOptions.DontRequireReceiver);
+					down.SendMessage("BadExplode", reach - 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else if (down == null && z - 2 >= 0)
@@ -2115,14 +2113,14 @@ public class CubeObject : MonoBehaviour
 				down = grid.grid[x, z - 2];
 				if (down != null && !(down.transform.position.z < 0f) && (down.tag == "Bomb" || down.tag == "Cube"))
 				{
-					down.SendMessage("BadExplode", num - 2, SendMessageOptions.DontRequireReceiver);
+					down.SendMessage("BadExplode", reach - 2, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			if (left != null && x - 1 >= 0)
 			{
 				if (left.tag == "Bomb" || left.tag == "Cube")
 				{
-					left.SendMessage("BadExplode", num - 1, SendMessageOptions.DontRequireReceiver);
+					left.SendMessage("BadExplode", reach - 1, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else if (left == null && x - 2 >= 0)
@@ -2130,7 +2128,7 @@ public class CubeObject : MonoBehaviour
 				left = grid.grid[x - 2, z];
 				if (left != null && !(left.transform.position.x < 0f) && (left.tag == "Bomb" || left.tag == "Cube"))
 				{
-					left.SendMessage("BadExplode", num - 2, SendMessageOptions.DontRequireReceiver);
+					left.SendMessage("BadExplode", reach - 2, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}
