@@ -118,9 +118,9 @@ public class Trial_button_Control : MonoBehaviour
 	
 	public virtual void resetDots()
 	{
-		foreach( GameObject up in dotsUI )
+		foreach( GameObject dot in dotsUI )
 		{
-			up.renderer.material = dotsUIMaterials[0];
+			dot.renderer.material = dotsUIMaterials[0];
 		}
 	}
 	
@@ -295,11 +295,11 @@ public class Trial_button_Control : MonoBehaviour
 		
 		// find out if the levels are locked
 		levelsLocked = touchControlHandler.levelsLocked;
-		var ppTest = touchControlHandler.storyDiffNum;
+		var storyDiff = touchControlHandler.storyDiffNum;
 		
 		// storyDiffNum picks the save key per difficulty: 1, 2 and 3 read different keys, and any
 		// other value leaves lvlStatus unchanged. A missing key also keeps the current array.
-		switch(ppTest)
+		switch(storyDiff)
 		{
 		case 1:
 			if (PlayerPrefs.HasKey("ppLevelStatus")) lvlStatus = PlayerPrefsX.GetIntArray("ppLevelStatus");
@@ -409,9 +409,9 @@ public class Trial_button_Control : MonoBehaviour
 		if( !levelsLocked ){
 			levelsLocked = touchControlHandler.levelsLocked;
 			
-			var ppTest = touchControlHandler.storyDiffNum;
+			var storyDiff = touchControlHandler.storyDiffNum;
 			
-			switch(ppTest)
+			switch(storyDiff)
 			{
 			case 1: // easy
 				if (PlayerPrefs.HasKey("ppLevelStatus")) lvlStatus = PlayerPrefsX.GetIntArray("ppLevelStatus");
