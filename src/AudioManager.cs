@@ -62,10 +62,10 @@ public class AudioManager : MonoBehaviour
     public virtual void Awake()
     {
         DontDestroyOnLoad(gameObject);
-        var temp = Resources.Load(rootName+sounds) as TextAsset;
+        var listFile = Resources.Load(rootName+sounds) as TextAsset;
         // Each line is one category of comma-separated clip names. The file needs at least 18
         // lines, since indexes 0 to 17 are read below and a shorter file throws.
-        var audioLines = temp.text.Split("\n"[0]);
+        var audioLines = listFile.text.Split("\n"[0]);
         
         // Sources are assigned by component order on this object. At least eight AudioSources are
         // needed, and reordering them in the inspector swaps their roles.
@@ -312,7 +312,7 @@ public class AudioManager : MonoBehaviour
             AudioSource source = null;
             AudioClip clip = null;
             float timeLoop;
-            int temp;
+            int clipIndex;
             
             source = envSource;
             source.volume = audioLevel;
@@ -322,44 +322,44 @@ public class AudioManager : MonoBehaviour
             switch(stage)
             {
                 case 1:
-                    temp = Random.Range(0, environmentSoundsLvl1S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl1S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl1S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl1S[clipIndex]) as AudioClip;
                     break;
                 case 2:
-                    temp = Random.Range(0, environmentSoundsLvl2S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl2S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl2S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl2S[clipIndex]) as AudioClip;
                     break;
                 case 3:
-                    temp = Random.Range(0, environmentSoundsLvl3S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl3S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl3S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl3S[clipIndex]) as AudioClip;
                     break;
                 case 4:
-                    temp = Random.Range(0, environmentSoundsLvl4S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl4S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl4S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl4S[clipIndex]) as AudioClip;
                     break;
                 case 5:
-                    temp = Random.Range(0, environmentSoundsLvl5S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl5S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl5S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl5S[clipIndex]) as AudioClip;
                     break;
                 case 6:
-                    temp = Random.Range(0, environmentSoundsLvl6S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl6S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl6S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl6S[clipIndex]) as AudioClip;
                     break;
                 case 7:
-                    temp = Random.Range(0, environmentSoundsLvl7S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl7S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl7S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl7S[clipIndex]) as AudioClip;
                     break;
                 case 8:
-                    temp = Random.Range(0, environmentSoundsLvl8S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl8S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl8S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl8S[clipIndex]) as AudioClip;
                     break;
                 case 9:
-                    temp = Random.Range(0, environmentSoundsLvl9S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl9S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl9S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl9S[clipIndex]) as AudioClip;
                     break;
                 case 10:
-                    temp = Random.Range(0, environmentSoundsLvl10S.Length);
-                    clip = Resources.Load(rootName+environmentSoundsLvl10S[temp]) as AudioClip;
+                    clipIndex = Random.Range(0, environmentSoundsLvl10S.Length);
+                    clip = Resources.Load(rootName+environmentSoundsLvl10S[clipIndex]) as AudioClip;
                     break;
             }
             
