@@ -59,7 +59,7 @@ public class ChallengeComplete : MonoBehaviour
 	public virtual void Audio()
 	{		
 		if(!audioMgr)
-			audioMgr = GameObject.FindWithTag("Audio").GetComponent<AudioManager>() as AudioManager;
+			audioMgr = GameObject.FindWithTag("Audio").GetComponent<AudioManager>();
 	}
 	
 	public virtual void OnEnable()
@@ -76,7 +76,7 @@ public class ChallengeComplete : MonoBehaviour
 		bonusScoreLabel.gameObject.transform.position = pos;
 		
 		if(!audioMgr)
-			audioMgr = GameObject.FindWithTag("Audio").GetComponent<AudioManager>() as AudioManager;
+			audioMgr = GameObject.FindWithTag("Audio").GetComponent<AudioManager>();
 	}
 	
 	public virtual void SetChallengeComplete(int challengeType, int score, int highScore, int chainBonus, int blockBonus, int gemBonus, int waveBonus, int timeBonus, int bombBonus, int blastBonus, int crunchBonus)
@@ -129,18 +129,18 @@ public class ChallengeComplete : MonoBehaviour
 	public virtual IEnumerator ChallengeBonusScoreSet(int chainBonus, int blockBonus, int gemBonus, int manaBonus, int waveBonus, int timeBonus, int bombBonus, int blastBonus, int crunchBonus)
 	{
 		var total = 0;
-		var tempNum = 0;
+		var bonusAmount = 0;
 		if(chainBonus > 0)
 		{
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "chain bonus";
 			// 100 points per chain, for example 12 chains give 1200.
-			tempNum = chainBonus*100;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = chainBonus*100;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			// The running total is passed, not the step amount. The tween runs from the currently
 			// shown number to this total.
 			IncrementChallengeScore(challengeScore);
@@ -151,34 +151,34 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.SetActiveRecursively(true);
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "block bonus";
-			tempNum = 0;
+			bonusAmount = 0;
 			// Each threshold reached adds 1000, up to 10000 at 1600 or more. For example, 250
 			// blocks pass 50, 100 and 200, which gives 3000.
 			if(blockBonus >= 50)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 100)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 200)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 400)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 600)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 800)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 1000)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 1200)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 1400)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(blockBonus >= 1600)
-				tempNum += 1000;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+				bonusAmount += 1000;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -187,33 +187,33 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.SetActiveRecursively(true);
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "gem bonus";
-			tempNum = 0;
+			bonusAmount = 0;
 			// Uses the same thresholds as the block bonus.
 			if(gemBonus >= 50)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 100)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 200)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 400)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 600)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 800)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 1000)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 1200)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 1400)
-				tempNum += 1000;
+				bonusAmount += 1000;
 			if(gemBonus >= 1600)
-				tempNum += 1000;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+				bonusAmount += 1000;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -222,12 +222,12 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.SetActiveRecursively(true);
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "mana bonus";
-			tempNum = manaBonus*1;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = manaBonus*1;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -237,12 +237,12 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "wave bonus";
 			// 1000 per wave, for example wave 7 gives 7000.
-			tempNum = waveBonus*1000;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = waveBonus*1000;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -251,12 +251,12 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.SetActiveRecursively(true);
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "time bonus";
-			tempNum = timeBonus*100;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = timeBonus*100;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -265,12 +265,12 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.SetActiveRecursively(true);
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "bomb bonus";
-			tempNum = bombBonus*500;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = bombBonus*500;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -279,12 +279,12 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.SetActiveRecursively(true);
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "blast bonus";
-			tempNum = blastBonus*200;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = blastBonus*200;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -294,12 +294,12 @@ public class ChallengeComplete : MonoBehaviour
 			bonusText.gameObject.animation.Play("BonusIn");
 			bonusText.Text = "crunch bonus";
 			// The multiplier is 0, so this step shows its label and animation but adds no points.
-			tempNum = crunchBonus*0;
-			total += tempNum;
-			IncrementChallengeBonus(tempNum);
+			bonusAmount = crunchBonus*0;
+			total += bonusAmount;
+			IncrementChallengeBonus(bonusAmount);
 			yield return new WaitForSeconds(waitTime);
 			bonusText.gameObject.animation.Play("BonusDrop");
-			challengeScore = challengeScore + tempNum;
+			challengeScore = challengeScore + bonusAmount;
 			IncrementChallengeScore(challengeScore);
 			yield return new WaitForSeconds(waitTime2);
 		}
@@ -351,56 +351,56 @@ public class ChallengeComplete : MonoBehaviour
 			resetSelect.StartCoroutine(resetSelect.Select());
 	}
 	
-	public virtual void SaveChallengeModeScores(int challengeMode, int finalScore)
+	public virtual void SaveChallengeModeScores(int challengeType, int finalScore)
 	{
-		var saveScores = "";
-		int[] SaveScoreArray = new int[0];
+		var listKey = "";
+		int[] savedScores = new int[0];
 		int[] reAlignedScores = null;
 		int amount;
 		var latest = "Latest";
 		
-		switch(challengeMode)
+		switch(challengeType)
 		{
 		case 1:
-			saveScores = "ppListTimeAttackHighScores";
+			listKey = "ppListTimeAttackHighScores";
 			if(PlayerPrefs.HasKey("ppTimeAttackScoreLatest"))
 				PlayerPrefs.SetInt("ppTimeAttackScoreLatest", finalScore);
 			break;
 		case 2:
-			saveScores = "ppListSurvivalHighScores";
+			listKey = "ppListSurvivalHighScores";
 			if(PlayerPrefs.HasKey("ppSurvivalScoreLatest"))
 				PlayerPrefs.SetInt("ppSurvivalScoreLatest", finalScore);
 			break;
 		case 3:
-			saveScores = "ppListCrunchTimeHighScores";
+			listKey = "ppListCrunchTimeHighScores";
 			if(PlayerPrefs.HasKey("ppCrunchTimeScoreLatest"))
 				PlayerPrefs.SetInt("ppCrunchTimeScoreLatest", finalScore);
 			break;
 		}	
-		if(PlayerPrefs.HasKey(saveScores))
-			SaveScoreArray = PlayerPrefsX.GetIntArray(saveScores);
+		if(PlayerPrefs.HasKey(listKey))
+			savedScores = PlayerPrefsX.GetIntArray(listKey);
 		// The new score is appended and the combined list is sorted in descending order. Without a
 		// stored list the array stays empty, so nothing is kept.
-		amount = SaveScoreArray.Length + 1;
+		amount = savedScores.Length + 1;
 		reAlignedScores = new int[amount];
-		for(var i=0; i < SaveScoreArray.Length; i++)
-			reAlignedScores[i] = SaveScoreArray[i];
+		for(var i=0; i < savedScores.Length; i++)
+			reAlignedScores[i] = savedScores[i];
 		reAlignedScores[amount-1] = finalScore;
 		reAlignedScores = Sort(reAlignedScores);
-		// Only the first SaveScoreArray.Length entries are copied back, so the saved list keeps
+		// Only the first savedScores.Length entries are copied back, so the saved list keeps
 		// its length and the smallest value is dropped. For example, [900,500,100] with 300
 		// becomes [900,500,300].
-		for(var i=0; i < SaveScoreArray.Length; i++)
+		for(var i=0; i < savedScores.Length; i++)
 		{
-			SaveScoreArray[i] = reAlignedScores[i];
+			savedScores[i] = reAlignedScores[i];
 			// Written each time an entry equals finalScore. Duplicates write the same value again.
-			if(SaveScoreArray[i] == finalScore){
-				if(PlayerPrefs.HasKey(saveScores))
-					PlayerPrefs.SetInt(saveScores + latest, SaveScoreArray[i]);
+			if(savedScores[i] == finalScore){
+				if(PlayerPrefs.HasKey(listKey))
+					PlayerPrefs.SetInt(listKey + latest, savedScores[i]);
 			}
 		}
-		if(PlayerPrefs.HasKey(saveScores))
-			PlayerPrefsX.SetIntArray(saveScores, SaveScoreArray);
+		if(PlayerPrefs.HasKey(listKey))
+			PlayerPrefsX.SetIntArray(listKey, savedScores);
 	}
 	
 	/// <summary>
