@@ -170,8 +170,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
         // the remaining arrays partly filled.
         for (int i = 0; i < lines.Length; i += 1)
         {
-            string data = lines[i];
-            string[] values = data.Split(new char[] { ',' });
+            string[] values = lines[i].Split(new char[] { ',' });
             // Columns, in order: 0 rows, 1 cols, 2 timer, 3-6 four true/false flags, 7-9
             // small/medium/large gem scores, 10 bomb count, 11 max bombs, 12-14 easy/medium/hard
             // start.
@@ -256,8 +255,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
         // ignored.
         for (int i = 0; i < lines.Length; i += 1)
         {
-            string data = lines[i];
-            string[] values = data.Split(new char[] { ',' });
+            string[] values = lines[i].Split(new char[] { ',' });
             // Column map: 0 points to next level, 1 time gain, 2 char speed, 3-5 red/blue/brown
             // flags, 6 delay, 7-10 up/right/down/left, 11-14 trig spawn/num/time/color, 15-16 kill
             // block/find spot, 17-20 countdown and bomb timings, 21-27 gem values, 28-33 enemy
@@ -363,8 +361,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
 
         for (int i = 0; i < lines.Length; i += 1)
         {
-            string data = lines[i];
-            string[] values = data.Split(new char[] { ',' });
+            string[] values = lines[i].Split(new char[] { ',' });
             this.pointsToNextLevel[i] = Int32.Parse(values[0]);
             this.timeGain[i] = Single.Parse(values[1], CultureInfo.InvariantCulture);
             this.charSpeed[i] = Single.Parse(values[2], CultureInfo.InvariantCulture);
@@ -465,8 +462,7 @@ public class ChallengeManager : UnityEngine.MonoBehaviour
 
         for (int i = 0; i < lines.Length; i += 1)
         {
-            string data = lines[i];
-            string[] values = data.Split(new char[] { ',' });
+            string[] values = lines[i].Split(new char[] { ',' });
             this.pointsToNextLevel[i] = Int32.Parse(values[0]);
             this.timeGain[i] = Single.Parse(values[1], CultureInfo.InvariantCulture);
             this.charSpeed[i] = Single.Parse(values[2], CultureInfo.InvariantCulture);
