@@ -305,13 +305,13 @@ public class BombObject : MonoBehaviour
 	/// cell Sink freed, is left to finish its shrink.
 	/// </summary>
 	public void  Pushed (){
-		var x_explode = (int)(gameObject.transform.position.x+1);
-		var z_explode = (int)(gameObject.transform.position.z+1);
-		if (x_explode > grid.cols || x_explode <= 0 || z_explode > grid.rows || z_explode <= 0 ){
+		var x = (int)(gameObject.transform.position.x+1);
+		var z = (int)(gameObject.transform.position.z+1);
+		if (x > grid.cols || x <= 0 || z > grid.rows || z <= 0 ){
 			return;
 		} else {
 		if (transform.position == endPoint && !sinking){
-			if (grid.grid[x_explode,z_explode] == null || grid.grid[x_explode,z_explode] != gameObject)
+			if (grid.grid[x,z] == null || grid.grid[x,z] != gameObject)
 				KillObject();
 		  }
         }
@@ -393,8 +393,8 @@ public class BombObject : MonoBehaviour
     /// widens the blast to diagonals, 3 spares colour 1, and 4 hits only colour 5. Other values
     /// change nothing.
     /// </summary>
-    public void ChangeType ( int  x  ){
-        switch(x)
+    public void ChangeType ( int  bombType  ){
+        switch(bombType)
         {
             case 1:
                 kickExplode = true;
