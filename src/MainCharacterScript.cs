@@ -269,8 +269,8 @@ public class MainCharacterScript : MonoBehaviour {
         //TOUCH CONTROLS
         Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
         //Bomb count check
-        if (playerBombCount != (int)grid.bombCount)
-            playerBombCount = (int)grid.bombCount;
+        if (playerBombCount != grid.bombCount)
+            playerBombCount = grid.bombCount;
         //Array cast
         Touch[] myTouches = Input.touches;
         //Speeder get
@@ -808,7 +808,7 @@ public class MainCharacterScript : MonoBehaviour {
                         grid.grid[x, y].transform.position = grid.locations[x, y];
                         grid.grid[x, y].SendMessage("Switch", 2);
                         // Neighbours of both cells get "Pushed" so they can react to the change.
-                        PushUpdate(transform.position, (Vector3)grid.locations[x, y]);
+                        PushUpdate(transform.position, grid.locations[x, y]);
 
                         audioMgr.Gameplay(15, 16, 1);
                     }
@@ -879,7 +879,7 @@ public class MainCharacterScript : MonoBehaviour {
                         grid.grid[x, y].SendMessage("SetMove", grid.locations[x, y]);
                         grid.grid[x, y].transform.position = grid.locations[x, y];
                         grid.grid[x, y].SendMessage("Switch", 3);
-                        PushUpdate(transform.position, (Vector3)grid.locations[x, y]);
+                        PushUpdate(transform.position, grid.locations[x, y]);
 
                         audioMgr.Gameplay(15, 16, 1);
                     }
@@ -1242,7 +1242,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[x, copyY + 1].SendMessage("SetMove", grid.locations[x, copyY + 1]);
                                             grid.grid[x, copyY] = null;
                                             grid.grid[x, copyY + 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[x, copyY + 1]);
+                                            PushUpdate(transform.position, grid.locations[x, copyY + 1]);
                                         }
                                     }
                                 }
@@ -1305,10 +1305,10 @@ public class MainCharacterScript : MonoBehaviour {
                                                 replace = grid.grid[x, posY + 1];
                                             replace.SendMessage("Switch", 2);
                                             grid.grid[x, posY + 1] = grid.grid[x, posY];
-                                            grid.grid[x, posY + 1].SendMessage("SetMove", (Vector3)grid.locations[x, posY + 1]);
+                                            grid.grid[x, posY + 1].SendMessage("SetMove", grid.locations[x, posY + 1]);
                                             grid.grid[x, posY] = null;
                                             grid.grid[x, posY + 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[x, posY + 1]);
+                                            PushUpdate(transform.position, grid.locations[x, posY + 1]);
                                         }
                                     }
                                     posY--;
@@ -1410,7 +1410,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[x, posY - 1].SendMessage("SetMove", grid.locations[x, posY - 1]);
                                         grid.grid[x, posY] = null;
                                         grid.grid[x, posY - 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[x, posY - 1]);
+                                        PushUpdate(transform.position, grid.locations[x, posY - 1]);
                                     }
                                     else
                                     {
@@ -1533,7 +1533,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[copyY + 1, y].SendMessage("SetMove", grid.locations[copyY + 1, y]);
                                             grid.grid[copyY, y] = null;
                                             grid.grid[copyY + 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[copyY + 1, y]);
+                                            PushUpdate(transform.position, grid.locations[copyY + 1, y]);
                                         }
 
                                         if (grid.grid[copyY, y - 1] != null)
@@ -1650,7 +1650,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[copyY - 1, y].SendMessage("SetMove", grid.locations[copyY - 1, y]);
                                             grid.grid[copyY, y] = null;
                                             grid.grid[copyY - 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[copyY - 1, y]);
+                                            PushUpdate(transform.position, grid.locations[copyY - 1, y]);
                                         }
 
                                         if (grid.grid[copyY, y - 1] != null)
@@ -1763,7 +1763,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[x, posY + 1].SendMessage("SetMove", grid.locations[x, posY + 1]);
                                         grid.grid[x, posY] = null;
                                         grid.grid[x, posY + 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[x, posY + 1]);
+                                        PushUpdate(transform.position, grid.locations[x, posY + 1]);
                                     }
                                     else
                                     {
@@ -1872,7 +1872,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[x, copyY - 1].SendMessage("SetMove", grid.locations[x, copyY - 1]);
                                         grid.grid[x, copyY] = null;
                                         grid.grid[x, copyY - 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[x, copyY - 1]);
+                                        PushUpdate(transform.position, grid.locations[x, copyY - 1]);
                                     }
                                 }
                             }
@@ -1929,7 +1929,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[x, posY - 1].SendMessage("SetMove", grid.locations[x, posY - 1]);
                                         grid.grid[x, posY] = null;
                                         grid.grid[x, posY - 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[x, posY - 1]);
+                                        PushUpdate(transform.position, grid.locations[x, posY - 1]);
                                     }
                                 }
                                 posY++;
@@ -2024,7 +2024,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[copyY + 1, y].SendMessage("SetMove", grid.locations[copyY + 1, y]);
                                             grid.grid[copyY, y] = null;
                                             grid.grid[copyY + 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[copyY + 1, y]);
+                                            PushUpdate(transform.position, grid.locations[copyY + 1, y]);
                                         }
 
                                         if (grid.grid[copyY, y + 1] != null)
@@ -2135,7 +2135,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[copyY - 1, y].SendMessage("SetMove", grid.locations[copyY - 1, y]);
                                             grid.grid[copyY, y] = null;
                                             grid.grid[copyY - 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[copyY - 1, y]);
+                                            PushUpdate(transform.position, grid.locations[copyY - 1, y]);
                                         }
 
                                         if (grid.grid[copyY, y + 1] != null)
@@ -2253,7 +2253,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[x, copyY + 1].SendMessage("SetMove", grid.locations[x, copyY + 1]);
                                             grid.grid[x, copyY] = null;
                                             grid.grid[x, copyY + 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[x, copyY + 1]);
+                                            PushUpdate(transform.position, grid.locations[x, copyY + 1]);
                                         }
 
                                         // When the sweep reaches the row next to the hero, the
@@ -2368,7 +2368,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[x, copyY - 1].SendMessage("SetMove", grid.locations[x, copyY - 1]);
                                             grid.grid[x, copyY] = null;
                                             grid.grid[x, copyY - 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[x, copyY - 1]);
+                                            PushUpdate(transform.position, grid.locations[x, copyY - 1]);
                                         }
 
                                         if (grid.grid[x - 1, copyY] != null)
@@ -2474,7 +2474,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[copyY + 1, y].SendMessage("SetMove", grid.locations[copyY + 1, y]);
                                         grid.grid[copyY, y] = null;
                                         grid.grid[copyY + 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[copyY + 1, y]);
+                                        PushUpdate(transform.position, grid.locations[copyY + 1, y]);
                                     }
                                 }
                             }
@@ -2532,7 +2532,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[posY + 1, y].SendMessage("SetMove", grid.locations[posY + 1, y]);
                                         grid.grid[posY, y] = null;
                                         grid.grid[posY + 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[posY + 1, y]);
+                                        PushUpdate(transform.position, grid.locations[posY + 1, y]);
                                     }
                                 }
                                 posY--;
@@ -2622,7 +2622,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[posY - 1, y].SendMessage("SetMove", grid.locations[posY - 1, y]);
                                         grid.grid[posY, y] = null;
                                         grid.grid[posY - 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[posY - 1, y]);
+                                        PushUpdate(transform.position, grid.locations[posY - 1, y]);
                                     }
                                     else
                                     {
@@ -2741,7 +2741,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[x, copyY + 1].SendMessage("SetMove", grid.locations[x, copyY + 1]);
                                             grid.grid[x, copyY] = null;
                                             grid.grid[x, copyY + 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[x, copyY + 1]);
+                                            PushUpdate(transform.position, grid.locations[x, copyY + 1]);
                                         }
 
                                         if (grid.grid[x + 1, copyY] != null)
@@ -2843,7 +2843,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[x, copyY - 1].SendMessage("SetMove", grid.locations[x, copyY - 1]);
                                             grid.grid[x, copyY] = null;
                                             grid.grid[x, copyY - 1].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[x, copyY - 1]);
+                                            PushUpdate(transform.position, grid.locations[x, copyY - 1]);
                                         }
 
                                         if (grid.grid[x + 1, copyY] != null)
@@ -2948,7 +2948,7 @@ public class MainCharacterScript : MonoBehaviour {
                                             grid.grid[posY + 1, y].SendMessage("SetMove", grid.locations[posY + 1, y]);
                                             grid.grid[posY, y] = null;
                                             grid.grid[posY + 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                            PushUpdate(transform.position, (Vector3)grid.locations[posY + 1, y]);
+                                            PushUpdate(transform.position, grid.locations[posY + 1, y]);
                                         }
                                         else
                                         {
@@ -3058,7 +3058,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[copyY - 1, y].SendMessage("SetMove", grid.locations[copyY - 1, y]);
                                         grid.grid[copyY, y] = null;
                                         grid.grid[copyY - 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[copyY - 1, y]);
+                                        PushUpdate(transform.position, grid.locations[copyY - 1, y]);
                                     }
                                 }
                             }
@@ -3115,7 +3115,7 @@ public class MainCharacterScript : MonoBehaviour {
                                         grid.grid[posY - 1, y].SendMessage("SetMove", grid.locations[posY - 1, y]);
                                         grid.grid[posY, y] = null;
                                         grid.grid[posY - 1, y].SendMessage("Pushed", SendMessageOptions.DontRequireReceiver);
-                                        PushUpdate(transform.position, (Vector3)grid.locations[posY - 1, y]);
+                                        PushUpdate(transform.position, grid.locations[posY - 1, y]);
                                     }
                                 }
                                 posY++;
@@ -4747,10 +4747,8 @@ public class MainCharacterScript : MonoBehaviour {
     /// </summary>
     public virtual int ColorCheck(GameObject tempBlock)
     {
-        int type = 0;
         CubeObject cube = tempBlock.GetComponent<CubeObject>();
-        type = cube.color;
-        return type;
+        return cube.color;
     }
 
     //Extra Code
