@@ -274,9 +274,9 @@ public class MainCharacterScript : MonoBehaviour {
         //Array cast
         Touch[] myTouches = Input.touches;
         //Speeder get
-        float speeder2 = Time.deltaTime * speeder;
+        float moveStep = Time.deltaTime * speeder;
         //Turning also tell to move
-        bool turn1 = false;
+        bool turnRequested = false;
 
         // boom is reset every frame, so Fire1 only sees the result of the Bomb() call made in the
         // same frame.
@@ -323,25 +323,25 @@ public class MainCharacterScript : MonoBehaviour {
                     // is only flagged when it changes the current facing.
                     touchTurn = 4;
                     if (turnedTo != touchTurn)
-                        turn1 = true;
+                        turnRequested = true;
                 }
                 if (tobj.position.x > screenPos.x - 100 && tobj.position.y > screenPos.y - 200 && tobj.position.x < screenPos.x + 100 && tobj.position.y < screenPos.y - 20 && Time.time - downTime < turnTime)
                 {
                     touchTurn = 2;
                     if (turnedTo != touchTurn)
-                        turn1 = true;
+                        turnRequested = true;
                 }
                 if (tobj.position.x > screenPos.x + 50 && tobj.position.y > screenPos.y - 100 && tobj.position.x < screenPos.x + 200 && tobj.position.y < screenPos.y + 100 && Time.time - rightTime < turnTime)
                 {
                     touchTurn = 3;
                     if (turnedTo != touchTurn)
-                        turn1 = true;
+                        turnRequested = true;
                 }
                 if (tobj.position.x > screenPos.x - 100 && tobj.position.y > screenPos.y + 50 && tobj.position.x < screenPos.x + 100 && tobj.position.y < screenPos.y + 200 && Time.time - upTime < turnTime)
                 {
                     touchTurn = 1;
                     if (turnedTo != touchTurn)
-                        turn1 = true;
+                        turnRequested = true;
                 }
                 //Kick timing
                 if (!joystick.buttons.buttonHit)
@@ -422,7 +422,7 @@ public class MainCharacterScript : MonoBehaviour {
             startPoint = gameObject.transform.position;
             // Stick and on-screen joystick values are summed per axis. The larger magnitude
             // decides whether this frame reads as horizontal or vertical input.
-            float valTally = Mathf.Abs(Input.GetAxis("Left Stick Vertical") + joystick.position.y);
+            float verTally = Mathf.Abs(Input.GetAxis("Left Stick Vertical") + joystick.position.y);
             float horTally = Mathf.Abs(Input.GetAxis("Left Stick Horizontal") + joystick.position.x);
 
             if (grid.grid[x, y] != gameObject)
@@ -438,8 +438,8 @@ public class MainCharacterScript : MonoBehaviour {
                 if (grid.sceneID > 6 || grid.sceneID == -1)
                     if ((Input.GetButton("Fire2") || Input.GetAxis("Left Trigger") > 0.5f) && push == false || grabActive == true)
                     {
-                        Quaternion tempNum = transform.rotation;
-                        if (tempNum == Quaternion.Euler(0, 0, 0))
+                        Quaternion rota = transform.rotation;
+                        if (rota == Quaternion.Euler(0, 0, 0))
                         {
                             // Bounds are checked through the stored world coordinates of the
                             // neighbouring cell, not through the index.
@@ -463,7 +463,7 @@ public class MainCharacterScript : MonoBehaviour {
                             else
                                 facing = 0;
                         }
-                        else if (tempNum == Quaternion.Euler(0, 90, 0))
+                        else if (rota == Quaternion.Euler(0, 90, 0))
                         {
                             if (grid.locations[x, y + 1].z < grid.rows)
                             {
@@ -482,7 +482,7 @@ public class MainCharacterScript : MonoBehaviour {
                             else
                                 facing = 0;
                         }
-                        else if (tempNum == Quaternion.Euler(0, -90, 0))
+                        else if (rota == Quaternion.Euler(0, -90, 0))
                         {
                             if (grid.locations[x, y - 1].z >= 0)
                             {
@@ -501,7 +501,7 @@ public class MainCharacterScript : MonoBehaviour {
                             else
                                 facing = 0;
                         }
-                        else if (tempNum == Quaternion.Euler(0, 180, 0))
+                        else if (rota == Quaternion.Euler(0, 180, 0))
                         {
                             if (grid.locations[x + 1, y].x < grid.cols)
                             {
@@ -523,9 +523,9 @@ public class MainCharacterScript : MonoBehaviour {
                     }
 
                 //Turning fix
-                if (turn1 && !joystick.turnKill)
+                if (turnRequested && !joystick.turnKill)
                 {
-                    turn1 = false;
+                    turnRequested = false;
                     switch (touchTurn)
                     {
                         case 4:transform.rotation = Quaternion.Euler(0, 0, 0);turnedTo = 4;break;
@@ -535,7 +535,7 @@ public class MainCharacterScript : MonoBehaviour {
                     }
                 }
                 //PC CONTROLS
-                if (horTally > valTally)
+                if (horTally > verTally)
                 {
                     if (Input.GetAxis("Left Stick Horizontal") > 0.01f || joystick.position.x > 0.01f)
                     {
@@ -596,7 +596,7 @@ public class MainCharacterScript : MonoBehaviour {
                     }
                 }
                 //Turn not aligned.
-                if (horTally > valTally)
+                if (horTally > verTally)
                 {
                     if (Input.GetAxis("Left Stick Horizontal") > 0.1f || joystick.position.x > 0.1f)
                     {
@@ -708,7 +708,7 @@ public class MainCharacterScript : MonoBehaviour {
             }
             //Movement
             if (canPush)
-                transform.position = Vector3.MoveTowards(transform.position, endPoint, speeder2);
+                transform.position = Vector3.MoveTowards(transform.position, endPoint, moveStep);
         }
         // On arrival the hero is ready for the next step. Idle is forced unless a grab is still
         // held.
@@ -1152,7 +1152,7 @@ public class MainCharacterScript : MonoBehaviour {
         int tempY = 0;
         GameObject replace = null;
         GameObject othObj = null;
-        bool badFix = false;
+        bool lineBlocked = false;
         // Outer switch: the side the grab is on (1 = +z, 2 = -z, 3 = +x, 4 = -x).
         switch (facing)
         {
@@ -1191,7 +1191,7 @@ public class MainCharacterScript : MonoBehaviour {
 
 
                             // Scans forward for the first empty cell. An unmovable cube or a bad
-                            // cube not of colour 7 ends the scan with badFix set.
+                            // cube not of colour 7 ends the scan with lineBlocked set.
                             for (; finY <= grid.rows; finY++)
                             {
                                 othObj = grid.grid[x, finY];
@@ -1202,13 +1202,13 @@ public class MainCharacterScript : MonoBehaviour {
                                 }
                                 else if (othObj.tag == "CubeUnmovable")
                                 {
-                                    badFix = true;
+                                    lineBlocked = true;
                                     break;
                                 }
                                 else if (othObj.tag == "CubeBad")
                                     if (ColorCheck(othObj) != 7)
                                     {
-                                        badFix = true;
+                                        lineBlocked = true;
                                         break;
                                     }
                             }
@@ -1218,7 +1218,7 @@ public class MainCharacterScript : MonoBehaviour {
                             // cell is moved.
                             for (; copyY >= transform.position.z + 1; copyY--)
                             {
-                                if (badFix)
+                                if (lineBlocked)
                                     break;
 
                                 if (copyY < grid.rows && grid.grid[x, copyY + 1] == null)
@@ -1249,12 +1249,12 @@ public class MainCharacterScript : MonoBehaviour {
                             }
                             // Running off the board with no gap is treated like hitting a blocker.
                             if (finY > grid.rows)
-                                badFix = true;
+                                lineBlocked = true;
 
                             // Fallback for a blocked line: shift only the pushLevel cells nearest
                             // the hero, working from the far end inward. For example, pushLevel 1
                             // at index 3 starts with posY = 4.
-                            if (badFix)
+                            if (lineBlocked)
                             {
                                 posY = (int)(transform.position.z + 1 + pushLevel);
                                 // No room to shift the limited span without going past the edge,
@@ -1836,13 +1836,13 @@ public class MainCharacterScript : MonoBehaviour {
                             }
                             else if (othObj.tag == "CubeUnmovable")
                             {
-                                badFix = true;
+                                lineBlocked = true;
                                 break;
                             }
                             else if (othObj.tag == "CubeBad")
                                 if (ColorCheck(othObj) != 7)
                                 {
-                                    badFix = true;
+                                    lineBlocked = true;
                                     break;
                                 }
                         }
@@ -1850,7 +1850,7 @@ public class MainCharacterScript : MonoBehaviour {
                         // Shifts occupants one cell toward -z, starting from the gap end.
                         for (; copyY <= transform.position.z + 1; copyY++)
                         {
-                            if (badFix)
+                            if (lineBlocked)
                                 break;
 
                             if (copyY > 1 && grid.grid[x, copyY - 1] == null)
@@ -1879,10 +1879,10 @@ public class MainCharacterScript : MonoBehaviour {
                         }
 
                         if (finY < 1)
-                            badFix = true;
+                            lineBlocked = true;
 
                         // Fallback for a blocked line: shift only the pushLevel nearest cells.
-                        if (badFix)
+                        if (lineBlocked)
                         {
                             posY = (int)(transform.position.z + 1 - pushLevel);
                             if (posY <= 1)
@@ -2439,20 +2439,20 @@ public class MainCharacterScript : MonoBehaviour {
                             }
                             else if (othObj.tag == "CubeUnmovable")
                             {
-                                badFix = true;
+                                lineBlocked = true;
                                 break;
                             }
                             else if (othObj.tag == "CubeBad")
                                 if (ColorCheck(othObj) != 7)
                                 {
-                                    badFix = true;
+                                    lineBlocked = true;
                                     break;
                                 }
                         }
 
                         for (; copyY >= transform.position.x + 1; copyY--)
                         {
-                            if (badFix)
+                            if (lineBlocked)
                                 break;
 
                             if (copyY < grid.cols && grid.grid[copyY + 1, y] == null)
@@ -2481,11 +2481,11 @@ public class MainCharacterScript : MonoBehaviour {
                         }
 
                         if (finY > grid.cols)
-                            badFix = true;
+                            lineBlocked = true;
 
                         // Fallback for a blocked line: shift only pushLevel cells, starting from
                         // the far end.
-                        if (badFix)
+                        if (lineBlocked)
                         {
                             posY = (int)(transform.position.x + 1 + pushLevel);
                             if (posY >= grid.cols)
@@ -3023,20 +3023,20 @@ public class MainCharacterScript : MonoBehaviour {
                             }
                             else if (othObj.tag == "CubeUnmovable")
                             {
-                                badFix = true;
+                                lineBlocked = true;
                                 break;
                             }
                             else if (othObj.tag == "CubeBad")
                                 if (ColorCheck(othObj) != 7)
                                 {
-                                    badFix = true;
+                                    lineBlocked = true;
                                     break;
                                 }
                         }
 
                         for (; copyY <= transform.position.x + 1; copyY++)
                         {
-                            if (badFix)
+                            if (lineBlocked)
                                 break;
 
                             if (copyY > 1 && grid.grid[copyY - 1, y] == null)
@@ -3065,10 +3065,10 @@ public class MainCharacterScript : MonoBehaviour {
                         }
 
                         if (finY < 1)
-                            badFix = true;
+                            lineBlocked = true;
 
                         // Fallback for a blocked line: shift only pushLevel cells.
-                        if (badFix)
+                        if (lineBlocked)
                         {
                             posY = (int)(transform.position.x + 1 - pushLevel);
                             if (posY <= 1)
@@ -3872,8 +3872,8 @@ public class MainCharacterScript : MonoBehaviour {
         GameObject left = grid.grid[x - 1, y];
         GameObject right = grid.grid[x + 1, y];
         GameObject back = grid.grid[x, y - 1];
-        int selectObj = 0;
-        bool boomIn = false;
+        int selectedColor = 0;
+        bool colorTaken = false;
         Quaternion rota = this.gameObject.transform.rotation;
 
         if (rota == Quaternion.Euler(0, 0, 0))
@@ -3882,8 +3882,8 @@ public class MainCharacterScript : MonoBehaviour {
                 if (!(left.transform.position.x <= -1))
                     if (left.CompareTag("Cube") || left.CompareTag("CubeUnmovable"))
                     {
-                        selectObj = ColorCheck(left);
-                        boomIn = true;
+                        selectedColor = ColorCheck(left);
+                        colorTaken = true;
                     }
 
         }
@@ -3893,8 +3893,8 @@ public class MainCharacterScript : MonoBehaviour {
                 if (!(front.transform.position.z >= grid.rows ))
                     if (front.CompareTag("Cube") || front.CompareTag("CubeUnmovable"))
                     {
-                        selectObj = ColorCheck(front);
-                        boomIn = true;
+                        selectedColor = ColorCheck(front);
+                        colorTaken = true;
                     }
 
         }
@@ -3904,8 +3904,8 @@ public class MainCharacterScript : MonoBehaviour {
                 if (!(back.transform.position.z <= -1))
                     if (back.CompareTag("Cube") || back.CompareTag("CubeUnmovable"))
                     {
-                        selectObj = ColorCheck(back);
-                        boomIn = true;
+                        selectedColor = ColorCheck(back);
+                        colorTaken = true;
                     }
         }
         else if (rota == Quaternion.Euler(0, 180, 0))
@@ -3913,51 +3913,51 @@ public class MainCharacterScript : MonoBehaviour {
                 if (!(right.transform.position.x >= grid.cols))
                     if (right.CompareTag("Cube") || right.CompareTag("CubeUnmovable"))
                     {
-                        selectObj = ColorCheck(right);
-                        boomIn = true;
+                        selectedColor = ColorCheck(right);
+                        colorTaken = true;
                     }
 
         // A colour of 0 counts as no colour, so nothing is changed. Mana is still charged if
-        // boomIn was set.
-        if (selectObj > 0)
+        // colorTaken was set.
+        if (selectedColor > 0)
         {
             if (abilityLevel2 >= 1)
             {
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
                     {
-                        left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                         left = grid.grid[x - 2, y];
                         if (left != null)
                             if (!(left.transform.position.x <= -1))
-                                left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                                left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                     }
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows))
                     {
-                        front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                         front = grid.grid[x, y + 2];
                         if (front != null)
                             if (!(front.transform.position.z >= grid.rows))
-                                front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                                front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                     }
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
                     {
-                        back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                         back = grid.grid[x, y - 2];
                         if (back != null)
                             if (!(back.transform.position.z <= -1))
-                                back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                                back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                     }
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols))
                     {
-                        right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                         right = grid.grid[x + 2, y];
                         if (right != null)
                             if (!(right.transform.position.x >= grid.cols))
-                                right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                                right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
                     }
 
             }
@@ -3971,24 +3971,24 @@ public class MainCharacterScript : MonoBehaviour {
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
                         if (!(left.transform.position.z >= grid.rows ))
-                            left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows ))
                         if (!(front.transform.position.x >= grid.cols))
-                            front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
                         if (!(back.transform.position.x <= -1))
-                            back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols))
                         if (!(right.transform.position.z <= -1))
-                            right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
             }
@@ -4002,24 +4002,24 @@ public class MainCharacterScript : MonoBehaviour {
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
                         if (!(left.transform.position.z >= grid.rows ))
-                            left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows ))
                         if (!(front.transform.position.x >= grid.cols ))
-                            front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
                         if (!(back.transform.position.x <= -1))
-                            back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols ))
                         if (!(right.transform.position.z <= -1))
-                            right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
             }
             if (abilityLevel2 >= 4)
@@ -4031,21 +4031,21 @@ public class MainCharacterScript : MonoBehaviour {
 
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
-                        left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows ))
-                        front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
-                        back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols))
-                        right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                        right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
             }
             if (abilityLevel2 >= 5)
@@ -4058,24 +4058,24 @@ public class MainCharacterScript : MonoBehaviour {
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
                         if (!(left.transform.position.z >= grid.rows ))
-                            left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows ))
                         if (!(front.transform.position.x >= grid.cols ))
-                            front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
                         if (!(back.transform.position.x <= -1))
-                            back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols ))
                         if (!(right.transform.position.z <= -1))
-                            right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
             }
             if (abilityLevel2 >= 6)
@@ -4088,24 +4088,24 @@ public class MainCharacterScript : MonoBehaviour {
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
                         if (!(left.transform.position.z >= grid.rows))
-                            left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows))
                         if (!(front.transform.position.x >= grid.cols))
-                            front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
                         if (!(back.transform.position.x <= -1))
-                            back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols))
                         if (!(right.transform.position.z <= -1))
-                            right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 front = grid.grid[x + 2, y + 1];
                 left = grid.grid[x - 2, y + 1];
@@ -4115,29 +4115,29 @@ public class MainCharacterScript : MonoBehaviour {
                 if (left != null)
                     if (!(left.transform.position.x <= -1))
                         if (!(left.transform.position.z >= grid.rows))
-                            left.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            left.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (front != null)
                     if (!(front.transform.position.z >= grid.rows))
                         if (!(front.transform.position.x >= grid.cols))
-                            front.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            front.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
                 if (back != null)
                     if (!(back.transform.position.z <= -1))
                         if (!(back.transform.position.x <= -1))
-                            back.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            back.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
 
                 if (right != null)
                     if (!(right.transform.position.x >= grid.cols))
                         if (!(right.transform.position.z <= -1))
-                            right.SendMessage("ColorChange", selectObj, SendMessageOptions.DontRequireReceiver);
+                            right.SendMessage("ColorChange", selectedColor, SendMessageOptions.DontRequireReceiver);
 
             }
 
         }
-        if (boomIn == true)
+        if (colorTaken == true)
         {
             animation.CrossFade(animBombAOE.name);
             audioMgr.Gameplay(8, 8, 1);
@@ -4146,33 +4146,33 @@ public class MainCharacterScript : MonoBehaviour {
             switch (abilityLevel2)
             {
                 case 1:
-                    emitterColor[0].SendMessage("ColorChange",selectObj); 
+                    emitterColor[0].SendMessage("ColorChange",selectedColor); 
                     emitterColor[0].SendMessage("StartEmit");
                         break;
                 case 2: 
-                    emitterColor[1].SendMessage("ColorChange",selectObj); 
+                    emitterColor[1].SendMessage("ColorChange",selectedColor); 
                     emitterColor[1].SendMessage("StartEmit"); 
                     break;
                 case 3: 
-                    emitterColor[2].SendMessage("ColorChange",selectObj); 
+                    emitterColor[2].SendMessage("ColorChange",selectedColor); 
                     emitterColor[2].SendMessage("StartEmit"); 
                     break;
                 case 4: 
-                    emitterColor[3].SendMessage("ColorChange",selectObj);
+                    emitterColor[3].SendMessage("ColorChange",selectedColor);
                     emitterColor[3].SendMessage("StartEmit"); 
                     break;
                 case 5: 
-                    emitterColor[4].SendMessage("ColorChange",selectObj);
+                    emitterColor[4].SendMessage("ColorChange",selectedColor);
                     emitterColor[4].SendMessage("StartEmit");
                     break;
                 case 6: 
-                    emitterColor[5].SendMessage("ColorChange",selectObj); 
+                    emitterColor[5].SendMessage("ColorChange",selectedColor); 
                     emitterColor[5].SendMessage("StartEmit"); 
                     break;
                 default: break;
             }
         }
-        return boomIn;
+        return colorTaken;
     }
 
     //Bomb Block
