@@ -44,7 +44,7 @@ public class MainCharacterScript : MonoBehaviour {
     public bool boom = false;
     public float bombTimer = 2;
     public bool bombTimerActive = false;
-    private float bombTimerTemp = 0;
+    private float bombUseTime = 0;
     //Backup variables
     private float turned = 0;
     //Controls
@@ -3192,7 +3192,7 @@ public class MainCharacterScript : MonoBehaviour {
                 joystick.ResetJoystick();
                 Fire2Off();
                 Bomb();
-                bombTimerTemp = Time.time;
+                bombUseTime = Time.time;
             }
         }
     }
