@@ -1145,7 +1145,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1166,7 +1166,7 @@ public class GridManager : MonoBehaviour {
 					// stays put, but the lane is still refilled below.
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1174,7 +1174,7 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
@@ -1182,7 +1182,7 @@ public class GridManager : MonoBehaviour {
 				
 				// Cells shift from the far end of the run back toward the lane, so each block
 				// moves into a cell that has just been emptied.
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < cols)
 					{
@@ -1239,7 +1239,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1247,13 +1247,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < cols+1)
 					{
@@ -1326,7 +1326,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1342,7 +1342,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1350,13 +1350,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < rows)
 					{
@@ -1410,7 +1410,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1418,13 +1418,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < rows+1)
 					{
@@ -1496,7 +1496,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1512,7 +1512,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1520,13 +1520,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=cols+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=cols+1 && !pushBlocked;blockEnd++)
 				{
 					// Index 1 is the last playfield cell in this direction. Outside avalanche mode
 					// nothing is pushed into the left lane.
@@ -1582,7 +1582,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1590,13 +1590,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=cols+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=cols+1 && !pushBlocked;blockEnd++)
 				{
 					if(blockEnd > 0)
 					{
@@ -1669,7 +1669,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1685,7 +1685,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1693,13 +1693,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=rows+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=rows+1 && !pushBlocked;blockEnd++)
 				{
 					if(blockEnd > 1)
 					{
@@ -1753,7 +1753,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1761,13 +1761,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=rows+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=rows+1 && !pushBlocked;blockEnd++)
 				{
 					if(blockEnd > 0)
 					{
