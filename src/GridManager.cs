@@ -123,10 +123,6 @@ public class GridManager : MonoBehaviour {
 	public bool timeAttack;
 	public bool timeCrunch;
 	public bool scoreCrunch;
-	/// <summary>
-	/// Records which side spawned last: 1 top, 2 left, 3 bottom, 4 right. CubeStart resumes the
-	/// cycle from that side.
-	/// </summary>
 	private bool speeding;
 	public bool avalanche;
 	
