@@ -2994,10 +2994,10 @@ public class GridManager : MonoBehaviour {
 	
 	/// <summary>
 	/// colorOverride selects what to place, with 0 meaning empty, 1..5 colours, 6 bomb, 7..9 capped
-	/// hazards and 10 evil. The last argument, temp, is the modifier code 1..3. secondLook limits
-	/// findBlockSpot to one retry.
+	/// hazards and 10 evil. The last argument, badBlockSet, is the modifier code 1..3. secondLook
+	/// limits findBlockSpot to one retry.
 	/// </summary>
-	IEnumerator BlockPlacement(int x, int z, int colorOverride, bool secondLook, int temp)
+	IEnumerator BlockPlacement(int x, int z, int colorOverride, bool secondLook, int badBlockSet)
 	{
 		GameObject tempWarn = null;
 		
@@ -3055,7 +3055,7 @@ public class GridManager : MonoBehaviour {
 				break;
 			}
 			
-			switch(temp)
+			switch(badBlockSet)
 			{
 				case 1:
 				moveTrigAdd+=1;
@@ -3093,7 +3093,7 @@ public class GridManager : MonoBehaviour {
 				break;
 			}
 			
-			switch(temp)
+			switch(badBlockSet)
 			{
 				case 1:
 				moveTrigAdd-=1;
@@ -3133,7 +3133,7 @@ public class GridManager : MonoBehaviour {
 				if(findBlockSpot && !secondLook)
 				{
 					Destroy(tempWarn);
-					StartCoroutine(BlockPlacement(Mathf.RoundToInt(Random.Range(0.5f, cols+0.5f)), Mathf.RoundToInt(Random.Range(0.5f, rows+0.5f)), Mathf.RoundToInt(Random.Range(-0.5f, colors+0.5f)), true, temp));
+					StartCoroutine(BlockPlacement(Mathf.RoundToInt(Random.Range(0.5f, cols+0.5f)), Mathf.RoundToInt(Random.Range(0.5f, rows+0.5f)), Mathf.RoundToInt(Random.Range(-0.5f, colors+0.5f)), true, badBlockSet));
 					yield break;
 				}
 				
@@ -3246,7 +3246,7 @@ public class GridManager : MonoBehaviour {
 		{
 			if(grid[x,z].CompareTag("Cube"))
 			{
-				switch(temp)
+				switch(badBlockSet)
 				{
 					case 1:
 					grid[x,z].SendMessage("NegativeNonmove");
@@ -3866,22 +3866,22 @@ public class GridManager : MonoBehaviour {
 		//Everything with this tag.
 		cubes = GameObject.FindGameObjectsWithTag("Cube");
 					
-		foreach(GameObject up in cubes)
+		foreach(GameObject block in cubes)
 		{
 			if(nukeCounter < amount)
 			{
-				if(ColorCheck(up)==blockColor)
+				if(ColorCheck(block)==blockColor)
 				{
 					nukeCounter += 1;
 								
 					//Blow up the last and quit.
 					if(nukeCounter == amount)
 					{
-						up.SendMessage("Nuked", (object)0);
+						block.SendMessage("Nuked", (object)0);
 					}
 					else
 					{
-						up.SendMessage("Nuked", 1);
+						block.SendMessage("Nuked", 1);
 					}
 				}
 			}
