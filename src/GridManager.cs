@@ -123,10 +123,6 @@ public class GridManager : MonoBehaviour {
 	public bool timeAttack;
 	public bool timeCrunch;
 	public bool scoreCrunch;
-	/// <summary>
-	/// Records which side spawned last: 1 top, 2 left, 3 bottom, 4 right. CubeStart resumes the
-	/// cycle from that side.
-	/// </summary>
 	private bool speeding;
 	public bool avalanche;
 	
@@ -1145,7 +1141,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1166,7 +1162,7 @@ public class GridManager : MonoBehaviour {
 					// stays put, but the lane is still refilled below.
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1174,7 +1170,7 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
@@ -1182,7 +1178,7 @@ public class GridManager : MonoBehaviour {
 				
 				// Cells shift from the far end of the run back toward the lane, so each block
 				// moves into a cell that has just been emptied.
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < cols)
 					{
@@ -1239,7 +1235,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1247,13 +1243,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < cols+1)
 					{
@@ -1326,7 +1322,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1342,7 +1338,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1350,13 +1346,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < rows)
 					{
@@ -1410,7 +1406,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1418,13 +1414,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd>=0 && !okayToMove;blockEnd--)
+				for(;blockEnd>=0 && !pushBlocked;blockEnd--)
 				{
 					if(blockEnd < rows+1)
 					{
@@ -1496,7 +1492,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1512,7 +1508,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1520,13 +1516,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=cols+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=cols+1 && !pushBlocked;blockEnd++)
 				{
 					// Index 1 is the last playfield cell in this direction. Outside avalanche mode
 					// nothing is pushed into the left lane.
@@ -1582,7 +1578,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1590,13 +1586,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=cols+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=cols+1 && !pushBlocked;blockEnd++)
 				{
 					if(blockEnd > 0)
 					{
@@ -1669,7 +1665,7 @@ public class GridManager : MonoBehaviour {
 			int blockEnd = 0;
 			GameObject temp = null;
 			
-			bool okayToMove = false;
+			bool pushBlocked = false;
 			
 			if(!avalanche)
 			{
@@ -1685,7 +1681,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1693,13 +1689,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=rows+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=rows+1 && !pushBlocked;blockEnd++)
 				{
 					if(blockEnd > 1)
 					{
@@ -1753,7 +1749,7 @@ public class GridManager : MonoBehaviour {
 					
 					if(temp.CompareTag("CubeUnmovable"))
 					{
-						okayToMove = true;
+						pushBlocked = true;
 						break;
 					}
 					
@@ -1761,13 +1757,13 @@ public class GridManager : MonoBehaviour {
 					{
 						if(ColorCheck(temp) != 7 && ColorCheck(temp) != 8)
 						{
-							okayToMove = true;
+							pushBlocked = true;
 							break;
 						}
 					}
 				}
 				
-				for(;blockEnd<=rows+1 && !okayToMove;blockEnd++)
+				for(;blockEnd<=rows+1 && !pushBlocked;blockEnd++)
 				{
 					if(blockEnd > 0)
 					{
@@ -2998,10 +2994,10 @@ public class GridManager : MonoBehaviour {
 	
 	/// <summary>
 	/// colorOverride selects what to place, with 0 meaning empty, 1..5 colours, 6 bomb, 7..9 capped
-	/// hazards and 10 evil. The last argument, temp, is the modifier code 1..3. secondLook limits
-	/// findBlockSpot to one retry.
+	/// hazards and 10 evil. The last argument, badBlockSet, is the modifier code 1..3. secondLook
+	/// limits findBlockSpot to one retry.
 	/// </summary>
-	IEnumerator BlockPlacement(int x, int z, int colorOverride, bool secondLook, int temp)
+	IEnumerator BlockPlacement(int x, int z, int colorOverride, bool secondLook, int badBlockSet)
 	{
 		GameObject tempWarn = null;
 		
@@ -3059,7 +3055,7 @@ public class GridManager : MonoBehaviour {
 				break;
 			}
 			
-			switch(temp)
+			switch(badBlockSet)
 			{
 				case 1:
 				moveTrigAdd+=1;
@@ -3097,7 +3093,7 @@ public class GridManager : MonoBehaviour {
 				break;
 			}
 			
-			switch(temp)
+			switch(badBlockSet)
 			{
 				case 1:
 				moveTrigAdd-=1;
@@ -3137,7 +3133,7 @@ public class GridManager : MonoBehaviour {
 				if(findBlockSpot && !secondLook)
 				{
 					Destroy(tempWarn);
-					StartCoroutine(BlockPlacement(Mathf.RoundToInt(Random.Range(0.5f, cols+0.5f)), Mathf.RoundToInt(Random.Range(0.5f, rows+0.5f)), Mathf.RoundToInt(Random.Range(-0.5f, colors+0.5f)), true, temp));
+					StartCoroutine(BlockPlacement(Mathf.RoundToInt(Random.Range(0.5f, cols+0.5f)), Mathf.RoundToInt(Random.Range(0.5f, rows+0.5f)), Mathf.RoundToInt(Random.Range(-0.5f, colors+0.5f)), true, badBlockSet));
 					yield break;
 				}
 				
@@ -3250,7 +3246,7 @@ public class GridManager : MonoBehaviour {
 		{
 			if(grid[x,z].CompareTag("Cube"))
 			{
-				switch(temp)
+				switch(badBlockSet)
 				{
 					case 1:
 					grid[x,z].SendMessage("NegativeNonmove");
@@ -3870,22 +3866,22 @@ public class GridManager : MonoBehaviour {
 		//Everything with this tag.
 		cubes = GameObject.FindGameObjectsWithTag("Cube");
 					
-		foreach(GameObject up in cubes)
+		foreach(GameObject block in cubes)
 		{
 			if(nukeCounter < amount)
 			{
-				if(ColorCheck(up)==blockColor)
+				if(ColorCheck(block)==blockColor)
 				{
 					nukeCounter += 1;
 								
 					//Blow up the last and quit.
 					if(nukeCounter == amount)
 					{
-						up.SendMessage("Nuked", (object)0);
+						block.SendMessage("Nuked", (object)0);
 					}
 					else
 					{
-						up.SendMessage("Nuked", 1);
+						block.SendMessage("Nuked", 1);
 					}
 				}
 			}
