@@ -1506,9 +1506,9 @@ public class TouchControlHandler : MonoBehaviour
         }
     }
 
-    public virtual void AddSunRay(object currentRayStay)
+    public virtual void AddSunRay(object rayIndex)
     {
-        sunBombRayStay[System.Convert.ToInt32(currentRayStay)].gameObject.active = true;
+        sunBombRayStay[System.Convert.ToInt32(rayIndex)].gameObject.active = true;
     }
 
     /// <summary>
@@ -2537,10 +2537,9 @@ public class TouchControlHandler : MonoBehaviour
             case 1:
                 if (manaSpawn1.gameObject.active == true)
                 {
-                    var temp1 = string.Empty + "+" + manaLabel;
-                    GameObject manaNum1 = null;
-                    manaNum1 = Instantiate(mana1Prefab, manaSpawn1.position, manaSpawn1.rotation) as GameObject;
-                    manaNum1.SendMessage("SetMana", temp1);
+                    var manaText1 = string.Empty + "+" + manaLabel;
+                    GameObject manaNum1 = Instantiate(mana1Prefab, manaSpawn1.position, manaSpawn1.rotation) as GameObject;
+                    manaNum1.SendMessage("SetMana", manaText1);
                 }
 
                 break;
@@ -2549,10 +2548,9 @@ public class TouchControlHandler : MonoBehaviour
 
                 if (manaSpawn2.gameObject.active == true)
                 {
-                    var temp2 = string.Empty + "+" + manaLabel;
-                    GameObject manaNum2 = null;
-                    manaNum2 = Instantiate(mana2Prefab, manaSpawn2.position, manaSpawn2.rotation) as GameObject;
-                    manaNum2.SendMessage("SetMana", temp2);
+                    var manaText2 = string.Empty + "+" + manaLabel;
+                    GameObject manaNum2 = Instantiate(mana2Prefab, manaSpawn2.position, manaSpawn2.rotation) as GameObject;
+                    manaNum2.SendMessage("SetMana", manaText2);
                 }
 
                 break;
@@ -2563,10 +2561,9 @@ public class TouchControlHandler : MonoBehaviour
 
                 if (manaSpawn3.gameObject.active == true)
                 {
-                    var temp3 = string.Empty + "+" + manaLabel;
-                    GameObject manaNum3 = null;
-                    manaNum3 = Instantiate(mana3Prefab, manaSpawn3.position, manaSpawn3.rotation) as GameObject;
-                    manaNum3.SendMessage("SetMana", temp3);
+                    var manaText3 = string.Empty + "+" + manaLabel;
+                    GameObject manaNum3 = Instantiate(mana3Prefab, manaSpawn3.position, manaSpawn3.rotation) as GameObject;
+                    manaNum3.SendMessage("SetMana", manaText3);
                 }
 
                 break;
