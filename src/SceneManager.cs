@@ -285,27 +285,27 @@ public class SceneManager : MonoBehaviour {
 		// Resources.Load returns null when no asset sits at the path, and the "as TextAsset" cast
 		// also gives null for an asset of another type; either way the first .text read on that
 		// variable throws.
-		TextAsset text = Resources.Load(textPaths[0]) as TextAsset;
-		TextAsset text2 = Resources.Load(textPaths[1]) as TextAsset;
-		TextAsset text3 = Resources.Load(textPaths[2]) as TextAsset;
-		TextAsset text4 = Resources.Load(textPaths[3]) as TextAsset;
-		TextAsset text5 = Resources.Load(textPaths[4]) as TextAsset;
-		TextAsset text6 = Resources.Load(textPaths[5]) as TextAsset;
-		TextAsset text7 = Resources.Load(textPaths[6]) as TextAsset;
-		TextAsset text8 = Resources.Load(textPaths[7]) as TextAsset;
-		TextAsset text9 = Resources.Load(textPaths[8]) as TextAsset;
-		TextAsset text10 = Resources.Load(textPaths[9]) as TextAsset;
-		TextAsset text11 = Resources.Load(textPaths[10]) as TextAsset;
-		TextAsset text12 = Resources.Load(textPaths[11]) as TextAsset;
-		TextAsset text13 = Resources.Load(textPaths[12]) as TextAsset;
-		TextAsset text14 = Resources.Load(textPaths[13]) as TextAsset;
-		TextAsset text15 = Resources.Load(textPaths[14]) as TextAsset;
+		TextAsset sceneListFile = Resources.Load(textPaths[0]) as TextAsset;
+		TextAsset gemStatesFile = Resources.Load(textPaths[1]) as TextAsset;
+		TextAsset rowsColsFile = Resources.Load(textPaths[2]) as TextAsset;
+		TextAsset bombFile = Resources.Load(textPaths[3]) as TextAsset;
+		TextAsset gemScoreFile = Resources.Load(textPaths[4]) as TextAsset;
+		TextAsset sidesFile = Resources.Load(textPaths[5]) as TextAsset;
+		TextAsset difficultyFile = Resources.Load(textPaths[6]) as TextAsset;
+		TextAsset triggersFile = Resources.Load(textPaths[7]) as TextAsset;
+		TextAsset pickupsFile = Resources.Load(textPaths[8]) as TextAsset;
+		TextAsset badFile = Resources.Load(textPaths[9]) as TextAsset;
+		TextAsset unlocksFile = Resources.Load(textPaths[10]) as TextAsset;
+		TextAsset layerTwoFile = Resources.Load(textPaths[11]) as TextAsset;
+		TextAsset layerThreeFile = Resources.Load(textPaths[12]) as TextAsset;
+		TextAsset badTwoFile = Resources.Load(textPaths[13]) as TextAsset;
+		TextAsset badThreeFile = Resources.Load(textPaths[14]) as TextAsset;
 
 		// Scene Load
-		allScenes = text.text.TrimEnd().Split("\n"[0]); // Split out each level
+		allScenes = sceneListFile.text.TrimEnd().Split("\n"[0]); // Split out each level
 
 		// GEM STATES
-		string[] allGemStates = text2.text.TrimEnd().Split("\n"[0]);
+		string[] allGemStates = gemStatesFile.text.TrimEnd().Split("\n"[0]);
 		// Each table sizes its arrays from its own line count, so the fifteen files can hold
 		// different numbers of levels, and a level index valid in one table may be out of range in
 		// another.
@@ -329,7 +329,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		// ROWS/COLS
-		string[] allRC = text3.text.TrimEnd().Split("\n"[0]);
+		string[] allRC = rowsColsFile.text.TrimEnd().Split("\n"[0]);
 		allRows = new int[allRC.Length];
 		allCols = new int[allRC.Length];
 		for(int current = 0; current < allRC.Length; current++){
@@ -342,7 +342,7 @@ public class SceneManager : MonoBehaviour {
 		}	
 
 		// PERCENTAGE
-		string[] allPct = text4.text.TrimEnd().Split("\n"[0]);
+		string[] allPct = bombFile.text.TrimEnd().Split("\n"[0]);
 		// Four fields per line in this file: bombPercentage, bombCount, maxBombs and bombRecharge,
 		// with the recharge read as a float.
 		bombPercentage = new int[allPct.Length];
@@ -363,7 +363,7 @@ public class SceneManager : MonoBehaviour {
 		}	
 
 		// GEM SCORE - TIME
-		string[] allGemScore = text5.text.TrimEnd().Split("\n"[0]);
+		string[] allGemScore = gemScoreFile.text.TrimEnd().Split("\n"[0]);
 		gemScoreSmall = new int[allGemScore.Length];
 		gemScoreMedium = new int[allGemScore.Length];
 		gemScoreLarge = new int[allGemScore.Length];
@@ -409,7 +409,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// TRIGGER
-		string[] allTrigger = text6.text.TrimEnd().Split("\n"[0]);
+		string[] allTrigger = sidesFile.text.TrimEnd().Split("\n"[0]);
 		up_side = new bool[allTrigger.Length];
 		right_side = new bool[allTrigger.Length];
 		down_side = new bool[allTrigger.Length];
@@ -428,7 +428,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// DIFFICULTY
-		string[] allDifficulty = text7.text.TrimEnd().Split("\n"[0]);
+		string[] allDifficulty = difficultyFile.text.TrimEnd().Split("\n"[0]);
 		delayCounter = new float[allDifficulty.Length];
 		charSpeed = new float[allDifficulty.Length];
 		timer = new float[allDifficulty.Length];
@@ -459,7 +459,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// TRIGGERS
-		string[] allTriggers = text8.text.TrimEnd().Split("\n"[0]);
+		string[] allTriggers = triggersFile.text.TrimEnd().Split("\n"[0]);
 		trigSpawn = new bool[allTriggers.Length];
 		trigNum = new int[allTriggers.Length];
 		trigTime = new float[allTriggers.Length];
@@ -484,7 +484,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// PICKUPS
-		string[] allGoodies = text9.text.TrimEnd().Split("\n"[0]);
+		string[] allGoodies = pickupsFile.text.TrimEnd().Split("\n"[0]);
 		goodSpawnActive = new bool[allGoodies.Length];
 		goodSpeedActive = new bool[allGoodies.Length];
 		goodNukeActive = new bool[allGoodies.Length];
@@ -535,7 +535,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// BAD 
-		string[] allBad = text10.text.TrimEnd().Split("\n"[0]);
+		string[] allBad = badFile.text.TrimEnd().Split("\n"[0]);
 		badEvilActive = new bool[allBad.Length];
 		badNoMoveActive = new bool[allBad.Length];
 		badHardActive = new bool[allBad.Length];
@@ -650,7 +650,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		// Powerup Unlock
-		string[] allUnlocks = text11.text.TrimEnd().Split("\n"[0]);
+		string[] allUnlocks = unlocksFile.text.TrimEnd().Split("\n"[0]);
 		// Rows match the line count of this file, and column 0 and column 1 take the first and
 		// second field on each line.
 		powerUpUnlock = new int[allUnlocks.Length,2];
@@ -663,7 +663,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		// LAYER TWO and THREE
-		string[] allLayers = text12.text.TrimEnd().Split("\n"[0]);
+		string[] allLayers = layerTwoFile.text.TrimEnd().Split("\n"[0]);
 		gemScoreSmall2 = new int[allLayers.Length];
 		gemScoreMedium2 = new int[allLayers.Length];
 		gemScoreLarge2 = new int[allLayers.Length];
@@ -698,7 +698,7 @@ public class SceneManager : MonoBehaviour {
 		}
 		
 		//THREE
-		string[] allLayers3 = text13.text.TrimEnd().Split("\n"[0]);
+		string[] allLayers3 = layerThreeFile.text.TrimEnd().Split("\n"[0]);
 		gemScoreSmall3 = new int[allLayers3.Length];
 		gemScoreMedium3 = new int[allLayers3.Length];
 		gemScoreLarge3 = new int[allLayers3.Length];
@@ -734,7 +734,7 @@ public class SceneManager : MonoBehaviour {
 
 		//TWO
 		// BAD 
-		string[] allTwo = text14.text.TrimEnd().Split("\n"[0]);
+		string[] allTwo = badTwoFile.text.TrimEnd().Split("\n"[0]);
 		badEvilActive2 = new bool[allTwo.Length];
 		badNoMoveActive2 = new bool[allTwo.Length];
 		badHardActive2 = new bool[allTwo.Length];
@@ -849,7 +849,7 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// THREE
-		string[] allThree = text15.text.TrimEnd().Split("\n"[0]);
+		string[] allThree = badThreeFile.text.TrimEnd().Split("\n"[0]);
 		badEvilActive3 = new bool[allThree.Length];
 		badNoMoveActive3 = new bool[allThree.Length];
 		badHardActive3 = new bool[allThree.Length];
