@@ -687,13 +687,12 @@ public class ButtonControl : MonoBehaviour
 	/// use these arguments, not the fields. A value of 19 or more marks that power charged.
 	/// </summary>
 	public virtual void AddMana(float manaBar1, float manaBar2, float manaBar3) {
-		// Comparing against true means the effect and sound fire only on the change from uncharged
-		// to charged. They also need the ability object to be active, so locked powers stay
-		// silent.
-		bool flag = true;
+		// Checking the charged flag first means the effect and sound fire only on the change from
+		// uncharged to charged. They also need the ability object to be active, so locked powers
+		// stay silent.
 		if (!(manaBar1 < 19))
 		{
-			if (mana1Charged != flag && (abilityR.gameObject.active))
+			if (!mana1Charged && (abilityR.gameObject.active))
 			{
 				abilityR.StartCoroutine(abilityR.StartEmit());
 				touchControlHandler.audioMgr.Gameplay(20, 20, 1);
@@ -703,7 +702,7 @@ public class ButtonControl : MonoBehaviour
 		}
 		if (!(manaBar2 < 19))
 		{
-			if (mana2Charged != flag && (abilityB.gameObject.active))
+			if (!mana2Charged && (abilityB.gameObject.active))
 			{
 				abilityB.StartCoroutine(abilityB.StartEmit());
 				touchControlHandler.audioMgr.Gameplay(19, 19, 1);
@@ -713,7 +712,7 @@ public class ButtonControl : MonoBehaviour
 		}
 		if (!(manaBar3 < 19))
 		{
-			if (mana3Charged != flag && (abilityG.gameObject.active))
+			if (!mana3Charged && (abilityG.gameObject.active))
 			{
 				abilityG.StartCoroutine(abilityG.StartEmit());
 				touchControlHandler.audioMgr.Gameplay(18, 18, 1);
