@@ -109,7 +109,7 @@ public class ButtonControl : MonoBehaviour
 	public virtual void Start()
 	{
 		// The challenge screen's tiki object takes slot 0 of actionButtons when it exists.
-		if ((bool)challengeDiff.tiki) actionButtons[0] = challengeDiff.tiki.gameObject;
+		if (challengeDiff.tiki) actionButtons[0] = challengeDiff.tiki.gameObject;
 		tiki = touchControlHandler.tiki;
 		buttonObjects[2].renderer.material.mainTexture = buttonTexturesUp[2];
 		buttonObjects[3].renderer.material.mainTexture = buttonTexturesUp[3];
@@ -120,10 +120,10 @@ public class ButtonControl : MonoBehaviour
 		case 1:
 			buttonObjects[1].renderer.material.mainTexture = buttonTexturesUp[8];
 			// Empty slots are skipped. actionButtonsPC must be at least as long as actionButtons.
-			for (int i = 0; i < actionButtons.Length; i++) if ((bool)actionButtons[i])
+			for (int i = 0; i < actionButtons.Length; i++) if (actionButtons[i])
 			{
 				actionButtons[i].renderer.material.mainTexture = buttonTexturesUp[8];
-				if ((bool)actionButtonsPC[i]) actionButtonsPC[i].renderer.material.mainTexture = buttonTexturesUp[8];
+				if (actionButtonsPC[i]) actionButtonsPC[i].renderer.material.mainTexture = buttonTexturesUp[8];
 			}
 			tikiButt.renderer.material.mainTexture = buttonTexturesUp[8];
 			buttonObjects[4].renderer.material.mainTexture = buttonTexturesUp[4];
@@ -131,10 +131,10 @@ public class ButtonControl : MonoBehaviour
 			break;
 		case 2:
 			buttonObjects[1].renderer.material.mainTexture = buttonTexturesUp[1];
-			for (int j = 0; j < actionButtons.Length; j++) if ((bool)actionButtons[j])
+			for (int j = 0; j < actionButtons.Length; j++) if (actionButtons[j])
 			{
 				actionButtons[j].renderer.material.mainTexture = buttonTexturesUp[1];
-				if ((bool)actionButtonsPC[j]) actionButtonsPC[j].renderer.material.mainTexture = buttonTexturesUp[1];
+				if (actionButtonsPC[j]) actionButtonsPC[j].renderer.material.mainTexture = buttonTexturesUp[1];
 			}
 			tikiButt.renderer.material.mainTexture = buttonTexturesUp[1];
 			buttonObjects[4].renderer.material.mainTexture = buttonTexturesUp[4];
@@ -142,10 +142,10 @@ public class ButtonControl : MonoBehaviour
 			break;
 		case 3:
 			buttonObjects[1].renderer.material.mainTexture = buttonTexturesUp[9];
-			for (int k = 0; k < actionButtons.Length; k++) if ((bool)actionButtons[k])
+			for (int k = 0; k < actionButtons.Length; k++) if (actionButtons[k])
 			{
 				actionButtons[k].renderer.material.mainTexture = buttonTexturesUp[9];
-				if ((bool)actionButtonsPC[k]) actionButtonsPC[k].renderer.material.mainTexture = buttonTexturesUp[9];
+				if (actionButtonsPC[k]) actionButtonsPC[k].renderer.material.mainTexture = buttonTexturesUp[9];
 			}
 			tikiButt.renderer.material.mainTexture = buttonTexturesUp[9];
 			buttonObjects[4].renderer.material.mainTexture = buttonTexturesUp[6];
@@ -157,7 +157,7 @@ public class ButtonControl : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		// Puts slot 0 back if the object there was destroyed while disabled.
-		if ((bool)challengeDiff.tiki && !actionButtons[0]) actionButtons[0] = challengeDiff.tiki.gameObject;
+		if (challengeDiff.tiki && !actionButtons[0]) actionButtons[0] = challengeDiff.tiki.gameObject;
 	}
 
 	public virtual void OnLevelWasLoaded(int level)
@@ -180,10 +180,10 @@ public class ButtonControl : MonoBehaviour
 			case 0:
 				break;
 			case 1:
-				for (int i = 0; i < actionButtons.Length; i++) if ((bool)actionButtons[i])
+				for (int i = 0; i < actionButtons.Length; i++) if (actionButtons[i])
 				{
 					actionButtons[i].renderer.material.mainTexture = buttonTexturesUp[8];
-					if ((bool)actionButtonsPC[i]) actionButtonsPC[i].renderer.material.mainTexture = buttonTexturesUp[8];
+					if (actionButtonsPC[i]) actionButtonsPC[i].renderer.material.mainTexture = buttonTexturesUp[8];
 				}
 				buttonObjects[1].renderer.material.mainTexture = buttonTexturesUp[8];
 				tikiButt.renderer.material.mainTexture = buttonTexturesUp[8];
@@ -191,10 +191,10 @@ public class ButtonControl : MonoBehaviour
 				buttonObjects[5].renderer.material.mainTexture = buttonTexturesUp[7];
 				break;
 			case 2:
-				for (int j = 0; j < actionButtons.Length; j++) if ((bool)actionButtons[j])
+				for (int j = 0; j < actionButtons.Length; j++) if (actionButtons[j])
 				{
 					actionButtons[j].renderer.material.mainTexture = buttonTexturesUp[1];
-					if ((bool)actionButtonsPC[j]) actionButtonsPC[j].renderer.material.mainTexture = buttonTexturesUp[1];
+					if (actionButtonsPC[j]) actionButtonsPC[j].renderer.material.mainTexture = buttonTexturesUp[1];
 				}
 				buttonObjects[1].renderer.material.mainTexture = buttonTexturesUp[1];
 				tikiButt.renderer.material.mainTexture = buttonTexturesUp[1];
@@ -202,10 +202,10 @@ public class ButtonControl : MonoBehaviour
 				buttonObjects[5].renderer.material.mainTexture = buttonTexturesUp[5];
 				break;
 			case 3:
-				for (int k = 0; k < actionButtons.Length; k++) if ((bool)actionButtons[k])
+				for (int k = 0; k < actionButtons.Length; k++) if (actionButtons[k])
 				{
 					actionButtons[k].renderer.material.mainTexture = buttonTexturesUp[9];
-					if ((bool)actionButtonsPC[k]) actionButtonsPC[k].renderer.material.mainTexture = buttonTexturesUp[9];
+					if (actionButtonsPC[k]) actionButtonsPC[k].renderer.material.mainTexture = buttonTexturesUp[9];
 				}
 				buttonObjects[1].renderer.material.mainTexture = buttonTexturesUp[9];
 				tikiButt.renderer.material.mainTexture = buttonTexturesUp[9];
