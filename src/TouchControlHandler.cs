@@ -316,7 +316,6 @@ public class TouchControlHandler : MonoBehaviour
         sunColor = 0;
         sawtoothColor = 1;
         bombAnimLink = true;
-        sawtoothColor = 1;
         sunColorChange = true;
         sunBombStay.gameObject.active = true;
 
@@ -650,7 +649,6 @@ public class TouchControlHandler : MonoBehaviour
             sunColor = 0;
             sawtoothColor = 1;
             bombAnimLink = true;
-            sawtoothColor = 1;
             sunColorChange = true;
             sunBombStay.gameObject.active = true;
             sunBombStay.PlayAnim("SunBombStay");
@@ -1529,7 +1527,6 @@ public class TouchControlHandler : MonoBehaviour
             sunColor = 0;
             sawtoothColor = 1;
             bombAnimLink = true;
-            sawtoothColor = 1;
             sunColorChange = true;
             sunBombStay.gameObject.active = true;
             sunBombStay.PlayAnim("SunBombStay");
@@ -2448,9 +2445,7 @@ public class TouchControlHandler : MonoBehaviour
     public virtual void ChangePlayer(GameObject character)
     {
 
-        GameObject currentPlayer = GameObject.FindWithTag("Player");
-        currentPlayer = character;
-        player = currentPlayer.GetComponent<MainCharacterScript>();
+        player = character.GetComponent<MainCharacterScript>();
     }
 
     public virtual IEnumerator GameoverReturn()
