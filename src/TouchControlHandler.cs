@@ -328,7 +328,7 @@ public class TouchControlHandler : MonoBehaviour
         else
             SunClear();
 
-        if (bombChargeSpeed == 0 || bombChargeSpeed == null)
+        if (bombChargeSpeed == 0)
             bombChargeSpeed = 0.2f;
 
         nextBomb = true;
@@ -853,7 +853,7 @@ public class TouchControlHandler : MonoBehaviour
         levelStartTxt.SetActiveRecursively(false);
         levelStartTxt2.SetActiveRecursively(false);
 
-        if (bombChargeSpeed == 0 || bombChargeSpeed == null)
+        if (bombChargeSpeed == 0)
             bombChargeSpeed = 0.2f;
 
         nextBomb = true;
