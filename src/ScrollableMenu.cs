@@ -33,12 +33,9 @@ public class ScrollableMenu : UnityEngine.MonoBehaviour
         {
             scrollMenu.transform.localScale = UnityEngine.Vector3.zero;
         }
-        float a = offset;
-        UnityEngine.Vector3 b = scrollMenu.transform.position;
-        float g;
-        b.y = g = a;
-        UnityEngine.Vector3 i;
-        scrollMenu.transform.position = i = b;
+        UnityEngine.Vector3 position = scrollMenu.transform.position;
+        position.y = offset;
+        scrollMenu.transform.position = position;
     }
     
     public virtual void ScrollableMenuIn()

@@ -30,12 +30,9 @@ public class StartingCharacters : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void RunIn()
     {
-        float a = 244f;
-        UnityEngine.Vector3 b = playButton.gameObject.transform.position;
-        float g;
-        b.x = g = a;
-        UnityEngine.Vector3 i;
-        playButton.gameObject.transform.position = i = b;
+        UnityEngine.Vector3 position = playButton.gameObject.transform.position;
+        position.x = 244f;
+        playButton.gameObject.transform.position = position;
         playButton["StartButton"].speed = 0;
         playButton.Play("StartButton");
         gameObject.animation.Play("KuStart");
@@ -64,16 +61,15 @@ public class StartingCharacters : UnityEngine.MonoBehaviour
         // Integer Range excludes its upper bound, so tiki is only ever 1 or 2 and the branch for 3
         // never runs.
         tiki = UnityEngine.Random.Range(1, 3);
-        int a = tiki;
-        if (a == 1) 
+        if (tiki == 1) 
         {
             ku.SetActiveRecursively(false);
         }
-         else if (a == 2) 
+         else if (tiki == 2) 
         {
             ku.SetActiveRecursively(true);
         }
-         else if (a == 3) 
+         else if (tiki == 3) 
         {
             ku.SetActiveRecursively(false);
         }
