@@ -48,47 +48,47 @@ public class SetBambooX : UnityEngine.MonoBehaviour
             }
             lvlStatus = trialButtonControl.lvlStatus;
             trialButtonControl.bambooX = (SetBambooX)gameObject.GetComponent(typeof(SetBambooX));
-            int a = 0;
-            for (int b = countMin; b <= countMax; b++) 
+            int slot = 0;
+            for (int level = countMin; level <= countMax; level++) 
             {
-                levelButton[a].scriptWithMethodToInvoke = trialButtonControl;
+                levelButton[slot].scriptWithMethodToInvoke = trialButtonControl;
                 // A status of -1 marks a locked level; any other value unlocks it, and a value
                 // above 0 lights its star.
-                if (lvlStatus[b] != -1) 
+                if (lvlStatus[level] != -1) 
                 {
                     // Runs in ascending order, so after the loop this holds the highest unlocked
                     // level in the range.
-                    trialButtonControl.countLastLevelActive = b;
-                    bambooX[a].enabled = false;
-                    levelButton[a].controlIsEnabled = true;
+                    trialButtonControl.countLastLevelActive = level;
+                    bambooX[slot].enabled = false;
+                    levelButton[slot].controlIsEnabled = true;
                     if (sceneObj) 
                     {
-                        lvlSelect[a].selectable = true;
+                        lvlSelect[slot].selectable = true;
                     }
-                    lvlNumber[a].material = lvlNumMat[a];
-                    if (lvlStatus[b] > 0) 
+                    lvlNumber[slot].material = lvlNumMat[slot];
+                    if (lvlStatus[level] > 0) 
                     {
-                        lvlStar[a].material = starOn;
+                        lvlStar[slot].material = starOn;
                     }
                      else 
                     {
-                        lvlStar[a].material = starOff;
+                        lvlStar[slot].material = starOff;
                     }
                 }
                  else 
                 {
                     // Locked levels show the bamboo X, the crossed-out number material and an
                     // unlit star, and can't be pressed.
-                    bambooX[a].enabled = true;
-                    levelButton[a].controlIsEnabled = false;
+                    bambooX[slot].enabled = true;
+                    levelButton[slot].controlIsEnabled = false;
                     if (sceneObj) 
                     {
-                        lvlSelect[a].selectable = false;
+                        lvlSelect[slot].selectable = false;
                     }
-                    lvlNumber[a].material = lvlNumMatX[a];
-                    lvlStar[a].material = starOff;
+                    lvlNumber[slot].material = lvlNumMatX[slot];
+                    lvlStar[slot].material = starOff;
                 }
-                a++;
+                slot++;
             }
         }
     }
@@ -96,9 +96,9 @@ public class SetBambooX : UnityEngine.MonoBehaviour
     public virtual void DisableButtons()
     {
         // Disables every button in the array, not only those in the countMin..countMax range.
-        for (int a = 0; a < ((System.Array)levelButton).Length; a++) 
+        for (int i = 0; i < levelButton.Length; i++) 
         {
-            levelButton[a].controlIsEnabled = false;
+            levelButton[i].controlIsEnabled = false;
         }
     }
     

@@ -18,9 +18,9 @@ public class SineLine : UnityEngine.MonoBehaviour
     
     public virtual void Start()
     {
-        UnityEngine.LineRenderer a = (UnityEngine.LineRenderer)GetComponent(typeof(UnityEngine.LineRenderer));
+        UnityEngine.LineRenderer line = (UnityEngine.LineRenderer)GetComponent(typeof(UnityEngine.LineRenderer));
         // One vertex per transform in positions; lengthOfLineRenderer isn't used for the count.
-        a.SetVertexCount(UnityScript.Lang.Extensions.get_length(positions));
+        line.SetVertexCount(positions.Length);
     }
     
     public virtual void Update()
@@ -29,11 +29,10 @@ public class SineLine : UnityEngine.MonoBehaviour
         // field, so both must be the same renderer with matching vertex counts.
         if (lineRenderer) 
         {
-            for (int a = 0; a < UnityScript.Lang.Extensions.get_length(positions); a++) 
+            for (int i = 0; i < positions.Length; i++) 
             {
-                UnityEngine.Vector3 b = positions[a].position;
-                float g = UnityEngine.Mathf.Sin(a + UnityEngine.Time.time);
-                lineRenderer.SetPosition(a, b);
+                UnityEngine.Vector3 position = positions[i].position;
+                lineRenderer.SetPosition(i, position);
             }
         }
     }
