@@ -38,45 +38,40 @@ public class ScreenMover : MonoBehaviour {
 			// Each challenge type sits 400 units further along x: 0, 1 maps to 400, 2 to 800, 3 to
 			// 1200.
 			if(mainMenu.challengeType == 0){
-				var getPos = 0F;
-				var Position = this.gameObject.transform.position;
-				Position.x = getPos;
-				this.gameObject.transform.position = Position;
+				var position = this.gameObject.transform.position;
+				position.x = 0F;
+				this.gameObject.transform.position = position;
 				highScoreManager.Text1();
 				highScoreManager.StartButtonOn();
 				
 			}
 			else if(mainMenu.challengeType == 1){
 				highScoreManager.InGame();
-				var getPos2 = 400F;
-				var Position2 = this.gameObject.transform.position;
-				Position2.x = getPos2;
-				this.gameObject.transform.position = Position2;
+				var position = this.gameObject.transform.position;
+				position.x = 400F;
+				this.gameObject.transform.position = position;
 				highScoreManager.Text2();
 			}
 			else if(mainMenu.challengeType == 2){
 				highScoreManager.InGame();
-				var getPos3 = 800F;
-				var Position3 = this.gameObject.transform.position;
-				Position3.x = getPos3;
-				this.gameObject.transform.position = Position3;
+				var position = this.gameObject.transform.position;
+				position.x = 800F;
+				this.gameObject.transform.position = position;
 				highScoreManager.Text3();
 			}
 			else if(mainMenu.challengeType == 3){
 				highScoreManager.InGame();
-				var getPos4 = 1200F;
-				var Position4 = this.gameObject.transform.position;
-				Position4.x = getPos4;
-				this.gameObject.transform.position = Position4;
+				var position = this.gameObject.transform.position;
+				position.x = 1200F;
+				this.gameObject.transform.position = position;
 				highScoreManager.Text4();
 			}
 		
 		}
 		else if(starManager){
-			var getPos5 = 0F;
-			var Position5 = this.gameObject.transform.position;
-			Position5.x = getPos5;
-			this.gameObject.transform.position = Position5;
+			var position = this.gameObject.transform.position;
+			position.x = 0F;
+			this.gameObject.transform.position = position;
 			starManager.Text1();
 		}
 	}
