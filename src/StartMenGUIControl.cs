@@ -33,7 +33,7 @@ public class StartMenGUIControl : UnityEngine.MonoBehaviour
     {
         // Requires an object tagged "GUICamera" carrying TouchControlHandler; its audio manager
         // plays every board sound.
-        touchController = (TouchControlHandler)UnityEngine.GameObject.FindWithTag("GUICamera").GetComponent<TouchControlHandler>();
+        touchController = UnityEngine.GameObject.FindWithTag("GUICamera").GetComponent<TouchControlHandler>();
         // If boardOut is already true, SurfboardAnim takes its closing branch, which sets it back
         // to false.
         if (boardOut) 

@@ -32,8 +32,8 @@ public class Starter : UnityEngine.MonoBehaviour
     {
         yield return new UnityEngine.WaitForSeconds(waitTime1);
         logoScreen.SetActiveRecursively(false);
-        audioMgr.UI(4, 4, 0.800000011920929f);
-        iTween.ColorTo(tikiLogo, iTween.Hash(new object[]{"alpha", (float)1, "time", (float)1.899999976158142}));
+        audioMgr.UI(4, 4, 0.8f);
+        iTween.ColorTo(tikiLogo, iTween.Hash(new object[]{"alpha", 1f, "time", 1.9f}));
         yield return new UnityEngine.WaitForSeconds(waitTime2);
         StartCoroutine_Auto(StartGame());
     }
