@@ -27,9 +27,9 @@ public class CountDown_addOnExploder : MonoBehaviour
 			spriteText.Text = string.Empty + currentCount; // make the number string for text display
 		}
 	}
-	public void SetCubeObject(GameObject temp) // a public function used to set this instance of the CubeObject script to the parent when spawned
+	public void SetCubeObject(GameObject cube) // a public function used to set this instance of the CubeObject script to the parent when spawned
 	{
-		// Null when temp has no CubeObject. Update then keeps showing the last timeCount.
-		cubeObject = temp.GetComponent(typeof(CubeObject)) as CubeObject;
+		// Null when cube has no CubeObject. Update then keeps showing the last timeCount.
+		cubeObject = cube.GetComponent(typeof(CubeObject)) as CubeObject;
 	}
 }

@@ -26,9 +26,9 @@ public class CountDown_addOnHard : MonoBehaviour
 			spriteText.Text = string.Empty + currentCount; // make the number string for text display
 		}
 	}
-	public void SetCubeObject(GameObject temp) // a public function used to set this instance of the CubeObject script to the parent when spawned
+	public void SetCubeObject(GameObject cube) // a public function used to set this instance of the CubeObject script to the parent when spawned
 	{
-		// Null when temp has no CubeObject, and the label then stays at the last hardness.
-		cubeObject = temp.GetComponent(typeof(CubeObject)) as CubeObject;
+		// Null when cube has no CubeObject, and the label then stays at the last hardness.
+		cubeObject = cube.GetComponent(typeof(CubeObject)) as CubeObject;
 	}
 }

@@ -9,7 +9,7 @@ public class TouchControl : MonoBehaviour {
 	/// The two dimentional position of the joystick's thumb in the touchpad area
 	public Vector2 position;
 	
-	private float tempTime;
+	private float tapStartTime;
 	public float turnTime = 0.2f;
 	public bool turn = false;
 	public bool turnKill = false;
@@ -58,7 +58,7 @@ public class TouchControl : MonoBehaviour {
 			if (touch.phase == TouchPhase.Began){
 				// Shared by all touches, so the most recent Began sets the start time for every
 				// tap check.
-				tempTime = Time.time;
+				tapStartTime = Time.time;
 			}
 			
 			// Swipes are ignored while buttons.buttonHit is set. position holds the last swipe
@@ -78,7 +78,7 @@ public class TouchControl : MonoBehaviour {
 				} 
 			}
 			else if(touch.phase == TouchPhase.Ended) {
-				if(Time.time - tempTime <= turnTime) {
+				if(Time.time - tapStartTime <= turnTime) {
 					turn = true;
 					turnKill = true;
 				}
