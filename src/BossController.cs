@@ -31,10 +31,10 @@ public class BossController : MonoBehaviour
 	/// because Random.Range(0, 0) returns 0 and the index then throws.
 	/// </summary>
 	public IEnumerator  PlayIdle (){
-		var temp = 0;
-		temp = Random.Range(0,animIdle.Length);
-		animation.CrossFade(animIdle[temp].name);
-		yield return new WaitForSeconds(animIdle[temp].length);
+		var index = 0;
+		index = Random.Range(0,animIdle.Length);
+		animation.CrossFade(animIdle[index].name);
+		yield return new WaitForSeconds(animIdle[index].length);
 		StartCoroutine("PlayIdle");
 	}
 	
@@ -42,10 +42,10 @@ public class BossController : MonoBehaviour
 		// The idle loop is always started by name, so the string form of StopCoroutine ends it
 		// and it cannot cross-fade over this clip.
 		StopCoroutine("PlayIdle");
-		var temp = 0;
-		temp = Random.Range(0,animAttack.Length);
-		animation.CrossFade(animAttack[temp].name);
-		yield return new WaitForSeconds(animAttack[temp].length);
+		var index = 0;
+		index = Random.Range(0,animAttack.Length);
+		animation.CrossFade(animAttack[index].name);
+		yield return new WaitForSeconds(animAttack[index].length);
 		// Idle resumes once the chosen clip's full length has passed. Win and lose follow the same
 		// pattern.
 		StartCoroutine("PlayIdle");
@@ -53,19 +53,19 @@ public class BossController : MonoBehaviour
 	
 	public IEnumerator  PlayWin (){
 		StopCoroutine("PlayIdle");
-		var temp = 0;
-		temp = Random.Range(0,animWin.Length);
-		animation.CrossFade(animWin[temp].name);
-		yield return new WaitForSeconds(animWin[temp].length);
+		var index = 0;
+		index = Random.Range(0,animWin.Length);
+		animation.CrossFade(animWin[index].name);
+		yield return new WaitForSeconds(animWin[index].length);
 		StartCoroutine("PlayIdle");
 	}
 	
 	public IEnumerator  PlayLose (){
 		StopCoroutine("PlayIdle");
-		var temp = 0;
-		temp = Random.Range(0,animLose.Length);
-		animation.CrossFade(animLose[temp].name);
-		yield return new WaitForSeconds(animLose[temp].length);
+		var index = 0;
+		index = Random.Range(0,animLose.Length);
+		animation.CrossFade(animLose[index].name);
+		yield return new WaitForSeconds(animLose[index].length);
 		StartCoroutine("PlayIdle");
 	}
 }
