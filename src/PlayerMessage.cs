@@ -5,7 +5,7 @@ public class PlayerMessage : MonoBehaviour {
 	
 	#region Internal Hidden Variables
     /// <summary>
-    /// No shown code reads or changes this count.
+    /// No code reads or changes this count.
     /// </summary>
     public int messageCount;
 	#endregion

@@ -28,7 +28,7 @@ public class RandomRotation2 : MonoBehaviour {
 	}
 	
 	IEnumerator WaitandGo () {
-		// After the random wait this only sets stretch, and no shown code here reads that flag.
+		// After the random wait this only sets stretch, and no code reads that flag.
 		yield return new WaitForSeconds(Random.Range(0.1f, 1));
 		stretch = true;
 	}
