@@ -44,8 +44,8 @@ public class Starter : UnityEngine.MonoBehaviour
         // scene index 1, which keeps peak memory lower.
         yield return UnityEngine.Resources.UnloadUnusedAssets();
         System.GC.Collect();
-        UnityEngine.AsyncOperation @async = UnityEngine.Application.LoadLevelAsync(1);
-        yield return @async;
+        UnityEngine.AsyncOperation loading = UnityEngine.Application.LoadLevelAsync(1);
+        yield return loading;
     }
     
     public virtual void Update()
