@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -865,7 +864,7 @@ public class CubeObject : MonoBehaviour
 	{
 		int x = (int)(gameObject.transform.position.x + 1);
 		int z = (int)(gameObject.transform.position.z + 1);
-		GameObject prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.bombS));
+		GameObject prefab = (GameObject)Resources.Load("Objects/" + grid.bombS);
 		grid.grid[x, z] = (GameObject)Instantiate(prefab, grid.locations[x, z], prefab.transform.rotation);
 		if (type == 2)
 		{
@@ -888,7 +887,7 @@ public class CubeObject : MonoBehaviour
 		{
 			int x = (int)(gameObject.transform.position.x + 1);
 			int z = (int)(gameObject.transform.position.z + 1);
-			GameObject prefab = ((!grid.optimize) ? ((GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.cubeS[tempColor - 1]))) : ((GameObject)Resources.Load(RuntimeServices.op_Addition("Objects/", grid.cubeLow[tempColor - 1]))));
+			GameObject prefab = ((!grid.optimize) ? ((GameObject)Resources.Load("Objects/" + grid.cubeS[tempColor - 1])) : ((GameObject)Resources.Load("Objects/" + grid.cubeLow[tempColor - 1])));
 			grid.grid[x, z] = (GameObject)Instantiate(prefab, grid.locations[x, z], prefab.transform.rotation);
 			// Only the first add-on in this order moves to the new cube; any others the block had
 			// are lost.
