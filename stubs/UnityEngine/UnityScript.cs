@@ -1,6 +1,4 @@
 // Stand-in for the UnityScript runtime helper that the converted scripts call.
-using System;
-
 namespace UnityScript.Lang
 {
     public static class UnityBuiltins
